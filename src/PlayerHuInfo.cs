@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class PlayerHuInfo : MonoBehaviour 
+{
+	public UILabel Name;
+	public UILabel Money;
+	public UILabel Reputation;
+	public UILabel Info;
+
+	/// <summary>
+	/// Indexed by mHuType, so a type of 7 or more throws.
+	/// </summary>
+	private string[] TypeString = new string[] {"赢", "自摸", "放冲", "放冲", "输", "输", "黄牌"};
+	
+	public void SetData(PlayerHuData playerData)
+	{
+		// A player not found shows the generic name.
+		Player tmpPlayer = GameManager.PlayerMgr[playerData.mPlayerID];
+
+		if (tmpPlayer == null)
+		{
+			Name.text = "玩家";
+		}
+		else
+		{
+			Name.text = tmpPlayer.PlayerName;
+		}
+
+		Money.text = playerData.mMoney.ToString();
+		Reputation.text = playerData.Reputation.ToString();
+		Info.text = TypeString[(int)playerData.mHuType];
+	}
+
+	public void Clear()
+	{
+		Name.text = string.Empty;
+		Money.text = string.Empty;
+		Reputation.text = string.Empty;
+		Info.text = string.Empty;
+	}
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class RankMoneyGrid : MonoBehaviour 
+{
+    public GameObject           mMoneyRankItem;
+    public void UpdateUI(List<LeaderBoardItemData> infos, int selfrank)
+    {
+        foreach (Transform child in transform) 
+        {
+            // Destroy is deferred to the end of the frame, so the old rows remain children until
+            // then.
+            Destroy(child.gameObject);
+        }
+        
+        // The player's own row is built first from local player data. selfrank is zero-based like
+        // the list indices.
+        GameObject oj = (GameObject)GameObject.Instantiate(mMoneyRankItem);
+        // The leading "0" sorts this row ahead of the "friendItem" rows when the grid sorts by
+        // name.
+        oj.name = "0selfItem";
+        oj.transform.parent = transform;
+        oj.transform.localScale = new Vector3(1, 1, 1);
+        oj.GetComponent<RankMoneyItem>().UpdateUI(selfrank, GameManager.msPlayerData.GetPlayerInfo().dwGameMoney, GameManager.msPlayerData.GetPlayerInfo().strNicName);
+        gameObject.GetComponent<UIGrid>().repositionNow = true;
+        for (int i = 0; i < infos.Count; ++i)
+        {
+            GameObject o = (GameObject)GameObject.Instantiate(mMoneyRankItem);
+            o.name = "friendItem" + i;
+            o.transform.parent = transform;
+            o.transform.localScale = new Vector3(1, 1, 1);
+            o.GetComponent<RankMoneyItem>().UpdateUI(i, infos[i].num, infos[i].name);
+            gameObject.GetComponent<UIGrid>().repositionNow = true;
+        }
+    }
+}
