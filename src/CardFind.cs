@@ -60,6 +60,7 @@ public enum HuType
 	LOSS,//被点
 	LOSSPOCHAN,//破铲被点
 	HUANG,//流局
+	RECEIVE = PINGHU,
 }
 
 /// <summary>
@@ -69,6 +70,7 @@ internal enum JingType
 {
 	THREE_JING= 0,
 	FIVE_JING = 1,
+	NONE = THREE_JING,
 }
 
 public enum HuCardUnionType

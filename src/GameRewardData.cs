@@ -29,6 +29,7 @@ public class GameRewardData
     public enum RewardState : int
     {
         RS_PROCESS = 0,
+        RS_SYSTEM = RS_PROCESS,
         RS_MAYGET = 1,
         RS_HAVEGET = 2,
     }

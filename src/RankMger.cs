@@ -14,6 +14,8 @@ public class LeaderBoardItemData
 /// </summary>
 public class LeaderBoardData
 {
+    public enum RankType { RT_MONEY = 0 }
+
     private RankPanelUI mUI;
 
     private List<LeaderBoardItemData>[] mLearderBoardDatas;

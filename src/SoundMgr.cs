@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class SoundMgr : MonoBehaviour 
 {
+	public enum TableAudioIndex { SAI_HUR = 6, SAI_HUZ = 7, SAI_FLOW_LIMIT = 8 }
+
 	public AudioClip[] mBoySound;
 	public AudioClip[] mGirlSound;
 	
