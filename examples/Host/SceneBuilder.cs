@@ -15,6 +15,8 @@ public static class SceneBuilder
 	public static readonly Dictionary<string, Type[]> msCarries = new Dictionary<string, Type[]>();
 	/// <summary>Class = components that sit on the same object as it (what it gets with GetComponent).</summary>
 	public static readonly Dictionary<Type, Type[]> msBeside = new Dictionary<Type, Type[]>();
+	/// <summary>"Class.field" of the objects that start hidden in the scene.</summary>
+	public static readonly HashSet<string> msHidden = new HashSet<string>();
 	/// <summary>"Class.field" = array length, where the code needs a given count.</summary>
 	public static readonly Dictionary<string, int> msArrayLength = new Dictionary<string, int>();
 	/// <summary>The objects of each scene, each a list of its components.</summary>
@@ -130,6 +132,7 @@ public static class SceneBuilder
 			parent = Create(parent, name + "Button", new Type[] { typeof(UISprite), typeof(BoxCollider) }, depth + 1);
 		}
 		GameObject go = carries == null ? Child(parent, name) : Create(parent, name, carries, depth + 1);
+		if (msHidden.Contains(key)) go.SetActive(false);
 		return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
 	}
 
