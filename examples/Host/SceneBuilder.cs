@@ -19,6 +19,8 @@ public static class SceneBuilder
 	public static readonly HashSet<string> msHidden = new HashSet<string>();
 	/// <summary>"Class.field" = array length, where the code needs a given count.</summary>
 	public static readonly Dictionary<string, int> msArrayLength = new Dictionary<string, int>();
+	/// <summary>What a scene wires for a component once its references are filled (a tween's finish to a handler).</summary>
+	public static readonly Dictionary<Type, Action<Component>> msWire = new Dictionary<Type, Action<Component>>();
 	/// <summary>The objects of each scene, each a list of its components.</summary>
 	public static readonly Dictionary<string, List<Type[]>> msScenes = new Dictionary<string, List<Type[]>>();
 
@@ -61,6 +63,8 @@ public static class SceneBuilder
 		foreach (Component c in added)
 		{
 			Fill(c, depth);
+			Action<Component> wire;
+			if (msWire.TryGetValue(c.GetType(), out wire)) wire(c);
 		}
 		if (active) go.SetActive(true);
 		return go;

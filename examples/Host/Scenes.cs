@@ -15,6 +15,20 @@ public static partial class Scenes
 		SceneBuilder.msCarries["LoginFunction.mCodeManage"] = new Type[] { typeof(CodeManage) };
 		SceneBuilder.msScenes["MainScene"] = new List<Type[]>();
 		SceneBuilder.msScenes["TableScene"] = new List<Type[]>();
+		// The lobby: UIManage and the panels it opens; each part adds what its panels hold.
+		Add("MainScene", typeof(UIManage));
+		SceneBuilder.msWire[typeof(UIManage)] = c => ((UIManage)c).mSplashScreen.AddOnFinished(((UIManage)c).OnSplashFinished);
+		Panel("mInfoPanel", typeof(PlayerInfoUI));
+		Panel("mSettingPanel", typeof(MusicControl));
+		Panel("mFrienPanel", typeof(FriendPanelUI));
+		Panel("mRankPanel", typeof(RankPanelUI));
+		Panel("mShopPanel", typeof(StorePanelUI));
+		Panel("mRewardPanel", typeof(RewardUI));
+		Panel("mNoticePanel", typeof(NotifyPanelUI));
+		Panel("mPersonalRoom", typeof(PersonalRoomUI));
+		Panel("mMatchRoom", typeof(MatchRoomUI));
+		Panel("mPhoneBound", typeof(PhoneBound));
+		SceneBuilder.msCarries["UIManage.mMainPanel"] = new Type[] { typeof(RoomMgr) };
 		AddLobby();
 		AddFriends();
 		AddStore();
@@ -27,6 +41,13 @@ public static partial class Scenes
 	static partial void AddStore();
 	static partial void AddRooms();
 	static partial void AddTable();
+
+	/// <summary>A lobby panel of UIManage: hidden until its button opens it.</summary>
+	static void Panel(string field, params Type[] types)
+	{
+		SceneBuilder.msCarries["UIManage." + field] = types;
+		SceneBuilder.msHidden.Add("UIManage." + field);
+	}
 
 	/// <summary>Adds an object with these components to a scene.</summary>
 	static void Add(string scene, params Type[] types)
