@@ -96,4 +96,45 @@ public class LoginTests
 			game.Until(() => Application.loadedLevelName == "MainScene");
 		}
 	}
+
+	[Fact]
+	public void LostConnectionSavesPlayerFileAndOffersReconnect()
+	{
+		using (TestGame game = new TestGame())
+		{
+			game.Register("frank", "abc");
+			uint id = Net.msInstance.GetAccID();
+			game.mServer.Stop();
+			game.Until(() => game.Dialog == "与服务器失去链接，需要重新登录");
+			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, id + ".cf")));
+			game.Do("click MessageBox.OnOkClick");
+			game.Until(() => game.Dialog == "连接服务器失败，重新连接");
+		}
+	}
+
+	class SecondClient : NetWork.NetDriver
+	{
+		public override void OnConnectLoginServerSucessful()
+		{
+			Login();
+		}
+	}
+
+	[Fact]
+	public void LoginElsewhereKicksFirstClientToLoginScene()
+	{
+		using (TestGame game = new TestGame())
+		{
+			game.Register("gina", "abc");
+			SecondClient other = new SecondClient();
+			other.mLoginIp = "127.0.0.1";
+			other.mLoginPort = game.mServer.Port;
+			other.SetAccountInfo(1, "gina", "abc");
+			other.Connect();
+			game.Until(() => { other.Service(); return game.Dialog == "您的账号在异地登陆，为保障您的账号安全，请您重新登陆"; });
+			game.Until(() => Application.loadedLevelName == "LoginScene");
+			Assert.NotEqual(0u, other.GetAccID());
+			other.Release();
+		}
+	}
 }
