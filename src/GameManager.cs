@@ -212,8 +212,7 @@ class GameManager : MonoBehaviour
 
     void Update()
     {
-        // GetKey fires every frame while the key is held, so the dialog is requested repeatedly.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             sGameFunctionMgr.Show("您确定退出游戏吗？", MessageBox.DialogType.OKCANCEL, OutGame);
            

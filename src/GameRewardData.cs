@@ -215,6 +215,10 @@ public class GameRewardData
         // Login data is refreshed from the daily entry even if the batch did not include it, using
         // whatever values it already holds.
         GameManager.msSystemData.SetLoginData((int)mRewardInfos[(int)RewardType.RT_DAY].mDestNum + 1, (int)mRewardInfos[(int)RewardType.RT_DAY].mMoney, mRewardInfos[(int)RewardType.RT_DAY].mState == RewardState.RS_MAYGET);
+        if (mUI != null)
+        {
+            mUI.UpdateUI();
+        }
         if (mMainUI != null)
         {
             mMainUI.UpdateUI();

@@ -68,7 +68,10 @@ public class GlobalMsgData
 
     public void AddMatchInfo(string text)
     {
-        // The match screen is not refreshed here; it picks up the text on its next update.
         mMatchInfo = text;
+        if (mMatchUI != null)
+        {
+            mMatchUI.UpdateUI();
+        }
     }
 }

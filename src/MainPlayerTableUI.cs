@@ -104,11 +104,11 @@ public class MainPlayerTableUI : MonoBehaviour
 		set
 		{
 			money = value;
-			// Values are divided before display, e.g. 25000 shows as "2.5万". Above 100000000 the
-			// value is scaled but the label is not updated.
+			// Values are divided before display, e.g. 25000 shows as "2.5万" and 250000000 as "2.5亿".
 			if (money > 100000000f)
 			{
 				money /= 100000000;
+				mMoneyLabel.text = money.ToString("F1") + "亿";
 			}
 			else if (money > 10000f)
 			{
@@ -202,9 +202,7 @@ public class MainPlayerTableUI : MonoBehaviour
 	{
 		mQingHuPanel.Show();
 		
-		// Compares against the scaled value kept by GameMoney, so amounts above 10000 are already
-		// divided here.
-		if (money > 100000f)
+		if (GameManager.MainPlayer.GameMoney > 100000)
 		{
 			// Range(1, 11) returns 1 to 10, so the hint appears with about 20% chance.
 			if (Random.Range(1, 11) < 3)

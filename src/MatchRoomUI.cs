@@ -89,12 +89,11 @@ public class MatchRoomUI : MonoBehaviour
 
     }
     /// <summary>
-    /// Shows only the first match. Returns with the labels unchanged when the list is null; a
-    /// non-null list must hold at least one entry.
+    /// Shows only the first match. Returns with the labels unchanged when there is no match.
     /// </summary>
     public void UpdateUI()
     {
-        if (GameManager.msRoomData.GetMatchInofs() == null)
+        if (GameManager.msRoomData.GetMatchInofs().Count == 0)
         {
             return;
         }

@@ -59,7 +59,7 @@ public class NoticeInfo : MonoBehaviour
         // Text is '-' separated: infos[0] is a status, infos[1] the count, then four fields per
         // notice: type, time, title, content.
         string[] infos = infoList.text.Split('-');
-        if (infos.Length>0)
+        if (infoList.text.Length>0)
         {
             // Status "2" means the page reported a failure; the existing notice list stays empty.
             if (infos[0] == "2")//获取失败 

@@ -104,7 +104,7 @@ public class PhoneUnbound : MonoBehaviour
         }
         if (mIdentify.value == string.Empty)
         {
-            GameManager.sGameFunctionMgr.Show("请输入正确的手机号", MessageBox.DialogType.OK, null, null);
+            GameManager.sGameFunctionMgr.Show("手机号或验证码不能为空", MessageBox.DialogType.OK, null, null);
             return;
         }
         MSG_CENTERANDCLIENT_BOUNDRESLT pack = new MSG_CENTERANDCLIENT_BOUNDRESLT();

@@ -260,26 +260,24 @@ public class PlayerData
         {
             GameManager.sGameFunctionMgr.Show("昵称不能使用特殊符号", MessageBox.DialogType.OK, null, null);
 
-            if (mSimpleUI != null)
+            if (mInfoUI != null)
             {
-                mSimpleUI.UpdateUI();
+                mInfoUI.UpdateUI();
             }
 
             return;
         }
 
-        // Counts the first run of CJK characters twice, so a name made only of CJK counts double,
-        // e.g. 3 ideographs -> 6, and with 10 as the limit that allows 5.
-        rex = new Regex(@"[\u4e00-\u9fa5]+");
-        match = rex.Match(name);
-        int nLength = match.Length + name.Length;
+        // Each CJK character counts twice, e.g. 3 ideographs -> 6, and with 10 as the limit that allows 5.
+        rex = new Regex(@"[\u4e00-\u9fa5]");
+        int nLength = rex.Matches(name).Count + name.Length;
         if (nLength < 2 || nLength > 10)
         {
             GameManager.sGameFunctionMgr.Show("昵称长度在2-10位", MessageBox.DialogType.OK, null, null);
 
-            if (mSimpleUI != null)
+            if (mInfoUI != null)
             {
-                mSimpleUI.UpdateUI();
+                mInfoUI.UpdateUI();
             }
 
             return;

@@ -268,9 +268,6 @@ public class PlayerInfoUI : LibClickResponseWidget
                                                       MessageBox.DialogType.OKCANCEL,
                                                       BackToLogin, null);
                 }
-                // This runs at once, before the dialog is answered, whether or not the dialog was
-                // shown.
-                GameManager.Friend.Realease();
                 break;
             case 2:
                 mPhoneBoundPanel.SetActive(true);
@@ -298,6 +295,7 @@ public class PlayerInfoUI : LibClickResponseWidget
     
     private void BackToLogin()
     {
+        GameManager.Friend.Realease();
         Net.msInstance.LogOut();
     }
 

@@ -8,9 +8,7 @@ public class PlayerReady : ReadyBase
 	
 	protected override void OnStateChange(ReadyState state)
 	{
-		// HIDE also shows this object; only NORMAL hides it.
-		if (state == ReadyState.READIED
-		    || state == ReadyState.HIDE)
+		if (state == ReadyState.READIED)
 		{
 			gameObject.SetActive(true);
 		}

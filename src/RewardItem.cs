@@ -14,6 +14,7 @@ public class RewardItem : MonoBehaviour
         // RS_MAYGET shows mButton[0] and RS_SYSTEM shows mButton[1]; any other state hides the
         // whole item. mButton needs at least two entries. Small items put the reward in mLabel and
         // progress in mLabel1, while large items use mLabel alone.
+        gameObject.SetActive(true);
         if (mIsSmallItem)
         {
             //小界面
@@ -44,7 +45,6 @@ public class RewardItem : MonoBehaviour
                     }
                     else
                     {
-                        // Nothing in SetData activates the item again once it is hidden here.
                         gameObject.SetActive(false);
                     }
                     break;

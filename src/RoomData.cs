@@ -591,7 +591,7 @@ public class RoomData
                 default: break;
             }
         }
-        if (uResult >= 8 && uResult <= 11)
+        else if (uResult >= 8 && uResult <= 11)
             GameManager.sGameFunctionMgr.Show(GameManager.ErrorData.GetTableError(uResult), MessageBox.DialogType.OK, null, null);
         else
         {

@@ -111,16 +111,16 @@ public class UIManage : MonoBehaviour
 	
 	void Start()
 	{
-		// mShowNotifyDay is the first day-of-year on which the notice may open again. Opening on
-		// day 40 stores 41, so the notice shows once per day.
+		// mShowNotifyDay is the first day (counted from year 1) on which the notice may open again.
+		// Opening on day 40 stores 41, so the notice shows once per day.
 		int today = GameManager.msRoomData.mShowNotifyDay;
 		System.DateTime dt = System.DateTime.Now;
-		if(dt.DayOfYear >= today)
+		if(dt.Ticks / System.TimeSpan.TicksPerDay >= today)
 		{
 			// Same id that OnNoticePanel uses.
 			mButtonId = 13;
 			mNoticePanel.SetActive(true);
-			GameManager.msRoomData.mShowNotifyDay = dt.DayOfYear + 1;
+			GameManager.msRoomData.mShowNotifyDay = (int)(dt.Ticks / System.TimeSpan.TicksPerDay) + 1;
 		}
 
 		if(GameManager.msPlayerData.GetPlayerInfo().dwIsBound == 1)
