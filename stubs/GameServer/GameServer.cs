@@ -48,7 +48,8 @@ public partial class GameServer
 	private readonly List<Action<Session>> mLeaveHooks = new List<Action<Session>>();
 	private readonly Random mRandom = new Random();
 	private TcpListener mListener;
-	private uint mNextId = 10001;
+	// Six digits: the client takes only ids of six or more digits (FriendAddUI), and 100001 is the system mail sender.
+	private uint mNextId = 100002;
 
 	public int Port
 	{
