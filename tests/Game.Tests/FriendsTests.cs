@@ -27,16 +27,26 @@ public class FriendsTests
 		return Engine.FindAll<T>().Find(c => c.gameObject.activeInHierarchy);
 	}
 
+	/// <summary>A click on a row's button: the widget sends its id to the row (wired in the row's Start).</summary>
+	static void Press(ClickEnableWidget button)
+	{
+		button.gameObject.SendMessage("OnClick");
+	}
+
 	static GameServer.Account Acc(TestGame game, string name)
 	{
 		return game.mServer.mAccounts[name];
 	}
 
-	static void Switch(TestGame game, string name, string pw)
+	static void LogOut(TestGame game)
 	{
 		Net.msInstance.LogOut();
-		game.Until(() => Application.loadedLevelName == "LoginScene");
-		game.Frames(30);
+		game.Until(() => Application.loadedLevelName == "LoginScene" && Net.msInstance.GetNetState() == 0);
+	}
+
+	static void Switch(TestGame game, string name, string pw)
+	{
+		LogOut(game);
 		game.Login(name, pw);
 	}
 
@@ -51,9 +61,7 @@ public class FriendsTests
 	{
 		TestGame game = Game();
 		game.Register("bob", "pw1");
-		Net.msInstance.LogOut();
-		game.Until(() => Application.loadedLevelName == "LoginScene");
-		game.Frames(30);
+		LogOut(game);
 		game.Register("amy", "pw2");
 		lock (game.mServer.mLock)
 		{
@@ -67,8 +75,8 @@ public class FriendsTests
 				Acc(game, "amy").mMails.Add(new MessageInfo { mailId = (uint)title.Length, plyaerid = Id(game, "bob"), playerName = "bob", title = title, content = title + " body" });
 			}
 		}
-		game.Start();
-		game.Until(() => Application.loadedLevelName == "MainScene" && GameManager.Friend.GetFriendInfos().Count == (friends ? 1 : 0));
+		Switch(game, "amy", "pw2");
+		game.Until(() => GameManager.Friend.GetFriendInfos().Count == (friends ? 1 : 0));
 		OpenPanel(game);
 		return game;
 	}
@@ -151,7 +159,8 @@ public class FriendsTests
 		using (TestGame game = Two(true))
 		{
 			game.Until(() => Shown<FriendItem>() != null);
-			game.Do("click FriendItem.OnClickResponse 0");
+			game.Frames(2);
+			Press(Shown<FriendItem>().m_Buttons[0]);
 			game.Until(() => { lock (game.mServer.mLock) return Acc(game, "bob").mFriends.Count == 0; });
 			Assert.Empty(GameManager.Friend.GetFriendInfos());
 			Assert.Empty(Acc(game, "amy").mFriends);
@@ -192,18 +201,20 @@ public class FriendsTests
 	}
 
 	[Fact]
-	public void ReadMailClearsItsDotAndTheBadgeWhenAllAreRead()
+	public void ReadMailClearsItsDotAndTheBadgesWhenAllAreRead()
 	{
 		using (TestGame game = Two(false, "hi", "again"))
 		{
-			FriendPanelUI panel = Shown<FriendPanelUI>();
-			Assert.True(panel.mEmaiIcon.activeSelf);
-			game.Do("click FriendEmailItem.OnClickResponse 1");
+			GameObject badge = Shown<UIManage>().mFrienIcon;
+			Assert.True(Shown<FriendPanelUI>().mEmaiIcon.activeSelf && badge.activeSelf);
+			game.Frames(2);
+			Press(Shown<FriendEmailItem>().m_Buttons[1]);
 			game.See("hi body");
-			Assert.True(panel.mEmaiIcon.activeSelf);
-			lock (game.mServer.mLock) Assert.Equal(1u, Acc(game, "amy").mMails[0].mIsread);
-			GameManager.Friend.ViewMessage(5);
-			Assert.False(panel.mEmaiIcon.activeSelf);
+			Assert.True(Shown<FriendPanelUI>().mEmaiIcon.activeSelf && badge.activeSelf);
+			game.Until(() => { lock (game.mServer.mLock) return Acc(game, "amy").mMails[0].mIsread == 1; });
+			game.Frames(2);
+			Press(Engine.FindAll<FriendEmailItem>().FindLast(r => r.gameObject.activeInHierarchy).m_Buttons[1]);
+			Assert.False(Shown<FriendPanelUI>().mEmaiIcon.activeSelf || badge.activeSelf);
 		}
 	}
 
