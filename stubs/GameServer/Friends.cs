@@ -24,10 +24,10 @@ public partial class GameServer
 		On(MSG_ENUM.CLIENT2CENTER_View_MAIL, (session, data) => OnMail(session, data, false));
 		On(MSG_ENUM.CLIENT2CENTER_DEL_MAIL, (session, data) => OnMail(session, data, true));
 		On(MSG_ENUM.CLIENT2CENTER_CHAT, OnChat);
-		mLoginHooks.Add(SyncFriends);
+		mLoginHooks.Add(SyncFriendsAndMails);
 	}
 
-	/// <summary>Shows a match message on every player's ticker (called by the match sign-up).</summary>
+	/// <summary>Shows a match message on every player's ticker: for the match sign-up, called under mLock after its own reply is sent.</summary>
 	public void AnnounceMatch(string text)
 	{
 		ByteWriteStream ws = Msg(MSG_ENUM.CENTER2CLIENT_MATCHMESSAGE, 0);
@@ -35,7 +35,7 @@ public partial class GameServer
 		Broadcast(ws);
 	}
 
-	private void SyncFriends(Session session)
+	private void SyncFriendsAndMails(Session session)
 	{
 		Account account = session.mAccount;
 		uint id = account.mInfo.dwAccID;

@@ -4,17 +4,13 @@ using Xunit;
 
 public class FriendsTests
 {
-	// The second player is played through the server's state: a second account logged in on the
-	// same game after the first logs out.
+	// The second player is a second account, logged in on the same game after the first logs out.
 	static uint Id(TestGame game, string name)
 	{
-		lock (game.mServer.mLock) return game.mServer.mAccounts[name].mInfo.dwAccID;
+		return Acc(game, name).mInfo.dwAccID;
 	}
 
-	/// <summary>
-	/// A game whose lobby errors are printed, not thrown: the lobby's room list (RoomMgr) throws
-	/// until the server stand-in syncs the rooms at login (the rooms area).
-	/// </summary>
+	// Lobby errors printed, not thrown: the room list (RoomMgr) throws until the rooms are synced.
 	static TestGame Game()
 	{
 		TestGame game = new TestGame();
@@ -27,7 +23,7 @@ public class FriendsTests
 		return Engine.FindAll<T>().Find(c => c.gameObject.activeInHierarchy);
 	}
 
-	/// <summary>A click on a row's button: the widget sends its id to the row (wired in the row's Start).</summary>
+	// A click on a row's button: the widget sends its id to the row (wired in the row's Start).
 	static void Press(ClickEnableWidget button)
 	{
 		button.gameObject.SendMessage("OnClick");
@@ -56,7 +52,7 @@ public class FriendsTests
 		game.Until(() => Shown<FriendPanelUI>() != null);
 	}
 
-	/// <summary>bob and amy registered, amy logged in, with what the server gives her: friends and mails.</summary>
+	// bob and amy registered, amy logged in with what the server keeps for her: friends and mails.
 	static TestGame Two(bool friends, params string[] mails)
 	{
 		TestGame game = Game();
@@ -175,9 +171,7 @@ public class FriendsTests
 			game.Until(() => Shown<FriendItem>() != null);
 			game.Do("click FriendItem.OnClickResponse 3");
 			FriendItemDetailUI detail = Shown<FriendItemDetailUI>();
-			Assert.Equal(Id(game, "bob").ToString(), detail.mIDLabel.text);
-			Assert.Equal("bob", detail.mNameLabel.text);
-			Assert.Equal("0%", detail.mWinRatioLabel.text);
+			Assert.Equal(Id(game, "bob") + " bob 0%", detail.mIDLabel.text + " " + detail.mNameLabel.text + " " + detail.mWinRatioLabel.text);
 		}
 	}
 
@@ -195,8 +189,7 @@ public class FriendsTests
 			game.Do("type SendEmail.mContent " + new string('文', content));
 			game.Do("click SendEmail.OnSend");
 			Assert.Equal(message, game.Dialog);
-			game.Frames(20);
-			lock (game.mServer.mLock) Assert.Equal(message == null ? 1 : 0, Acc(game, "bob").mMails.Count);
+			game.Until(() => { lock (game.mServer.mLock) return Acc(game, "bob").mMails.Count == (message == null ? 1 : 0); });
 		}
 	}
 
