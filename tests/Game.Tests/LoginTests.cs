@@ -75,7 +75,7 @@ public class LoginTests
 			game.Register("carol", "abc");
 			Net.msInstance.LogOut();
 			game.Until(() => Application.loadedLevelName == "LoginScene");
-			game.Frames(30);
+			game.Until(() => Net.msInstance.GetNetState() == 0);
 			game.Do("type LoginFunction.mRegisterAcount carol");
 			game.Do("type LoginFunction.mRegisterCode abc");
 			game.Do("type LoginFunction.mRegisterCode2 abc");
