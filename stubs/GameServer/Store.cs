@@ -22,7 +22,7 @@ public partial class GameServer
 		public DateTime mRewardDay;
 		/// <summary>Per task reward (time, wins, games): how many of its targets are claimed today.</summary>
 		public int[] mRewardLevel = new int[3];
-		/// <summary>Login rewards claimed on the days in a row before the last claim, and its day.</summary>
+		/// <summary>Login rewards claimed on days in a row, up to the last claim, and the day of that claim.</summary>
 		public int mLoginDays;
 		public DateTime mLoginClaimed;
 		public bool mShared;
@@ -140,7 +140,7 @@ public partial class GameServer
 		if (type == 3)
 		{
 			bool today = account.mLoginClaimed == DateTime.Today;
-			int days = today || account.mLoginClaimed == DateTime.Today.AddDays(-1) ? account.mLoginDays % 7 : 0;
+			int days = today ? (account.mLoginDays - 1) % 7 : account.mLoginClaimed == DateTime.Today.AddDays(-1) ? account.mLoginDays % 7 : 0;
 			return new uint[] { 3, (uint)days, msLoginMoney[days], today ? 2u : 1u };
 		}
 		if (account.mRewardDay != DateTime.Today)

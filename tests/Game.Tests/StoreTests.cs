@@ -62,6 +62,7 @@ public class StoreTests
 			}
 			game.Register("ann", "abc");
 			game.Do("click UIManage.OnRankPanel");
+			game.Until(() => GameManager.Leaderboard.GetSelfLevel(0) == 1);
 			game.See("friendItem0/mNameButton/mName: p90001");
 			game.See("friendItem1/mNameButton/mName: ann");
 			game.See("friendItem2/mNameButton/mName: p90002");
@@ -178,7 +179,7 @@ public class StoreTests
 			game.Start();
 			game.Until(() => Application.loadedLevelName == "MainScene");
 			game.Do("click UIManage.OnNoticePanel");
-			game.Frames(20);
+			game.Until(() => GameManager.msSystemData.GetLoginDay() == 1);
 			panel = Engine.Find<NotifyPanelUI>();
 			Assert.True(panel.mReceivbutton[1].activeSelf);
 			Assert.Equal("Notice_bg_receive_0", panel.mRewardSprite[0].spriteName);
