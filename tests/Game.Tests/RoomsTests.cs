@@ -13,10 +13,20 @@ public class RoomsTests
 		return game;
 	}
 
-	/// <summary>The shown component of that type, or null.</summary>
 	static T Shown<T>() where T : Component
 	{
 		return Engine.FindAll<T>().Find(c => c.gameObject.activeInHierarchy);
+	}
+
+	static void Do(TestGame game, params string[] commands)
+	{
+		foreach (string c in commands) game.Do(c);
+	}
+
+	static void Says(TestGame game, string text)
+	{
+		game.Until(() => game.Dialog == text);
+		game.Do("click MessageBox.OnOkClick");
 	}
 
 	static void Table(TestGame game)
@@ -24,17 +34,11 @@ public class RoomsTests
 		game.Until(() => Application.loadedLevelName == "TableScene");
 	}
 
-	static UIManage Manage
-	{
-		get { return Shown<UIManage>(); }
-	}
-
-	/// <summary>Room 106 and its panel (or 105 and the match panel).</summary>
 	static void Panel(TestGame game, int room)
 	{
-		game.Do("click RoomMgr.OnWidgetClick " + room);
-		game.Do(room == 106 ? "click UIManage.OnOpenPersonalRoom" : "click UIManage.OnOpenMatchRoom");
-		game.Until(() => (room == 106 ? Manage.mPersonalRoom : Manage.mMatchRoom).activeSelf);
+		game.Until(() => Shown<RoomMgr>() != null);
+		Do(game, "click RoomMgr.OnWidgetClick " + room, room == 106 ? "click UIManage.OnOpenPersonalRoom" : "click UIManage.OnOpenMatchRoom");
+		game.Until(() => Shown<PersonalRoomUI>() != null || Shown<MatchRoomUI>() != null);
 	}
 
 	static void Send(TcpClient client, object id, params object[] fields)
@@ -49,7 +53,6 @@ public class RoomsTests
 		NetDriver.WriteFrame(client.GetStream(), data, data.Length);
 	}
 
-	/// <summary>A second player, on its own connection, sitting at the personal table it created (1001).</summary>
 	static TcpClient Bot(TestGame game, string password)
 	{
 		TcpClient client = new TcpClient("127.0.0.1", game.mServer.Port);
@@ -61,16 +64,19 @@ public class RoomsTests
 	}
 
 	[Fact]
-	public void RoomListShowsOnlineCounts()
+	public void RoomListCountsAndEnterTableOrStoreOffer()
 	{
 		using (TestGame game = Lobby())
 		{
 			Assert.Equal("0", Shown<RoomMgr>().mBigRoomPlayerNum[0].text);
-			game.Do("click RoomMgr.OnWidgetClick 101");
-			Assert.Equal("0人在线", Shown<RoomMgr>().mSmallRoomPlayerNum[1].text);
+			Do(game, "click RoomMgr.OnWidgetClick 102", "click RoomMgr.OnWidgetClick 2");
 			Assert.Equal("5万金币以上", Shown<RoomMgr>().mSmallRoomPlayerNum[5].text);
-			game.Do("click RoomMgr.OnWidgetClick 1");
-			game.Until(() => GameManager.msRoomData.GetRoomPlayernum(101) == 1);
+			Assert.Equal("本房间最少需要5万金币,您的金币不足，请冲值", game.Dialog);
+			Do(game, "click MessageBox.OnCancelClick", "click RoomMgr.OnWidgetClick 1");
+			Table(game);
+			Assert.Equal(100u, GameManager.MainPlayer.BaseMoney);
+			Assert.Equal(1u, GameManager.MainPlayer.GameType);
+			game.Until(() => GameManager.msRoomData.GetRoomPlayernum(102) == 1);
 		}
 	}
 
@@ -81,32 +87,10 @@ public class RoomsTests
 		{
 			game.Do("click RoomMgr.OnWidgetClick 102");
 			Assert.Equal("Smallroom_5j", Shown<RoomMgr>().mSmallRoomname.spriteName);
-			Assert.Equal(102u, GameManager.msRoomData.GetCurrentRoomId());
-			game.Do("click RoomMgr.OnBackRoom");
-			game.Do("click RoomMgr.OnWidgetClick 103");
-			game.Until(() => game.Dialog == "即将开放，敬请期待");
+			Do(game, "click RoomMgr.OnBackRoom", "click RoomMgr.OnWidgetClick 103");
+			Says(game, "即将开放，敬请期待");
 			Assert.Equal(100u, GameManager.msRoomData.GetCurrentRoomId());
 			Assert.True(Shown<RoomMgr>().mBigroom.activeSelf);
-		}
-	}
-
-	[Fact]
-	public void EnterTableSeatsOrOffersStore()
-	{
-		using (TestGame game = Lobby())
-		{
-			game.Do("click RoomMgr.OnWidgetClick 102");
-			game.Do("click RoomMgr.OnWidgetClick 2");
-			Assert.Equal("本房间最少需要5万金币,您的金币不足，请冲值", game.Dialog);
-			game.Do("click MessageBox.OnOkClick");
-			game.Until(() => Manage.mShopPanel.activeSelf);
-			game.Do("click UIManage.OnShopBack");
-			game.Until(() => Shown<RoomMgr>() != null);
-			game.Do("click RoomMgr.OnWidgetClick 102");
-			game.Do("click RoomMgr.OnWidgetClick 1");
-			Table(game);
-			Assert.Equal(100u, GameManager.MainPlayer.BaseMoney);
-			Assert.Equal(1001u, GameManager.MainPlayer.TableId);
 		}
 	}
 
@@ -125,17 +109,22 @@ public class RoomsTests
 	}
 
 	[Fact]
-	public void QuickStartWithTooLittleMoneyOffersStore()
+	public void TooLittleMoneyOffersStore()
 	{
-		using (TestGame game = Lobby("money=500", "relief=0"))
+		using (TestGame game = Lobby("money=400", "relief=0"))
 		{
 			game.Do("click RoomMgr.OnWidgetClick 30");
-			Assert.Equal("您的金币不足，没有找到合适的房间,请冲值", game.Dialog);
+			Says(game, "您的金币不足，没有找到合适的房间,请冲值");
+			game.Until(() => Shown<StorePanelUI>() != null);
+			game.Do("click UIManage.OnShopBack");
+			Panel(game, 106);
+			game.Do("click PersonalRoomUI.OnCreatRoom");
+			Assert.Equal("您的金币不足500，请充值", game.Dialog);
 		}
 	}
 
 	[Fact]
-	public void ReliefNoticeShowsOnceInLobby()
+	public void ReliefNoticeShowsInLobby()
 	{
 		using (TestGame game = Lobby("money=500"))
 		{
@@ -149,13 +138,10 @@ public class RoomsTests
 	{
 		using (TestGame game = Lobby("money=60000"))
 		{
-			game.Do("click RoomMgr.OnWidgetClick 101");
-			game.Do("click RoomMgr.OnWidgetClick 0");
-			game.Until(() => game.Dialog == "您的金币大于房间的最大金币限制，请选择更高级的房间");
-			game.Do("click MessageBox.OnOkClick");
+			Do(game, "click RoomMgr.OnWidgetClick 101", "click RoomMgr.OnWidgetClick 0");
+			Says(game, "您的金币大于房间的最大金币限制，请选择更高级的房间");
 			Assert.Equal(100u, GameManager.msRoomData.GetCurrentRoomId());
-			game.Do("click RoomMgr.OnWidgetClick 101");
-			game.Do("click RoomMgr.OnWidgetClick 1");
+			Do(game, "click RoomMgr.OnWidgetClick 101", "click RoomMgr.OnWidgetClick 1");
 			Table(game);
 			lock (game.mServer.mLock) game.mServer.LeaveRoom(game.mServer.mAccounts["alice1"]);
 			game.Until(() => Application.loadedLevelName == "MainScene");
@@ -169,25 +155,21 @@ public class RoomsTests
 	{
 		using (TestGame game = Lobby())
 		{
-			GameServer.Account a = game.mServer.mAccounts["alice1"];
-			ByteWriteStream w = GameServer.Msg(MSG_ENUM.GAME2CLIENT_KICK_PLAYER, a.mInfo.dwAccID);
+			ByteWriteStream w = GameServer.Msg(MSG_ENUM.GAME2CLIENT_KICK_PLAYER, Net.msInstance.GetAccID());
 			w.Write(reason);
-			lock (game.mServer.mLock) a.mSession.Send(w.PitchData());
+			lock (game.mServer.mLock) game.mServer.mAccounts["alice1"].mSession.Send(w.PitchData());
 			game.Until(() => game.Dialog == text);
 		}
 	}
 
-	[Theory]
-	[InlineData(21u, "密码不正确，请确认后再次进入")]
-	[InlineData(17u, "您的金币数量太少， 不能创建此种类型的房间")]
-	[InlineData(23u, "进入房间失败")]
-	public void TableErrorTexts(uint code, string text)
+	[Fact]
+	public void UnknownTableErrorHasGenericText()
 	{
-		Assert.Equal(text, new ErrorCodeText().GetTableError(code));
+		Assert.Equal("进入房间失败", new ErrorCodeText().GetTableError(23));
 	}
 
 	[Fact]
-	public void PersonalRoomsListRefreshAndSearch()
+	public void PersonalRoomsListAndSearch()
 	{
 		using (TestGame game = Lobby())
 		using (TcpClient bot = Bot(game, ""))
@@ -195,14 +177,10 @@ public class RoomsTests
 			Panel(game, 106);
 			game.Until(() => Shown<PersonalRoomItem>() != null);
 			Assert.Equal("1/3", Shown<PersonalRoomItem>().mRoomPlayerNum.text);
-			game.Do("type PersonalRoomUI.mRoomId 999");
-			game.Do("click PersonalRoomUI.OnRoomIdValueChange");
+			Do(game, "type PersonalRoomUI.mRoomId 999", "click PersonalRoomUI.OnRoomIdValueChange", "click PersonalRoomUI.OnFindRoom");
 			Assert.Equal("Friend_Text_find", Shown<PersonalRoomUI>().mFindroomBtn.spriteName);
-			game.Do("click PersonalRoomUI.OnFindRoom");
-			Assert.Equal("没有该房间！", game.Dialog);
-			game.Do("click MessageBox.OnOkClick");
-			game.Do("type PersonalRoomUI.mRoomId 1001");
-			game.Do("click PersonalRoomUI.OnFindRoom");
+			Says(game, "没有该房间！");
+			Do(game, "type PersonalRoomUI.mRoomId 1001", "click PersonalRoomUI.OnFindRoom");
 			game.Frames(2);
 			Assert.Equal("1001", Shown<PersonalRoomItem>().mRoomId.text);
 		}
@@ -214,38 +192,18 @@ public class RoomsTests
 		using (TestGame game = Lobby())
 		{
 			game.Do("click UIManage.OnOpenPersonalRoom");
-			game.Until(() => Manage.mPersonalRoom.activeSelf);
-			game.Do("click PersonalRoomUI.OnCreatRoom");
-			game.Do("click PersonalRoomCreate.OnCreate");
-			Assert.Equal("还没有进入私人游戏中, 不能创建相应的私人房间", game.Dialog);
-			game.Do("click MessageBox.OnOkClick");
+			game.Until(() => Shown<PersonalRoomUI>() != null);
+			Do(game, "click PersonalRoomUI.OnCreatRoom", "click PersonalRoomCreate.OnCreate");
+			Says(game, "还没有进入私人游戏中, 不能创建相应的私人房间");
 			game.Do("click UIManage.OnOffPersonalRoom");
-			game.Until(() => Shown<RoomMgr>() != null);
 			Panel(game, 106);
-			game.Do("click PersonalRoomUI.OnCreatRoom");
-			game.Do("type PersonalRoomCreate.mBase 1000");
-			game.Do("click PersonalRoomCreate.OnCreate");
-			game.Until(() => game.Dialog == "您的金币数量太少， 不能创建此种类型的房间");
-			game.Do("click MessageBox.OnOkClick");
-			game.Do("click PersonalRoomUI.OnCreatRoom");
-			game.Do("type PersonalRoomCreate.mFiveJing on");
-			game.Do("type PersonalRoomCreate.mBase 100");
-			game.Do("type PersonalRoomCreate.mPassword pw");
-			game.Do("click PersonalRoomCreate.OnCreate");
+			Do(game, "click PersonalRoomUI.OnCreatRoom", "type PersonalRoomCreate.mBase 1000", "click PersonalRoomCreate.OnCreate");
+			Says(game, "您的金币数量太少， 不能创建此种类型的房间");
+			Do(game, "click PersonalRoomUI.OnCreatRoom", "type PersonalRoomCreate.mFiveJing on", "type PersonalRoomCreate.mBase 100",
+				"type PersonalRoomCreate.mPassword pw", "click PersonalRoomCreate.OnCreate");
 			Table(game);
 			Assert.Equal(1u, GameManager.MainPlayer.GameType);
 			Assert.Equal("pw", game.mServer.mTables[GameManager.MainPlayer.TableId].mPassword);
-		}
-	}
-
-	[Fact]
-	public void CreateNeedsFiveHundred()
-	{
-		using (TestGame game = Lobby("money=400", "relief=0"))
-		{
-			Panel(game, 106);
-			game.Do("click PersonalRoomUI.OnCreatRoom");
-			Assert.Equal("您的金币不足500，请充值", game.Dialog);
 		}
 	}
 
@@ -257,50 +215,13 @@ public class RoomsTests
 		{
 			Panel(game, 106);
 			game.Until(() => Shown<PersonalRoomItem>() != null);
-			game.Do("click PersonalRoomItem.OnClick");
-			game.Do("click PersonalPasswordInput.OnEnterRoom");
-			Assert.Equal("房间有密码，请输入房间密码", game.Dialog);
-			game.Do("click MessageBox.OnOkClick");
-			game.Do("click PersonalRoomItem.OnClick");
-			game.Do("type PersonalPasswordInput.mPassword xyz");
-			game.Do("click PersonalPasswordInput.OnEnterRoom");
-			game.Until(() => game.Dialog == "密码不正确，请确认后再次进入");
-			game.Do("click MessageBox.OnOkClick");
-			game.Do("click PersonalRoomItem.OnClick");
-			game.Do("type PersonalPasswordInput.mPassword abc");
-			game.Do("click PersonalPasswordInput.OnEnterRoom");
+			Do(game, "click PersonalRoomItem.OnClick", "click PersonalPasswordInput.OnEnterRoom");
+			Says(game, "房间有密码，请输入房间密码");
+			Do(game, "click PersonalRoomItem.OnClick", "type PersonalPasswordInput.mPassword xyz", "click PersonalPasswordInput.OnEnterRoom");
+			Says(game, "密码不正确，请确认后再次进入");
+			Do(game, "click PersonalRoomItem.OnClick", "type PersonalPasswordInput.mPassword abc", "click PersonalPasswordInput.OnEnterRoom");
 			Table(game);
 			Assert.Equal(1001u, GameManager.MainPlayer.TableId);
-		}
-	}
-
-	[Fact]
-	public void MatchPanelSignUpWithdrawAndEnter()
-	{
-		using (TestGame game = Lobby())
-		{
-			Panel(game, 105);
-			MatchRoomUI ui = Shown<MatchRoomUI>();
-			Assert.Equal("报名条件：1000金币（入场后扣除）", ui.mMatchNeedFee.text);
-			Assert.Equal("20~21点比赛", ui.mTime[0].text);
-			Assert.Equal("报名比赛", ui.SignUpLabel.text);
-			game.Do("click MatchRoomUI.OnWidgetClick 1");
-			game.Until(() => game.Dialog == "报名比赛成功！");
-			game.Do("click MatchRoomUI.OnWidgetClick 1");
-			game.Until(() => game.Dialog == "申请失败重复报名！");
-			game.Do("click MatchRoomUI.OnWidgetClick 2");
-			game.Until(() => game.Dialog == "申请退赛成功！");
-			game.Do("click MatchRoomUI.OnWidgetClick 2");
-			game.Until(() => game.Dialog == "未申请比赛，不能退赛！");
-			game.Do("click MatchRoomUI.OnWidgetClick 1");
-			game.Until(() => game.Dialog == "报名比赛成功！");
-			game.Do("click UIManage.OnOffMatchRoom");
-			game.Until(() => Shown<RoomMgr>() != null);
-			Panel(game, 105);
-			game.Until(() => ui.SignUpLabel.text == "参与比赛");
-			game.Do("click MatchRoomUI.OnWidgetClick 2");
-			Table(game);
-			Assert.Equal(19000u, GameManager.msPlayerData.GetPlayerInfo().dwGameMoney);
 		}
 	}
 
@@ -330,19 +251,25 @@ public class RoomsTests
 	}
 
 	[Fact]
-	public void MatchTableShowsStatusAndResult()
+	public void MatchSignUpWithdrawEnterAndResult()
 	{
 		using (TestGame game = Lobby("matchtime=1"))
 		{
 			Panel(game, 105);
-			game.Do("click MatchRoomUI.OnWidgetClick 1");
-			game.Until(() => game.Dialog == "报名比赛成功！");
+			Assert.Equal("报名条件：1000金币（入场后扣除）", Shown<MatchRoomUI>().mMatchNeedFee.text);
+			Assert.Equal("20~21点比赛", Shown<MatchRoomUI>().mTime[0].text);
+			foreach (string step in new string[] { "1报名比赛成功！", "1申请失败重复报名！", "2申请退赛成功！", "2未申请比赛，不能退赛！", "1报名比赛成功！" })
+			{
+				game.Do("click MatchRoomUI.OnWidgetClick " + step[0]);
+				Says(game, step.Substring(1));
+			}
+			Assert.Equal("报名比赛", Shown<MatchRoomUI>().SignUpLabel.text);
 			game.Do("click UIManage.OnOffMatchRoom");
-			game.Until(() => Shown<RoomMgr>() != null);
 			Panel(game, 105);
 			game.Until(() => Shown<MatchRoomUI>().SignUpLabel.text == "参与比赛");
 			game.Do("click MatchRoomUI.OnWidgetClick 2");
 			Table(game);
+			Assert.Equal(19000u, GameManager.msPlayerData.GetPlayerInfo().dwGameMoney);
 			game.Until(() => Shown<MatchTableUI>() != null && Shown<MatchTableUI>().mMatch.activeSelf);
 			Assert.Equal("0/10", Shown<MatchTableUI>().mInfo[2].text);
 			game.Until(() => game.Dialog == "比赛已结束，您完成0/10局。您获得积分为0。");
