@@ -9,11 +9,10 @@ public partial class GameServer
 {
 	public partial class Account
 	{
-		/// <summary>The room entered (101..106), its small room and the table and seat given; 0 for none.</summary>
+		/// <summary>The room entered (101..106), its small room and the table given; 0 for none.</summary>
 		public uint mRoomId;
 		public uint mSmallRoomId;
 		public uint mTableId;
-		public uint mSeat;
 		public int mReliefDay;
 		public uint mReliefTimes;
 		public bool mMatchApplied;
@@ -39,7 +38,7 @@ public partial class GameServer
 	public const uint MatchRoomId = 16, QuickMatchRoomId = 19, PersonalRoomId = 20;
 	public const uint MatchFee = 1000, MatchHands = 10;
 	public readonly List<SmallRoom> mSmallRooms = new List<SmallRoom>();
-	public readonly Dictionary<uint, RoomTable> mTables = new Dictionary<uint, RoomTable>();
+	public readonly Dictionary<uint, RoomTable> mRoomTables = new Dictionary<uint, RoomTable>();
 	private uint mNextTableId = 1001;
 
 	partial void SeatAtTable(Account account, uint roomId, uint gameType, uint baseMoney, uint tableId);
@@ -211,34 +210,34 @@ public partial class GameServer
 			return;
 		}
 		RoomTable table = null;
-		foreach (RoomTable t in mTables.Values)
+		foreach (RoomTable t in mRoomTables.Values)
 		{
 			if (t.mSmallRoomId == id && AtTable(t.mId).FindAll(a => a != account).Count < 3) table = t;
 		}
 		if (table == null)
 		{
 			table = new RoomTable { mId = mNextTableId++, mRoomId = r.mRoomId, mSmallRoomId = id, mGameType = r.mGameType, mBase = r.mBase };
-			mTables[table.mId] = table;
+			mRoomTables[table.mId] = table;
 		}
 		if (r.mRoomId == 105)
 		{
 			StartMatch(account, id);
 		}
-		Seat(account, table);
+		GiveSeat(account, table);
 	}
 
-	/// <summary>Gives the player the lowest free seat, sends ENTER_TABLE and hands over to the table.</summary>
-	private void Seat(Account account, RoomTable table)
+	/// <summary>
+	/// Sends ENTER_TABLE and hands the player over to the table. Seats on the wire are relative to
+	/// the receiver (see Table.cs), so the player's own seat is 0.
+	/// </summary>
+	private void GiveSeat(Account account, RoomTable table)
 	{
-		uint seat = 0;
-		while (AtTable(table.mId).Exists(a => a != account && a.mSeat == seat)) ++seat;
 		account.mRoomId = table.mRoomId;
 		account.mSmallRoomId = table.mSmallRoomId;
 		account.mTableId = table.mId;
-		account.mSeat = seat;
 		Send(account, RoomMsg(MSG_ENUM.GAME2CLIENT_ENTER_TABLE, account, w =>
 		{
-			w.Write(seat);
+			w.Write(0u);
 			w.Write(table.mGameType);
 			w.Write(table.mBase);
 			w.Write(table.mId);
@@ -259,7 +258,7 @@ public partial class GameServer
 
 	private List<RoomTable> PersonalTables()
 	{
-		return new List<RoomTable>(mTables.Values).FindAll(t => t.mRoomId == 106 && AtTable(t.mId).Count > 0 && AtTable(t.mId).Count < 3);
+		return new List<RoomTable>(mRoomTables.Values).FindAll(t => t.mRoomId == 106 && AtTable(t.mId).Count > 0 && AtTable(t.mId).Count < 3);
 	}
 
 	private void SendPersonalTables(Account account)
@@ -290,8 +289,8 @@ public partial class GameServer
 			return;
 		}
 		RoomTable table = new RoomTable { mId = mNextTableId++, mRoomId = 106, mSmallRoomId = PersonalRoomId, mGameType = type, mBase = baseMoney, mPassword = password };
-		mTables[table.mId] = table;
-		Seat(account, table);
+		mRoomTables[table.mId] = table;
+		GiveSeat(account, table);
 	}
 
 	private void OnEnterPersonalTable(Session session, byte[] data)
@@ -308,7 +307,7 @@ public partial class GameServer
 			SendResult(account, MSG_ENUM.GAME2CLIENT_TABLE_ERROR, error);
 			return;
 		}
-		Seat(account, table);
+		GiveSeat(account, table);
 	}
 
 	/// <summary>

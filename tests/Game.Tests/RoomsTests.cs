@@ -59,7 +59,7 @@ public class RoomsTests
 		Send(client, NetDriver.DriverMsg.REGISTER, 1u, "bot1", "pw1");
 		Send(client, MSG_ENUM.CLIENT2CENTER_REQ_ENTER_ROOM, 106u);
 		Send(client, MSG_ENUM.CLIENT2GAME_REQ_CREATE_PERSONALTABLE, 0u, 100u, password);
-		game.Until(() => game.mServer.mTables.Count > 0);
+		game.Until(() => game.mServer.mRoomTables.Count > 0);
 		return client;
 	}
 
@@ -203,7 +203,7 @@ public class RoomsTests
 				"type PersonalRoomCreate.mPassword pw", "click PersonalRoomCreate.OnCreate");
 			Table(game);
 			Assert.Equal(1u, GameManager.MainPlayer.GameType);
-			Assert.Equal("pw", game.mServer.mTables[GameManager.MainPlayer.TableId].mPassword);
+			Assert.Equal("pw", game.mServer.mRoomTables[GameManager.MainPlayer.TableId].mPassword);
 		}
 	}
 
