@@ -46,9 +46,9 @@ public partial class GameServer
 	partial void InitRooms()
 	{
 		// Rooms 101..104 (三精, 五精, 单别杠, 双别杠 = game types 0..3): small room id = slot + (room-101)*4,
-		// as RoomData.ReqEnterTable counts it; the slot's minimum is 50 bases, as quick start aims.
-		uint[] bases = { 10, 100, 1000 };
-		uint[] mins = { 1000, 5000, 50000 };
+		// as RoomData.ReqEnterTable counts it.
+		uint[] bases = { 100, 500, 1000 };
+		uint[] mins = { 1000, 10000, 50000 };
 		uint[] maxes = { 50000, 500000, uint.MaxValue };
 		for (uint room = 101; room <= 104; ++room)
 		{
@@ -273,7 +273,7 @@ public partial class GameServer
 		Send(account, w);
 	}
 
-	/// <summary>A personal table needs 50 bases, as the normal rooms do; types 0, 1 and 3 as the list shows them.</summary>
+	/// <summary>A personal table needs 50 bases, the balance quick start aims at; types 0, 1 and 3 as the list shows them.</summary>
 	private void OnCreatePersonalTable(Session session, byte[] data)
 	{
 		Account account = session.mAccount;

@@ -74,7 +74,7 @@ public class RoomsTests
 			Assert.Equal("本房间最少需要5万金币,您的金币不足，请冲值", game.Dialog);
 			Do(game, "click MessageBox.OnCancelClick", "click RoomMgr.OnWidgetClick 1");
 			Table(game);
-			Assert.Equal(100u, GameManager.MainPlayer.BaseMoney);
+			Assert.Equal(500u, GameManager.MainPlayer.BaseMoney);
 			Assert.Equal(1u, GameManager.MainPlayer.GameType);
 			game.Until(() => GameManager.msRoomData.GetRoomPlayernum(102) == 1);
 		}
@@ -95,8 +95,8 @@ public class RoomsTests
 	}
 
 	[Theory]
-	[InlineData("3000", 10u)]
-	[InlineData("20000", 100u)]
+	[InlineData("3000", 100u)]
+	[InlineData("20000", 500u)]
 	[InlineData("60000", 1000u)]
 	public void QuickStartPicksRoomNearestFiftyBases(string money, uint baseMoney)
 	{
