@@ -9,6 +9,8 @@ public class CardTableUI : MonoBehaviour
 	public CurOutCard mCurOutCard;
 	public OutedCard mOutedCard;
 	public UILabel mRestCardLabel;
+	// 中间的牌的名字
+	public UILabel mCurCardLabel;
 
 	// 当前显示在中间的牌，-1 为没有
 	private int mCurCard = -1;
@@ -18,6 +20,15 @@ public class CardTableUI : MonoBehaviour
 		if (GameManager.TableData != null)
 		{
 			GameManager.TableData.SetUI(this);
+		}
+	}
+
+	// The table is up: ends the "正在载入牌桌界面" progress of RoomData.OnEnterTable.
+	void Start()
+	{
+		if (GameManager.sGameFunctionMgr != null)
+		{
+			GameManager.sGameFunctionMgr.HideProcess();
 		}
 	}
 
@@ -42,6 +53,7 @@ public class CardTableUI : MonoBehaviour
 
 		mCurCard = card;
 		mCurOutCard.SetCard(card);
+		mCurCardLabel.text = (card > -1) ? TableViewUtil.CardName(card) + "(" + card + ")" : string.Empty;
 	}
 
 	public void ResetOutedCard(List<int> outedCards)

@@ -286,6 +286,17 @@ public class MainPlayerTableUI : MonoBehaviour
 		mSwapTongPanel.SetGroup(index, listTong);
 	}
 	// Swap tong region end
+	// The ready button, and mDoubleBtn: ready with the double card.
+	public void OnReadyClick()
+	{
+		GameManager.MainPlayer.NotifyReady(false);
+	}
+
+	public void OnDoubleClick()
+	{
+		GameManager.MainPlayer.NotifyReady(true);
+	}
+
 	public void AddCard(int cardIndex)
 	{
 		mCardGroupMgr.AddCard(cardIndex);
