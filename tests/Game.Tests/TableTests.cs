@@ -22,9 +22,14 @@ public class TableTests
 	/// <summary>Registers, enters room 101 and its first table, and readies (the seats fill with bots, the deal follows).</summary>
 	static TestGame Play(params string[] settings)
 	{
+		return Play(101, settings);
+	}
+
+	static TestGame Play(int room, params string[] settings)
+	{
 		TestGame game = new TestGame(settings);
 		game.Register("tabler", "pw1");
-		game.Do("click RoomMgr.OnWidgetClick 101");
+		game.Do("click RoomMgr.OnWidgetClick " + room);
 		game.Do("click RoomMgr.OnWidgetClick 0");
 		game.Until(() => UI != null && UI.gameObject.activeInHierarchy);
 		Assert.Equal("tabler", GameManager.PlayerMgr.GetPlayer(0).PlayerName);
@@ -112,6 +117,24 @@ public class TableTests
 			game.Until(() => !GameManager.sGameFunctionMgr.mProcess.activeSelf);
 			game.Do("click TableMenuMange.OnWidgetClick 1");
 			game.Until(() => Application.loadedLevelName == "MainScene");
+		}
+	}
+
+	[Fact]
+	public void SwapPutsTheWildCardIntoTheTongAndTakesACardUp()
+	{
+		using (TestGame game = Play(103, "deck=100,101,102,103,110,5,6,7,10,11,12,15,16,17,20,21,22,30,31,32,35,36,37,45,46,47"))
+		{
+			game.Until(() => UI.mSelectTongPanel.gameObject.activeSelf);
+			game.Do("click TongPanel.OnClickResponse 0");
+			game.Until(() => GameManager.PlayerMgr.GetPlayer(0).GetTongList().Count == 1);
+			game.Do("click MainPlayerTableUI.SwapTong");
+			game.See("请选择要换下的牌");
+			game.Do("click SwapTongGroupPanel.OnClickResponse 0");
+			game.See("请选择要换上的牌");
+			game.Do("click SwapTongGroupPanel.OnClickResponse 0");
+			game.Until(() => UI.mCardGroupMgr.GetCards().Contains(100));
+			Assert.Contains(110, GameManager.PlayerMgr.GetPlayer(0).GetTongList()[0].mCard);
 		}
 	}
 
