@@ -101,7 +101,7 @@ public class TableTests
 	}
 
 	[Fact]
-	public void ChatShowsOnTheOwnSeatAndSwitchAndLeaveTheTable()
+	public void InfoPopupChatSwitchAndLeave()
 	{
 		using (TestGame game = new TestGame())
 		{
@@ -109,6 +109,10 @@ public class TableTests
 			game.Do("click RoomMgr.OnWidgetClick 101");
 			game.Do("click RoomMgr.OnWidgetClick 0");
 			game.Until(() => UI != null && UI.gameObject.activeInHierarchy);
+			game.Do("click TablePlayerInfo.OnInfoShow 0");
+			game.See("mNamelable: tabler");
+			game.Do("click ChatPanel.OnWidgetClick 0");
+			game.See("mTextLabel: 你这是要逆天的节奏啊！");
 			game.Do("type ChatPanel.mInput hello");
 			game.Do("click ChatPanel.OnWidgetClick 6");
 			game.See("mTextLabel: hello");
