@@ -268,7 +268,8 @@ public partial class GameServer
 	// The notice page is served over HTTP on this machine, on the port of the setting http=N or,
 	// without it, on the port that the http_proxy environment variable names: the game's WWW goes
 	// through that proxy, so the page's address in the code is never reached. One listener serves
-	// the process's latest server (the tests start one server after another).
+	// the process's latest server (the tests start one server after another). The setting web=off
+	// takes the page away, as a failed fetch.
 	static GameServer msNoticeServer;
 	static TcpListener msNoticeListener;
 
@@ -317,7 +318,7 @@ public partial class GameServer
 					head.Append((char)b);
 				}
 				string[] request = head.ToString().Split(' ');
-				bool found = request.Length > 1 && request[1].EndsWith("/Info/info.html");
+				bool found = request.Length > 1 && request[1].EndsWith("/Info/info.html") && msNoticeServer.Setting("web", "on") == "on";
 				byte[] body = Encoding.UTF8.GetBytes(found ? msNoticeServer.NoticePage() : "not found");
 				byte[] reply = Encoding.ASCII.GetBytes((found ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") + "\r\nContent-Type: text/html; charset=utf-8\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
 				stream.Write(reply, 0, reply.Length);

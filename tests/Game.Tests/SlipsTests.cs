@@ -6,9 +6,9 @@ using Xunit;
 /// <summary>The plain slips of issue 10, each through the job it belongs to.</summary>
 public class SlipsTests
 {
-	static TestGame Lobby()
+	static TestGame Lobby(params string[] settings)
 	{
-		TestGame game = new TestGame();
+		TestGame game = new TestGame(settings);
 		// The room list the lobby shows (its server answer is the rooms area's).
 		Dictionary<uint, List<RoomData.SmallRoomInfo>> rooms = new Dictionary<uint, List<RoomData.SmallRoomInfo>>();
 		foreach (uint id in new uint[] { 100, 101, 102, 104 })
@@ -98,11 +98,10 @@ public class SlipsTests
 	[Fact]
 	public void NoticeBoardFallsBackToServerNotices()
 	{
-		using (TestGame game = Lobby())
+		using (TestGame game = Lobby("web=off"))
 		{
-			GameManager.msSystemData.AddNotifyData(new SystemData.NotifyData { Type = 1, strTitle = "开服", strTime = "1", strContent = new string[] { "x" } });
 			NoticeInfo notice = Build<NoticeInfo>(null);
-			game.Until(() => notice.mItem[0].mTitle.text == "开服");
+			game.Until(() => notice.mItem[0].mTitle.text == "新版本上线");
 		}
 	}
 
@@ -124,7 +123,6 @@ public class SlipsTests
 		{
 			GameObject holder = Holder();
 			RewardUI ui = Build<RewardUI>(holder);
-			Array.Resize(ref ui.mRewardItems, 4);
 			holder.SetActive(true);
 			RewardItem win = ui.mRewardItems[1];
 			GameManager.RewardData.SetDestData(GameRewardData.RewardType.RT_WIN, new RewardDestData { mDestNum = 10000000 });
