@@ -1,6 +1,8 @@
 // Rooms up to the table: the room list and its player counts, entering a room and a table in it,
 // personal tables, matches, and the relief money. What happens at a table is in Table.cs, which
-// takes a player over through SeatAtTable, called right after ENTER_TABLE is sent.
+// takes a player over through SeatAtTable, called right after ENTER_TABLE is sent. Settings:
+// relief=2000 (relief money, 0 for none), closed=103,104 (rooms not open yet),
+// match=open|wait|started|closed, matchtime=3600 (seconds from entering a match table to its result).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -70,11 +72,7 @@ public partial class GameServer
 		});
 		mLeaveHooks.Add(session =>
 		{
-			Account account = session.mAccount;
-			uint room = account.mRoomId;
-			account.mSession = null;
-			if (room != 0) SendNumPlayers(room);
-			account.mSession = session;
+			if (session.mAccount.mRoomId != 0) SendNumPlayers(session.mAccount.mRoomId, session.mAccount);
 		});
 		On(MSG_ENUM.CLIENT2CENTER_REQ_ENTER_ROOM, OnEnterRoom);
 		On(MSG_ENUM.CLIENT2GAME_REQ_ENTER_TABLE, OnEnterTable);
@@ -108,12 +106,13 @@ public partial class GameServer
 		return list;
 	}
 
-	private uint NumPlayers(uint smallRoomId)
+	/// <summary>The online players at the tables of a small room, but the one leaving.</summary>
+	private uint NumPlayers(uint smallRoomId, Account leaving)
 	{
 		uint n = 0;
 		foreach (Account a in mAccounts.Values)
 		{
-			if (a.mSession != null && a.mTableId != 0 && a.mSmallRoomId == smallRoomId) ++n;
+			if (a != leaving && a.mSession != null && a.mTableId != 0 && a.mSmallRoomId == smallRoomId) ++n;
 		}
 		return n;
 	}
@@ -129,14 +128,14 @@ public partial class GameServer
 			w.Write((uint)list.Count);
 			foreach (SmallRoom r in list)
 			{
-				foreach (uint v in new uint[] { r.mGameType, r.mId, r.mLevel, r.mBase, r.mCharge, r.mMin, r.mMax, NumPlayers(r.mId) }) w.Write(v);
+				foreach (uint v in new uint[] { r.mGameType, r.mId, r.mLevel, r.mBase, r.mCharge, r.mMin, r.mMax, NumPlayers(r.mId, null) }) w.Write(v);
 			}
 		}
 		Send(account, w);
 	}
 
 	/// <summary>GAME2CLIENT_UPDATE_NUM_PLAYER for one room, to everyone online.</summary>
-	public void SendNumPlayers(uint room)
+	public void SendNumPlayers(uint room, Account leaving = null)
 	{
 		List<SmallRoom> list = mSmallRooms.FindAll(r => r.mRoomId == room);
 		ByteWriteStream w = Msg(MSG_ENUM.GAME2CLIENT_UPDATE_NUM_PLAYER, 0);
@@ -145,7 +144,7 @@ public partial class GameServer
 		foreach (SmallRoom r in list)
 		{
 			w.Write(r.mId);
-			w.Write(NumPlayers(r.mId));
+			w.Write(NumPlayers(r.mId, leaving));
 		}
 		Broadcast(w);
 	}
