@@ -1,0 +1,300 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class LobbyTests
+{
+	static TestGame Lobby(string name, params string[] settings)
+	{
+		TestGame game = new TestGame(settings);
+		game.Register(name, "abc");
+		game.Do("click UIManage.OnNoticeBack");
+		return game;
+	}
+
+	static void Info(TestGame game)
+	{
+		game.Do("click UIManage.OnPersonInfoClick");
+		game.Until(() => Ui<UIManage>().mInfoPanel.activeSelf);
+	}
+
+	static PlayerInfoData Me { get { return GameManager.msPlayerData.GetPlayerInfo(); } }
+
+	static T Ui<T>() where T : Component { return (T)Program.Find(typeof(T).Name); }
+
+	/// <summary>The code the server stand-in texted to a phone (its console line).</summary>
+	static string Sms(TestGame game, StringWriter console, string phone)
+	{
+		string code = null;
+		game.Until(() => (code = Regex.Match(console.ToString(), "SMS to " + phone + ": your code is (\\d+)", RegexOptions.RightToLeft).Groups[1].Value) != "");
+		console.GetStringBuilder().Clear();
+		return code;
+	}
+
+	static void Bind(TestGame game, StringWriter console, string phone)
+	{
+		game.Do("click PhoneBound.Hide");
+		game.Do("click PlayerInfoUI.OnWidgetClick 2");
+		game.Do("type PhoneBound.mPhoneNum " + phone);
+		game.Do("click PhoneBound.OnIdentify");
+		game.Do("type PhoneBound.mIdentify " + Sms(game, console, phone));
+		game.Do("click PhoneBound.OnBound");
+		game.Until(() => game.Dialog == "绑定手机成功");
+	}
+
+	[Fact]
+	public void PanelsOpenAfterTheSplashAndBackShowsTheLobby()
+	{
+		using (TestGame game = Lobby("nav1"))
+		{
+			UIManage ui = Ui<UIManage>();
+			string[] pairs = { "OnPersonInfoClick OnPersonInfoBack", "OnSetPanel OnSetBack", "OnFrienPanel OnFriendBack", "OnRankPanel OnRankBack", "OnShopPanel OnShopBack", "OnRewardPanel OnRewardBack" };
+			GameObject[] panels = { ui.mInfoPanel, ui.mSettingPanel, ui.mFrienPanel, ui.mRankPanel, ui.mShopPanel, ui.mRewardPanel };
+			for (int i = 0; i < pairs.Length; ++i)
+			{
+				game.Do("click UIManage." + pairs[i].Split(' ')[0]);
+				Assert.False(ui.mMainPanel.activeSelf);
+				game.Until(() => panels[i].activeSelf);
+				game.Do("click UIManage." + pairs[i].Split(' ')[1]);
+				game.Until(() => ui.mMainPanel.activeSelf && !panels[i].activeSelf);
+			}
+			game.Do("click UIManage.OnNoticePanel");
+			Assert.True(ui.mNoticePanel.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void ArrivalShowsNoticeOncePerDaySpringDialogAndSendsDeviceId()
+	{
+		StringWriter console = new StringWriter();
+		Console.SetOut(console);
+		GameManager.IsSendDevId = false;
+		using (TestGame game = new TestGame("spring=on"))
+		{
+			game.Register("arr1", "abc");
+			game.Until(() => Ui<UIManage>().mNoticePanel.activeSelf);
+			game.Until(() => GameManager.sGameFunctionMgr.mSpringDialog.activeSelf);
+			game.Until(() => console.ToString().Contains("device id of " + Me.dwAccID + ": " + SystemInfo.deviceUniqueIdentifier));
+			game.Start();
+			game.Until(() => Application.loadedLevelName == "MainScene");
+			game.Frames(10);
+			Assert.False(Ui<UIManage>().mNoticePanel.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void ClockShowsBeijingTimeFromServer()
+	{
+		using (TestGame game = Lobby("clk1"))
+		{
+			game.Until(() => Math.Abs((BeiJingTime.time - DateTime.UtcNow.AddHours(8)).TotalSeconds) < 5);
+			game.See("BeiJingTime: " + BeiJingTime.time.ToString("HH:mm"));
+		}
+	}
+
+	[Fact]
+	public void NameSexAndHeadChangeInHeaderAndOnServer()
+	{
+		using (TestGame game = Lobby("prof1"))
+		{
+			GameServer.Account account = game.mServer.mAccounts["prof1"];
+			Info(game);
+			game.Do("type PlayerInfoUI.mNameInput 小明abc");
+			game.Do("click PlayerInfoUI.OnSubmit");
+			game.See("mNameLabel: 小明abc");
+			game.Do("type PlayerInfoUI.mGirlSexSelect on");
+			game.Do("click PlayerInfoUI.OnWidgetClick 6");
+			Assert.True(Ui<PlayerInfoUI>().mWomanHeadSelect.activeSelf);
+			game.Do("type HeadToggles.mHead3 on");
+			game.Do("click HeadSelect.OnChangeHead");
+			Assert.Equal("LH13", Ui<SimplePlayerInfoUI>().mHeadSprite.spriteName);
+			Assert.Equal("H13", Ui<PlayerInfoUI>().mHeadImage.spriteName);
+			game.Until(() => account.mInfo.dwHeadIndex == 2 && account.mInfo.dwSex == 1 && account.mInfo.strNicName == "小明abc");
+		}
+	}
+
+	[Theory]
+	[InlineData("a!b", "昵称不能使用特殊符号")]
+	[InlineData("a", "昵称长度在2-10位")]
+	[InlineData("abcdefghijk", "昵称长度在2-10位")]
+	[InlineData("中文名字长了", "昵称长度在2-10位")]
+	[InlineData("中文名字好", null)]
+	public void NameRules(string name, string message)
+	{
+		using (TestGame game = Lobby("name1"))
+		{
+			Info(game);
+			game.Do("type PlayerInfoUI.mNameInput " + name);
+			game.Do("click PlayerInfoUI.OnSubmit");
+			Assert.Equal(message, game.Dialog);
+			Assert.Equal(message == null ? name : "name1", Me.strNicName);
+		}
+	}
+
+	[Fact]
+	public void ServerPushesPlayerCounters()
+	{
+		using (TestGame game = Lobby("push1"))
+		{
+			GameServer.Account account = game.mServer.mAccounts["push1"];
+			lock (game.mServer.mLock)
+			{
+				game.mServer.SendPlayerData(account, PlayerDataEnum.PD_TOPUP, 30000);
+				game.mServer.SendPlayerData(account, PlayerDataEnum.PD_DAY_WIN_NUM, 2);
+			}
+			game.See("mMoneyLabel: 5.0万");
+			game.Until(() => Me.dwWinNum == 2 && Me.dwTopUpMoney == 30000);
+		}
+	}
+
+	[Fact]
+	public void InviteCardIsCheckedAndRewardedOnce()
+	{
+		using (TestGame game = Lobby("card1"))
+		{
+			game.Do("click PlayerInfoUI.OnWidgetClick 0");
+			game.Do("click CommitCard.OnCommit");
+			Assert.Equal("卡号不能为空", game.Dialog);
+			string[,] tries = { { "C1001 1111", "邀请卡提交成功，奖励已发放" }, { "C1001 1111", "邀请卡已经被使用" }, { "C1001 9", "邀请卡卡号或密码不正确" }, { "C1002 2222", "每人只能使用一次邀请卡" } };
+			for (int i = 0; i < tries.GetLength(0); ++i)
+			{
+				game.Do("click PlayerInfoUI.OnWidgetClick 0");
+				game.Do("type CommitCard.mCode " + tries[i, 0].Split(' ')[0]);
+				game.Do("type CommitCard.mPassword " + tries[i, 0].Split(' ')[1]);
+				game.Do("click CommitCard.OnCommit");
+				game.Until(() => game.Dialog == tries[i, 1]);
+			}
+			Assert.Equal(25000u, Me.dwGameMoney);
+		}
+	}
+
+	[Fact]
+	public void BindAndUnbindPhoneWithTextedCode()
+	{
+		StringWriter console = new StringWriter();
+		Console.SetOut(console);
+		using (TestGame game = Lobby("phone1"))
+		{
+			Info(game);
+			game.Do("click PlayerInfoUI.OnWidgetClick 2");
+			game.Do("type PhoneBound.mPhoneNum 1380013800a");
+			game.Do("click PhoneBound.OnIdentify");
+			Assert.Equal("请输入正确的手机号", game.Dialog);
+			game.Do("type PhoneBound.mPhoneNum 13800138000");
+			game.Do("click PhoneBound.OnIdentify");
+			Sms(game, console, "13800138000");
+			game.Do("type PhoneBound.mIdentify 1");
+			game.Do("click PhoneBound.OnBound");
+			game.Until(() => game.Dialog == "绑定手机失败");
+			Bind(game, console, "13900139000");
+			Assert.False(Ui<UIManage>().mTitle_bound.activeSelf);
+			Assert.True(Ui<PlayerInfoUI>().mPhoneUnBound.activeSelf);
+			game.Do("click PlayerInfoUI.OnWidgetClick 3");
+			game.Do("type PhoneUnbound.mPhoneNum 13800138000");
+			game.Do("click PhoneUnbound.OnIdentify");
+			game.Until(() => game.Dialog == "手机号不匹配，不能解除绑定");
+			game.Do("click PhoneUnbound.Hide");
+			game.Do("click PlayerInfoUI.OnWidgetClick 3");
+			game.Do("type PhoneUnbound.mPhoneNum 13900139000");
+			game.Do("click PhoneUnbound.OnIdentify");
+			game.Do("type PhoneUnbound.mIdentify " + Sms(game, console, "13900139000"));
+			game.Do("click PhoneUnbound.OnBound");
+			game.Until(() => game.Dialog == "解除绑定手机成功" && Me.dwIsBound == 0 && !Ui<PlayerInfoUI>().mPhoneUnBound.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void ResetPasswordByPhoneThenLogInWithIt()
+	{
+		StringWriter console = new StringWriter();
+		Console.SetOut(console);
+		using (TestGame game = Lobby("reset1"))
+		{
+			Info(game);
+			Bind(game, console, "13700137000");
+			Net.msInstance.LogOut();
+			game.Until(() => Application.loadedLevelName == "LoginScene");
+			game.Frames(30);
+			game.Do("click LoginFunction.ShowCode");
+			game.Do("click CodeManage.OnReset");
+			Assert.Equal("请先获取验证码", game.Dialog);
+			UIInput[] input = Ui<CodeManage>().mInput;
+			input[0].value = "13700137000";
+			game.Do("click CodeManage.OnIdentify");
+			string code = Sms(game, console, "13700137000");
+			string[,] tries = { { "", "abc", "abc", "手机号或验证码不能为空" }, { "1", "ab", "ab", "请输入三位以上的密码" }, { "1", "xyz1", "xyz2", "两次输入的密码不同" },
+				{ "1", "xyz1", "xyz1", "验证码与手机不匹配" }, { code, "xyz1", "xyz1", "修改成功，您的账号是：reset1，密码是：xyz1。请重新登陆" } };
+			for (int i = 0; i < tries.GetLength(0); ++i)
+			{
+				for (int k = 0; k < 3; ++k) input[k + 1].value = tries[i, k];
+				game.Do("click CodeManage.OnReset");
+				game.Until(() => game.Dialog == tries[i, 3]);
+			}
+			game.Do("click MessageBox.OnOkClick");
+			game.Login("reset1", "xyz1");
+		}
+	}
+
+	[Fact]
+	public void SoundSwitchStaysOffAfterLogOutAndIn()
+	{
+		using (TestGame game = Lobby("snd1"))
+		{
+			game.Do("click UIManage.OnSetPanel");
+			game.Do("click MusicControl.OnWidgetClick 3");
+			Assert.False(GameManager.msSystemData.IsConfigOpen(SystemData.Config.SOUND_CONFIG));
+			game.Do("click UIManage.OnSetBack");
+			Info(game);
+			game.Do("click PlayerInfoUI.OnWidgetClick 1");
+			Assert.Equal("返回登录界面", game.Dialog);
+			game.Do("click MessageBox.OnOkClick");
+			game.Until(() => Application.loadedLevelName == "LoginScene");
+			game.Start();
+			game.Until(() => Application.loadedLevelName == "MainScene");
+			game.Do("click UIManage.OnSetPanel");
+			game.Until(() => Ui<MusicControl>().m_Buttons[3].gameObject.activeSelf && !Ui<MusicControl>().m_Buttons[2].gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void FeedbackIsCheckedAndSent()
+	{
+		StringWriter console = new StringWriter();
+		Console.SetOut(console);
+		using (TestGame game = Lobby("fb1"))
+		{
+			game.Do("click UIManage.OnSetPanel");
+			game.Do("click UIManage.OnSubmit");
+			Assert.Equal("内容不能为空", game.Dialog);
+			game.Do("type UIManage.mContent " + new string('x', 180));
+			game.Do("click UIManage.OnSubmit");
+			Assert.Equal("内容超出限制", game.Dialog);
+			game.Do("type UIManage.mContent 牌太慢");
+			game.Do("click UIManage.OnSubmit");
+			game.Until(() => console.ToString().Contains("(Feedback): 牌太慢") && Ui<UIManage>().mMainPanel.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void HelpMoreMenuAndEscape()
+	{
+		using (TestGame game = Lobby("help1"))
+		{
+			game.Do("click HelpPanelUI.OnWidgetClick 3");
+			GameObject[] pages = Ui<HelpPanelUI>().mHelpDetail.mPages;
+			Assert.True(pages[3].activeSelf && !pages[2].activeSelf && Ui<HelpPanelUI>().mHelpDetail.gameObject.activeSelf);
+			MainTopRightBtn menu = Ui<MainTopRightBtn>();
+			game.Do("click MainTopRightBtn.OnMoreClick");
+			game.Frames(3);
+			Assert.True(menu.mTweenTopRight[0].gameObject.activeSelf);
+			game.Do("click MainTopRightBtn.OnMoreClick");
+			game.Until(() => !menu.mTweenTopRight[0].gameObject.activeSelf);
+			game.Do("key Escape");
+			game.Until(() => game.Dialog == "您确定退出游戏吗？");
+			game.Do("click MessageBox.OnOkClick");
+			Assert.True(Application.quitRequested);
+		}
+	}
+}
