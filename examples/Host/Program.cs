@@ -109,9 +109,12 @@ public static class Program
 	{
 		string[] parts = target.Split('.');
 		Component c = Find(parts[0]);
-		FieldInfo field = c.GetType().GetField(parts[1]);
+		// "field[i]" types into the i-th input of an array field.
+		string[] indexed = parts[1].Split('[', ']');
+		FieldInfo field = c.GetType().GetField(indexed[0]);
 		if (field == null) throw new ArgumentException(parts[0] + " has no " + parts[1]);
 		object widget = field.GetValue(c);
+		if (indexed.Length > 1) widget = ((Array)widget).GetValue(int.Parse(indexed[1]));
 		if (widget is UIInput) ((UIInput)widget).value = text;
 		else if (widget is UIToggle) SetToggle((UIToggle)widget, text == "on" || text == "true");
 		else field.SetValue(c, Convert.ChangeType(text, field.FieldType));
