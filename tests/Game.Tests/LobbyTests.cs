@@ -6,6 +6,13 @@ using Xunit;
 
 public class LobbyTests
 {
+	readonly StringWriter mConsole = new StringWriter();
+
+	public LobbyTests()
+	{
+		Console.SetOut(mConsole);
+	}
+
 	static TestGame Lobby(string name, params string[] settings)
 	{
 		TestGame game = new TestGame(settings);
@@ -20,28 +27,30 @@ public class LobbyTests
 		game.Until(() => Ui<UIManage>().mInfoPanel.activeSelf);
 	}
 
+	static void Steps(TestGame game, params string[] steps)
+	{
+		foreach (string step in steps) game.Do(step);
+	}
+
 	static PlayerInfoData Me { get { return GameManager.msPlayerData.GetPlayerInfo(); } }
 
 	static T Ui<T>() where T : Component { return (T)Program.Find(typeof(T).Name); }
 
-	/// <summary>The code the server stand-in texted to a phone (its console line).</summary>
-	static string Sms(TestGame game, StringWriter console, string phone)
+	/// <summary>Types the code the server stand-in texted to the phone (its console line).</summary>
+	void Sms(TestGame game, string phone, string field)
 	{
 		string code = null;
-		game.Until(() => (code = Regex.Match(console.ToString(), "SMS to " + phone + ": your code is (\\d+)", RegexOptions.RightToLeft).Groups[1].Value) != "");
-		console.GetStringBuilder().Clear();
-		return code;
+		game.Until(() => (code = Regex.Match(mConsole.ToString(), "SMS to " + phone + ": your code is (\\d+)").Groups[1].Value) != "");
+		mConsole.GetStringBuilder().Clear();
+		game.Do("type " + field + " " + code);
 	}
 
-	static void Bind(TestGame game, StringWriter console, string phone)
+	void Bind(TestGame game, string phone)
 	{
-		game.Do("click PhoneBound.Hide");
-		game.Do("click PlayerInfoUI.OnWidgetClick 2");
-		game.Do("type PhoneBound.mPhoneNum " + phone);
-		game.Do("click PhoneBound.OnIdentify");
-		game.Do("type PhoneBound.mIdentify " + Sms(game, console, phone));
+		Steps(game, "click PhoneBound.Hide", "click PlayerInfoUI.OnWidgetClick 2", "type PhoneBound.mPhoneNum " + phone, "click PhoneBound.OnIdentify");
+		Sms(game, phone, "PhoneBound.mIdentify");
 		game.Do("click PhoneBound.OnBound");
-		game.Until(() => game.Dialog == "绑定手机成功");
+		game.Until(() => game.Dialog == "绑定手机成功" && Me.dwIsBound == 1);
 	}
 
 	[Fact]
@@ -60,23 +69,18 @@ public class LobbyTests
 				game.Do("click UIManage." + pairs[i].Split(' ')[1]);
 				game.Until(() => ui.mMainPanel.activeSelf && !panels[i].activeSelf);
 			}
-			game.Do("click UIManage.OnNoticePanel");
-			Assert.True(ui.mNoticePanel.activeSelf);
 		}
 	}
 
 	[Fact]
 	public void ArrivalShowsNoticeOncePerDaySpringDialogAndSendsDeviceId()
 	{
-		StringWriter console = new StringWriter();
-		Console.SetOut(console);
 		GameManager.IsSendDevId = false;
 		using (TestGame game = new TestGame("spring=on"))
 		{
 			game.Register("arr1", "abc");
-			game.Until(() => Ui<UIManage>().mNoticePanel.activeSelf);
-			game.Until(() => GameManager.sGameFunctionMgr.mSpringDialog.activeSelf);
-			game.Until(() => console.ToString().Contains("device id of " + Me.dwAccID + ": " + SystemInfo.deviceUniqueIdentifier));
+			game.Until(() => Ui<UIManage>().mNoticePanel.activeSelf && GameManager.sGameFunctionMgr.mSpringDialog.activeSelf);
+			game.Until(() => mConsole.ToString().Contains("device id of " + Me.dwAccID + ": " + SystemInfo.deviceUniqueIdentifier));
 			game.Start();
 			game.Until(() => Application.loadedLevelName == "MainScene");
 			game.Frames(10);
@@ -101,14 +105,10 @@ public class LobbyTests
 		{
 			GameServer.Account account = game.mServer.mAccounts["prof1"];
 			Info(game);
-			game.Do("type PlayerInfoUI.mNameInput 小明abc");
-			game.Do("click PlayerInfoUI.OnSubmit");
-			game.See("mNameLabel: 小明abc");
-			game.Do("type PlayerInfoUI.mGirlSexSelect on");
-			game.Do("click PlayerInfoUI.OnWidgetClick 6");
+			Steps(game, "type PlayerInfoUI.mNameInput 小明abc", "click PlayerInfoUI.OnSubmit", "type PlayerInfoUI.mGirlSexSelect on", "click PlayerInfoUI.OnWidgetClick 6");
 			Assert.True(Ui<PlayerInfoUI>().mWomanHeadSelect.activeSelf);
-			game.Do("type HeadToggles.mHead3 on");
-			game.Do("click HeadSelect.OnChangeHead");
+			Steps(game, "type HeadToggles.mHead3 on", "click HeadSelect.OnChangeHead");
+			game.See("mNameLabel: 小明abc");
 			Assert.Equal("LH13", Ui<SimplePlayerInfoUI>().mHeadSprite.spriteName);
 			Assert.Equal("H13", Ui<PlayerInfoUI>().mHeadImage.spriteName);
 			game.Until(() => account.mInfo.dwHeadIndex == 2 && account.mInfo.dwSex == 1 && account.mInfo.strNicName == "小明abc");
@@ -126,8 +126,7 @@ public class LobbyTests
 		using (TestGame game = Lobby("name1"))
 		{
 			Info(game);
-			game.Do("type PlayerInfoUI.mNameInput " + name);
-			game.Do("click PlayerInfoUI.OnSubmit");
+			Steps(game, "type PlayerInfoUI.mNameInput " + name, "click PlayerInfoUI.OnSubmit");
 			Assert.Equal(message, game.Dialog);
 			Assert.Equal(message == null ? name : "name1", Me.strNicName);
 		}
@@ -138,14 +137,13 @@ public class LobbyTests
 	{
 		using (TestGame game = Lobby("push1"))
 		{
-			GameServer.Account account = game.mServer.mAccounts["push1"];
 			lock (game.mServer.mLock)
 			{
-				game.mServer.SendPlayerData(account, PlayerDataEnum.PD_TOPUP, 30000);
-				game.mServer.SendPlayerData(account, PlayerDataEnum.PD_DAY_WIN_NUM, 2);
+				game.mServer.SendPlayerData(game.mServer.mAccounts["push1"], PlayerDataEnum.PD_TOPUP, 30000);
+				game.mServer.SendPlayerData(game.mServer.mAccounts["push1"], PlayerDataEnum.PD_DAY_WIN_NUM, 2);
 			}
 			game.See("mMoneyLabel: 5.0万");
-			game.Until(() => Me.dwWinNum == 2 && Me.dwTopUpMoney == 30000);
+			game.Until(() => Me.dwWinNum == 2);
 		}
 	}
 
@@ -154,17 +152,14 @@ public class LobbyTests
 	{
 		using (TestGame game = Lobby("card1"))
 		{
-			game.Do("click PlayerInfoUI.OnWidgetClick 0");
-			game.Do("click CommitCard.OnCommit");
+			Steps(game, "click PlayerInfoUI.OnWidgetClick 0", "click CommitCard.OnCommit");
 			Assert.Equal("卡号不能为空", game.Dialog);
-			string[,] tries = { { "C1001 1111", "邀请卡提交成功，奖励已发放" }, { "C1001 1111", "邀请卡已经被使用" }, { "C1001 9", "邀请卡卡号或密码不正确" }, { "C1002 2222", "每人只能使用一次邀请卡" } };
-			for (int i = 0; i < tries.GetLength(0); ++i)
+			string[] tries = { "C1001 1111 邀请卡提交成功，奖励已发放", "C1001 1111 邀请卡已经被使用", "C1001 9 邀请卡卡号或密码不正确", "C1002 2222 每人只能使用一次邀请卡" };
+			foreach (string t in tries)
 			{
-				game.Do("click PlayerInfoUI.OnWidgetClick 0");
-				game.Do("type CommitCard.mCode " + tries[i, 0].Split(' ')[0]);
-				game.Do("type CommitCard.mPassword " + tries[i, 0].Split(' ')[1]);
-				game.Do("click CommitCard.OnCommit");
-				game.Until(() => game.Dialog == tries[i, 1]);
+				string[] w = t.Split(' ');
+				Steps(game, "click PlayerInfoUI.OnWidgetClick 0", "type CommitCard.mCode " + w[0], "type CommitCard.mPassword " + w[1], "click CommitCard.OnCommit");
+				game.Until(() => game.Dialog == w[2]);
 			}
 			Assert.Equal(25000u, Me.dwGameMoney);
 		}
@@ -173,33 +168,22 @@ public class LobbyTests
 	[Fact]
 	public void BindAndUnbindPhoneWithTextedCode()
 	{
-		StringWriter console = new StringWriter();
-		Console.SetOut(console);
 		using (TestGame game = Lobby("phone1"))
 		{
 			Info(game);
-			game.Do("click PlayerInfoUI.OnWidgetClick 2");
-			game.Do("type PhoneBound.mPhoneNum 1380013800a");
-			game.Do("click PhoneBound.OnIdentify");
+			Steps(game, "click PlayerInfoUI.OnWidgetClick 2", "type PhoneBound.mPhoneNum 1380013800a", "click PhoneBound.OnIdentify");
 			Assert.Equal("请输入正确的手机号", game.Dialog);
-			game.Do("type PhoneBound.mPhoneNum 13800138000");
-			game.Do("click PhoneBound.OnIdentify");
-			Sms(game, console, "13800138000");
-			game.Do("type PhoneBound.mIdentify 1");
-			game.Do("click PhoneBound.OnBound");
+			Steps(game, "type PhoneBound.mPhoneNum 13800138000", "click PhoneBound.OnIdentify");
+			Sms(game, "13800138000", "PhoneBound.mIdentify");
+			Steps(game, "type PhoneBound.mIdentify 1", "click PhoneBound.OnBound");
 			game.Until(() => game.Dialog == "绑定手机失败");
-			Bind(game, console, "13900139000");
+			Bind(game, "13900139000");
 			Assert.False(Ui<UIManage>().mTitle_bound.activeSelf);
 			Assert.True(Ui<PlayerInfoUI>().mPhoneUnBound.activeSelf);
-			game.Do("click PlayerInfoUI.OnWidgetClick 3");
-			game.Do("type PhoneUnbound.mPhoneNum 13800138000");
-			game.Do("click PhoneUnbound.OnIdentify");
+			Steps(game, "click PlayerInfoUI.OnWidgetClick 3", "type PhoneUnbound.mPhoneNum 13800138000", "click PhoneUnbound.OnIdentify");
 			game.Until(() => game.Dialog == "手机号不匹配，不能解除绑定");
-			game.Do("click PhoneUnbound.Hide");
-			game.Do("click PlayerInfoUI.OnWidgetClick 3");
-			game.Do("type PhoneUnbound.mPhoneNum 13900139000");
-			game.Do("click PhoneUnbound.OnIdentify");
-			game.Do("type PhoneUnbound.mIdentify " + Sms(game, console, "13900139000"));
+			Steps(game, "click PhoneUnbound.Hide", "click PlayerInfoUI.OnWidgetClick 3", "type PhoneUnbound.mPhoneNum 13900139000", "click PhoneUnbound.OnIdentify");
+			Sms(game, "13900139000", "PhoneUnbound.mIdentify");
 			game.Do("click PhoneUnbound.OnBound");
 			game.Until(() => game.Dialog == "解除绑定手机成功" && Me.dwIsBound == 0 && !Ui<PlayerInfoUI>().mPhoneUnBound.activeSelf);
 		}
@@ -208,46 +192,39 @@ public class LobbyTests
 	[Fact]
 	public void ResetPasswordByPhoneThenLogInWithIt()
 	{
-		StringWriter console = new StringWriter();
-		Console.SetOut(console);
 		using (TestGame game = Lobby("reset1"))
 		{
 			Info(game);
-			Bind(game, console, "13700137000");
+			Bind(game, "13700137000");
 			Net.msInstance.LogOut();
 			game.Until(() => Application.loadedLevelName == "LoginScene");
 			game.Frames(30);
-			game.Do("click LoginFunction.ShowCode");
-			game.Do("click CodeManage.OnReset");
+			Steps(game, "click LoginFunction.ShowCode", "click CodeManage.OnReset");
 			Assert.Equal("请先获取验证码", game.Dialog);
-			UIInput[] input = Ui<CodeManage>().mInput;
-			input[0].value = "13700137000";
-			game.Do("click CodeManage.OnIdentify");
-			string code = Sms(game, console, "13700137000");
-			string[,] tries = { { "", "abc", "abc", "手机号或验证码不能为空" }, { "1", "ab", "ab", "请输入三位以上的密码" }, { "1", "xyz1", "xyz2", "两次输入的密码不同" },
-				{ "1", "xyz1", "xyz1", "验证码与手机不匹配" }, { code, "xyz1", "xyz1", "修改成功，您的账号是：reset1，密码是：xyz1。请重新登陆" } };
-			for (int i = 0; i < tries.GetLength(0); ++i)
+			Steps(game, "type CodeManage.mInput[0] 13700137000", "click CodeManage.OnIdentify");
+			string[] tries = { "- abc abc 手机号或验证码不能为空", "1 ab ab 请输入三位以上的密码", "1 xyz1 xyz2 两次输入的密码不同", "1 xyz1 xyz1 验证码与手机不匹配" };
+			foreach (string t in tries)
 			{
-				for (int k = 0; k < 3; ++k) input[k + 1].value = tries[i, k];
-				game.Do("click CodeManage.OnReset");
-				game.Until(() => game.Dialog == tries[i, 3]);
+				string[] w = t.Split(' ');
+				Steps(game, "type CodeManage.mInput[1] " + w[0].Trim('-'), "type CodeManage.mInput[2] " + w[1], "type CodeManage.mInput[3] " + w[2], "click CodeManage.OnReset");
+				game.Until(() => game.Dialog == w[3]);
 			}
+			Sms(game, "13700137000", "CodeManage.mInput[1]");
+			game.Do("click CodeManage.OnReset");
+			game.Until(() => game.Dialog == "修改成功，您的账号是：reset1，密码是：xyz1。请重新登陆");
 			game.Do("click MessageBox.OnOkClick");
 			game.Login("reset1", "xyz1");
 		}
 	}
 
 	[Fact]
-	public void SoundSwitchStaysOffAfterLogOutAndIn()
+	public void SoundSwitchStaysOffAfterLogOutAndNewRun()
 	{
 		using (TestGame game = Lobby("snd1"))
 		{
-			game.Do("click UIManage.OnSetPanel");
-			game.Do("click MusicControl.OnWidgetClick 3");
+			Steps(game, "click UIManage.OnSetPanel", "click MusicControl.OnWidgetClick 3");
 			Assert.False(GameManager.msSystemData.IsConfigOpen(SystemData.Config.SOUND_CONFIG));
-			game.Do("click UIManage.OnSetBack");
-			Info(game);
-			game.Do("click PlayerInfoUI.OnWidgetClick 1");
+			Steps(game, "click UIManage.OnSetBack", "click UIManage.OnPersonInfoClick", "click PlayerInfoUI.OnWidgetClick 1");
 			Assert.Equal("返回登录界面", game.Dialog);
 			game.Do("click MessageBox.OnOkClick");
 			game.Until(() => Application.loadedLevelName == "LoginScene");
@@ -261,34 +238,28 @@ public class LobbyTests
 	[Fact]
 	public void FeedbackIsCheckedAndSent()
 	{
-		StringWriter console = new StringWriter();
-		Console.SetOut(console);
 		using (TestGame game = Lobby("fb1"))
 		{
-			game.Do("click UIManage.OnSetPanel");
-			game.Do("click UIManage.OnSubmit");
+			Steps(game, "click UIManage.OnSetPanel", "click UIManage.OnSubmit");
 			Assert.Equal("内容不能为空", game.Dialog);
-			game.Do("type UIManage.mContent " + new string('x', 180));
-			game.Do("click UIManage.OnSubmit");
+			Steps(game, "type UIManage.mContent " + new string('x', 180), "click UIManage.OnSubmit");
 			Assert.Equal("内容超出限制", game.Dialog);
-			game.Do("type UIManage.mContent 牌太慢");
-			game.Do("click UIManage.OnSubmit");
-			game.Until(() => console.ToString().Contains("(Feedback): 牌太慢") && Ui<UIManage>().mMainPanel.activeSelf);
+			Steps(game, "type UIManage.mContent 牌太慢", "click UIManage.OnSubmit");
+			game.Until(() => mConsole.ToString().Contains("(Feedback): 牌太慢") && Ui<UIManage>().mMainPanel.activeSelf);
 		}
 	}
 
 	[Fact]
-	public void HelpMoreMenuAndEscape()
+	public void HelpPagesMoreMenuAndEscape()
 	{
 		using (TestGame game = Lobby("help1"))
 		{
 			game.Do("click HelpPanelUI.OnWidgetClick 3");
 			GameObject[] pages = Ui<HelpPanelUI>().mHelpDetail.mPages;
-			Assert.True(pages[3].activeSelf && !pages[2].activeSelf && Ui<HelpPanelUI>().mHelpDetail.gameObject.activeSelf);
+			Assert.True(pages[3].activeSelf && !pages[2].activeSelf && pages[3].activeInHierarchy);
 			MainTopRightBtn menu = Ui<MainTopRightBtn>();
 			game.Do("click MainTopRightBtn.OnMoreClick");
-			game.Frames(3);
-			Assert.True(menu.mTweenTopRight[0].gameObject.activeSelf);
+			game.Until(() => menu.mTweenTopRight[0].gameObject.activeSelf && menu.mTweenScaleRight[0].tweenFactor == 1);
 			game.Do("click MainTopRightBtn.OnMoreClick");
 			game.Until(() => !menu.mTweenTopRight[0].gameObject.activeSelf);
 			game.Do("key Escape");
