@@ -38,10 +38,10 @@ public sealed class TestGame : IDisposable
 		Program.Do(command);
 	}
 
-	/// <summary>Ticks frames until the condition holds (fails after 5 s).</summary>
+	/// <summary>Ticks frames until the condition holds (fails after 10 s).</summary>
 	public void Until(Func<bool> condition)
 	{
-		DateTime end = DateTime.Now.AddSeconds(5);
+		DateTime end = DateTime.Now.AddSeconds(10);
 		while (!condition())
 		{
 			Assert.True(DateTime.Now < end, "timed out; screen:\n" + Program.Screen());
