@@ -289,6 +289,8 @@ public partial class GameServer
 		account.mSession = session;
 		session.Send(Msg(result, id).Apply(w => w.Write(0u)));
 		session.Send(Msg(MSG_ENUM.CENTER2CLIENT_VERSION, id).Apply(w => { w.Write(Setting("version", "1.0")); w.Write(Setting("update", "")); }));
+		// The lobby's room list comes before the user info, which loads the lobby that shows it.
+		SendRoomInfo(account);
 		SendUserInfo(account);
 		foreach (Action<Session> hook in mLoginHooks) hook(session);
 	}

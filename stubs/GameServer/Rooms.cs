@@ -66,7 +66,6 @@ public partial class GameServer
 
 		mLoginHooks.Add(session =>
 		{
-			SendRoomInfo(session.mAccount);
 			SendMatchs(session.mAccount);
 			GiveRelief(session.mAccount);
 		});
