@@ -23,15 +23,6 @@ public class CardTableUI : MonoBehaviour
 		}
 	}
 
-	// The table is up: ends the "正在载入牌桌界面" progress of RoomData.OnEnterTable.
-	void Start()
-	{
-		if (GameManager.sGameFunctionMgr != null)
-		{
-			GameManager.sGameFunctionMgr.HideProcess();
-		}
-	}
-
 	void OnDisable()
 	{
 		if (GameManager.TableData != null)

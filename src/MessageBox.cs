@@ -33,6 +33,12 @@ public class MessageBox : MonoBehaviour
 		mSpringDialog.SetActive(false);
 	}
 
+	// A progress shown while a level loads ends with the load.
+	void OnLevelWasLoaded(int level)
+	{
+		HideProcess();
+	}
+
 	public void Show(string text, DialogType type, OnButton ok = null, OnButton cancel = null)
 	{
 		mText.text = text;

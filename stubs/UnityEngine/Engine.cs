@@ -327,6 +327,9 @@ namespace UnityEngine
 					DestroyObject(go);
 			FlushDestroyed();
 			SceneBuilder?.Invoke(level);
+			// Unity 4 then tells every active object that the level has loaded.
+			foreach (GameObject go in msObjects.ToArray())
+				SendMessage(go, "OnLevelWasLoaded", 0, true);
 			msLoads.ForEach(op => op.mDone = true);
 			msLoads.Clear();
 		}
