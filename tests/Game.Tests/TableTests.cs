@@ -33,6 +33,7 @@ public class TableTests
 		game.Do("click RoomMgr.OnWidgetClick 0");
 		game.Until(() => UI != null && UI.gameObject.activeInHierarchy);
 		Assert.Equal("tabler", GameManager.PlayerMgr.GetPlayer(0).PlayerName);
+		Assert.False(GameManager.sGameFunctionMgr.mProcess.activeSelf);
 		game.Do("click MainPlayerTableUI.OnReadyClick");
 		game.Until(() => GameManager.MainPlayer.IsInGame);
 		return game;
