@@ -137,4 +137,18 @@ public class LoginTests
 			other.Release();
 		}
 	}
+
+	[Theory]
+	[InlineData("must", true)]
+	[InlineData("", false)]
+	public void NewerServerVersionOffersUpdate(string update, bool cancelQuits)
+	{
+		using (TestGame game = new TestGame("version=2.0", "update=" + update))
+		{
+			game.Register("hugo1", "abc");
+			game.Until(() => game.Dialog == "您的版本不是最新，请点击确定下载最新版本");
+			game.Do("click MessageBox.OnCancelClick");
+			Assert.Equal(cancelQuits, Application.quitRequested);
+		}
+	}
 }
