@@ -144,7 +144,8 @@ public static class Program
 			if (!go.activeInHierarchy || go.transform.parent == null && go.GetComponent<MessageBox>() != null) continue;
 			foreach (Component c in go.GetComponents<Component>())
 			{
-				string text = c is UILabel ? ((UILabel)c).text : c is UIInput ? ((UIInput)c).value : c is UITextList ? string.Join(" | ", ((UITextList)c).lines) : null;
+				string text = c is UILabel ? ((UILabel)c).text : c is UIInput ? ((UIInput)c).value : c is UITextList ? string.Join(" | ", ((UITextList)c).lines)
+					: c is UISprite ? ((UISprite)c).spriteName : null;
 				if (!string.IsNullOrEmpty(text) && c.GetComponentInParent<MessageBox>() == null)
 				{
 					lines.Add(Path(go) + ": " + text);
@@ -159,7 +160,8 @@ public static class Program
 		string path = go.name;
 		for (Transform t = go.transform.parent; t != null && t.parent != null; t = t.parent)
 		{
-			path = t.gameObject.name + "/" + path;
+			// The button the host puts under each label is left out of the path.
+			if (t.gameObject.name != go.name + "Button") path = t.gameObject.name + "/" + path;
 		}
 		return path;
 	}
