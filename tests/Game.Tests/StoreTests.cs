@@ -63,9 +63,9 @@ public class StoreTests
 			game.Register("ann", "abc");
 			game.Do("click UIManage.OnRankPanel");
 			game.Until(() => GameManager.Leaderboard.GetSelfLevel(0) == 1);
-			game.See("friendItem0/mNameButton/mName: p90001");
-			game.See("friendItem1/mNameButton/mName: ann");
-			game.See("friendItem2/mNameButton/mName: p90002");
+			game.See("friendItem0/mName: p90001");
+			game.See("friendItem1/mName: ann");
+			game.See("friendItem2/mName: p90002");
 			RankMoneyItem self = Engine.FindAll<RankMoneyItem>().Single(r => r.name == "0selfItem");
 			Assert.Equal("Rank_2", self.mRankImage.spriteName);
 			Assert.Equal("金币：2.0万", self.mMoney.text);
@@ -198,7 +198,7 @@ public class StoreTests
 	{
 		using (TestGame game = new TestGame())
 		{
-			game.See("mItem2/mTitleButton/mTitle: 停机维护");
+			game.See("mItem2/mTitle: 停机维护");
 			NoticeInfo board = Engine.Find<NoticeInfo>();
 			Assert.Equal("Lg_Noti_maint", board.mItem[2].mIcon.spriteName);
 			game.Do("click NoticeInfo.OnWidgetClick 0");
@@ -222,7 +222,7 @@ public class StoreTests
 		{
 			Assert.Equal(page, game.mServer.NoticePage());
 			if (line == null) game.Until(() => game.Dialog == "您的网络环境异常，请稍候重试");
-			else game.See("mItem0/mTitleButton/mTitle: 新增玩法");
+			else game.See("mItem0/mTitle: 新增玩法");
 		}
 	}
 
