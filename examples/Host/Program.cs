@@ -11,7 +11,14 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Scenes.Boot(args.Length > 0 ? args[0] : "127.0.0.1", args.Length > 1 ? int.Parse(args[1]) : 7000, args.Length > 2 ? args[2] : "1.0");
+		string ip = args.Length > 0 ? args[0] : "127.0.0.1";
+		int port = args.Length > 1 ? int.Parse(args[1]) : 7000;
+		// WWW goes through the standard proxy setting: without one, to the server stand-in's notice page.
+		if (Environment.GetEnvironmentVariable("http_proxy") == null)
+		{
+			Environment.SetEnvironmentVariable("http_proxy", "http://" + ip + ":" + (port + 1));
+		}
+		Scenes.Boot(ip, port, args.Length > 2 ? args[2] : "1.0");
 		Run(20);
 		Console.WriteLine("ready; type help");
 		string line;

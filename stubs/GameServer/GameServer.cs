@@ -313,6 +313,11 @@ public partial class GameServer
 	public static int Main(string[] args)
 	{
 		int port = args.Length > 0 ? int.Parse(args[0]) : 7000;
+		// Without a proxy setting the notice page is served on the next port, where the host points it.
+		if (Environment.GetEnvironmentVariable("http_proxy") == null)
+		{
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + (port + 1));
+		}
 		GameServer server = new GameServer(args);
 		server.Start(port);
 		Console.WriteLine("game server stand-in on 127.0.0.1:" + server.Port);
