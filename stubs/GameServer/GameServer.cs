@@ -45,6 +45,8 @@ public partial class GameServer
 	public readonly Dictionary<uint, Account> mAccountsById = new Dictionary<uint, Account>();
 	private readonly Dictionary<uint, Action<Session, byte[]>> mHandlers = new Dictionary<uint, Action<Session, byte[]>>();
 	private readonly List<Action<Session>> mLoginHooks = new List<Action<Session>>();
+	/// <summary>What the lobby reads as it loads: sent before the user info, which loads it.</summary>
+	private readonly List<Action<Session>> mLobbyHooks = new List<Action<Session>>();
 	private readonly List<Action<Session>> mLeaveHooks = new List<Action<Session>>();
 	private readonly Random mRandom = new Random();
 	private TcpListener mListener;
@@ -289,8 +291,7 @@ public partial class GameServer
 		account.mSession = session;
 		session.Send(Msg(result, id).Apply(w => w.Write(0u)));
 		session.Send(Msg(MSG_ENUM.CENTER2CLIENT_VERSION, id).Apply(w => { w.Write(Setting("version", "1.0")); w.Write(Setting("update", "")); }));
-		// The lobby's room list comes before the user info, which loads the lobby that shows it.
-		SendRoomInfo(account);
+		foreach (Action<Session> hook in mLobbyHooks) hook(session);
 		SendUserInfo(account);
 		foreach (Action<Session> hook in mLoginHooks) hook(session);
 	}

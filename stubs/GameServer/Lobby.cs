@@ -70,7 +70,7 @@ public partial class GameServer
 		{
 			Console.WriteLine("device id of " + AccId(session) + ": " + ReadString(Read(data)));
 		});
-		mLoginHooks.Add(session =>
+		mLobbyHooks.Add(session =>
 		{
 			if (Setting("spring", "off") == "on")
 			{

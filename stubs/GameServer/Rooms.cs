@@ -64,6 +64,7 @@ public partial class GameServer
 		mSmallRooms.Add(new SmallRoom { mRoomId = 105, mId = QuickMatchRoomId, mBase = 10, mMax = uint.MaxValue });
 		mSmallRooms.Add(new SmallRoom { mRoomId = 106, mId = PersonalRoomId, mMax = uint.MaxValue });
 
+		mLobbyHooks.Add(session => SendRoomInfo(session.mAccount));
 		mLoginHooks.Add(session =>
 		{
 			SendMatchs(session.mAccount);
