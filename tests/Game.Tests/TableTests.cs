@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -27,16 +29,29 @@ public class TableTests
 
 	static TestGame Play(int room, params string[] settings)
 	{
+		TestGame game = Seated(room, 0, settings);
+		game.Do("click MainPlayerTableUI.OnReadyClick");
+		game.Until(() => GameManager.MainPlayer.IsInGame);
+		return game;
+	}
+
+	/// <summary>Registers with that many double cards and sits down at the room's first table, not ready.</summary>
+	static TestGame Seated(int room, uint doubles, params string[] settings)
+	{
 		TestGame game = new TestGame(settings);
 		game.Register("tabler", "pw1");
+		GameManager.msPlayerData.GetPlayerInfo().dwNumDoublecard = game.mServer.mAccounts["tabler"].mInfo.dwNumDoublecard = doubles;
 		game.Do("click RoomMgr.OnWidgetClick " + room);
 		game.Do("click RoomMgr.OnWidgetClick 0");
 		game.Until(() => UI != null && UI.gameObject.activeInHierarchy);
 		Assert.Equal("tabler", GameManager.PlayerMgr.GetPlayer(0).PlayerName);
 		Assert.False(GameManager.sGameFunctionMgr.mProcess.activeSelf);
-		game.Do("click MainPlayerTableUI.OnReadyClick");
-		game.Until(() => GameManager.MainPlayer.IsInGame);
 		return game;
+	}
+
+	static PlayerUI Seat(int view)
+	{
+		return Engine.FindAll<PlayerUI>().Single(p => p.mShowIndex == view);
 	}
 
 	[Fact]
@@ -169,6 +184,122 @@ public class TableTests
 		if (wins)
 		{
 			Assert.Equal(cards.Length / 3 + 1, hu.GetHuCard().mCardUnionList.Count);
+		}
+	}
+
+	static AvatarPlayer Me
+	{
+		get { return GameManager.MainPlayer; }
+	}
+
+	static List<int> Cards(string cards)
+	{
+		return cards.Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+	}
+
+	/// <summary>Deals the cards to the seated player, then lays down the melds "TYPE:cards[:discard]" as the server's echo does.</summary>
+	static void Deal(int jing, string cards, string melds)
+	{
+		GameManager.CardLog.JingNum = jing;
+		GameManager.CardDef.SetJingType(jing == 5 ? JingType.FIVE_JING : JingType.THREE_JING);
+		byte[] hand = Cards(cards).Select(c => (byte)c).ToArray();
+		Me.OnSendCards(hand, hand.Length, 0);
+		foreach (string meld in melds.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] part = meld.Split(':');
+			if (part.Length > 2) GameManager.TableData.PlayerOutCard(int.Parse(part[2]), 0);
+			Me.OnTong(new TongCard { mTongType = Enum.Parse<TongCardType>(part[0]), Model = Cards(part[1])[0] / 5, mCard = Cards(part[1]) });
+		}
+	}
+
+	static FieldInfo Field(string name)
+	{
+		return typeof(AvatarPlayer).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+	}
+
+	/// <summary>A list of melds as "TYPE:cards ...", the list given or the main player's own one by name.</summary>
+	static string Listed(object list)
+	{
+		List<TongCard> melds = list is string ? (List<TongCard>)Field((string)list).GetValue(Me) : (List<TongCard>)list;
+		return string.Join(" ", melds.Select(t => t.mTongType + ":" + string.Join(",", t.mCard)));
+	}
+
+	[Theory]
+	[InlineData(0u, 2u, 2)]
+	[InlineData(2u, 0u, 1)]
+	[InlineData(1u, 0u, 2)]
+	[InlineData(2u, 1u, 2)]
+	public void SeatIsRelativeToTheMainSeat(uint main, uint seat, int view)
+	{
+		using (TestGame game = Seated(101, 0))
+		{
+			Me.SeatNumber = main;
+			ByteWriteStream w = GameServer.Msg(MSG_ENUM.GAME2CLIENT_PLAYER_ENTER_TABLE, 7);
+			w.Write(7u);
+			w.Write(seat);
+			w.Write("seven");
+			for (int i = 0; i < 5; ++i) w.Write(0u);
+			byte[] data = w.PitchData();
+			Net.msInstance.HandleServerMsg((uint)MSG_ENUM.GAME2CLIENT_PLAYER_ENTER_TABLE, data, data.Length);
+			Assert.Equal("seven", Seat(view).mPlayerNameLabel.text);
+		}
+	}
+
+	[Theory]
+	[InlineData(3, "0,1,2,3,5", "", -1, "TONG:0,1,2,3")]
+	[InlineData(5, "60,61,62,110", "", -1, "TONG:60,61,62,110")]
+	[InlineData(3, "60,61,62,110", "", -1, "")]
+	[InlineData(3, "60,61,62", "", 63, "DUI:60,62 DUI:60,61 ZHAO:60,61,62")]
+	[InlineData(3, "0,1,2,3,5", "TONG:0,1,2,3", 4, "KAIFAN:0,1,2,3")]
+	[InlineData(3, "0,1,2,3,4", "TONG:0,1,2,3", -1, "DOUBLETONG:0,1,2,3,4")]
+	[InlineData(3, "0,1,2,4", "ZHAO:0,1,2:3", -1, "ADDFAN:0,1,2,3,4")]
+	[InlineData(3, "100,101,102,103,110", "TONG:100,101,102,103", -1, "DOUBLETONG:100,101,102,103,110")]
+	public void MeldCandidatesOnTheOwnTurnAndOnADiscard(int jing, string hand, string melds, int discard, string candidates)
+	{
+		using (TestGame game = Seated(101, 0))
+		{
+			Deal(jing, hand, melds);
+			if (discard < 0)
+			{
+				Me.OnNotifyCheckTong();
+			}
+			else
+			{
+				GameManager.TableData.PlayerOutCard(discard, 0);
+				Me.OnNotifyCheckZhao();
+			}
+			Assert.Equal(candidates, Listed("m_MayTongList"));
+			Assert.Equal(candidates != "", UI.mSelectTongPanel.gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void MeldsTakeTheDiscardAndKeepTheirOrder()
+	{
+		using (TestGame game = Seated(101, 0))
+		{
+			Deal(3, "0,1,5,6,7,9,10,11,12,13,14,15,16,17,18", "DUI:0,1:2 ZHAO:5,6,7:8 TONG:10,11,12,13 TONG:15,16,17,18 KAIFAN:15,16,17,18:19 ADDFAN:5,6,7,8,9 DOUBLETONG:10,11,12,13,14");
+			Assert.Equal("DOUBLETONG:10,11,12,13,14 KAIFAN:15,16,17,18,19 ADDFAN:5,6,7,8,9 DUI:0,1,2", Listed(Me.GetTongList()));
+			Assert.Empty(UI.mCardGroupMgr.GetCards());
+			Assert.Equal(-1, GameManager.TableData.GetCurOutCard());
+		}
+	}
+
+	/// <summary>The cards to give from the hand, then, the first of them chosen, the ones to take from the table.</summary>
+	[Theory]
+	[InlineData("0,1,2,3,5,6,7,8,9", "TONG:5,6,7,8", "TONG:0,1,2,3 DOUBLETONG:9", "TONG:5,6,7,8")]
+	[InlineData("100,101,102,103,104,110", "TONG:100,101,102,103", "DOUBLETONG:110 DOUBLETONG:104", "DOUBLETONG:100 DOUBLETONG:102")]
+	[InlineData("0,1,2,3,100,101,102,103,104,110", "TONG:100,101,102,103 DOUBLETONG:100,101,102,103,110", "TONG:0,1,2,3 DOUBLETONG:104", "DOUBLETONG:100 DOUBLETONG:102 DOUBLETONG:110")]
+	public void SwapCandidatesFromTheHandAndTheTable(string hand, string melds, string down, string up)
+	{
+		using (TestGame game = Seated(103, 0))
+		{
+			Deal(3, hand, melds);
+			Me.OnNotifyCheckSwapTong(1);
+			Assert.Equal(down, Listed("m_SwapTongList"));
+			Field("mSwapDownTong").SetValue(Me, ((List<TongCard>)Field("m_SwapTongList").GetValue(Me))[0]);
+			Me.OnNotifyCheckSwapTong(3);
+			Assert.Equal(up, Listed("m_SwapUpTongList"));
 		}
 	}
 }
