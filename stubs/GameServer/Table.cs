@@ -188,13 +188,18 @@ public partial class GameServer
 		SeatAt(session.mAccount, table.mRoomId, table.mGameType, table.mBaseMoney, table.mTableId, table);
 	}
 
-	/// <summary>The empty seats take bots, which are ready at once; all ready starts the hand.</summary>
+	/// <summary>
+	/// A ready with the double card uses one of the player's double cards, if he has one. The empty
+	/// seats take bots, which are ready at once; all ready starts the hand.
+	/// </summary>
 	private void OnReady(Session session, byte[] data)
 	{
 		Table table = session.mAccount.mTable;
 		if (table == null || table.mPlaying) return;
 		Seat seat = Array.Find(table.mSeats, s => s != null && s.mAccount == session.mAccount);
-		seat.mDouble = BitConverter.ToUInt32(data, 8) != 0;
+		PlayerInfoData info = session.mAccount.mInfo;
+		seat.mDouble = BitConverter.ToUInt32(data, 8) != 0 && info.dwNumDoublecard > 0;
+		if (seat.mDouble) SendPlayerData(session.mAccount, PlayerDataEnum.PD_DOUBLECARD, --info.dwNumDoublecard);
 		MarkReady(table, seat, null);
 		for (int i = 0; i < 3; ++i)
 		{

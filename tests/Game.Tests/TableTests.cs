@@ -302,4 +302,85 @@ public class TableTests
 			Assert.Equal(up, Listed("m_SwapUpTongList"));
 		}
 	}
+
+	[Fact]
+	public void ReadyWithTheDoubleCardUsesOne()
+	{
+		using (TestGame game = Seated(101, 1))
+		{
+			Assert.True(UI.mDoubleBtn.activeSelf);
+			game.Do("click MainPlayerTableUI.OnDoubleClick");
+			game.Until(() => GameManager.msPlayerData.GetPlayerInfo().dwNumDoublecard == 0);
+			Assert.True(GameManager.MainPlayer.IsInGame);
+			Assert.True(Seat(0).mDoubleObject.activeSelf);
+			game.Do("click TableMenuMange.OnWidgetClick 2");
+			game.Until(() => UI.mQingHuPanel.gameObject.activeSelf);
+			Assert.False(UI.mDoubleBtn.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void ClockOnTheSeatToPlayAndTheMenuInAHand()
+	{
+		using (TestGame game = Play(Deck(103)))
+		{
+			game.Until(() => UI.mHuCardPanel.gameObject.activeSelf);
+			game.Do("click HuPanel.OnRefuseClick");
+			game.Until(() => UI.mOutCardButton.gameObject.activeSelf);
+			Assert.True(Seat(0).mClockUI.gameObject.activeSelf);
+			Assert.Equal("40", Seat(0).mClockUI.mTimeLabel.text);
+			game.Do("click TableMenuMange.OnWidgetClick 0");
+			Assert.True(Engine.Find<TableMenuMange>().mSmallMenu.activeSelf);
+			game.Do("click TableMenuMange.OnWidgetClick 1");
+			Assert.Equal("正在游戏中，不能够返回首页", game.Dialog);
+			game.Do("click MessageBox.OnOkClick");
+			game.Do("click TableMenuMange.OnWidgetClick 9");
+			Assert.False(Engine.Find<TableMenuMange>().mSmallMenu.activeSelf);
+			game.Do("click CoCardGroupManager.SelectCard 101");
+			game.Do("click MainPlayerTableUI.OnClickResponse 1");
+			game.Until(() => !Seat(0).mClockUI.gameObject.activeSelf);
+		}
+	}
+
+	class Other : NetWork.NetDriver
+	{
+		public override void OnConnectLoginServerSucessful()
+		{
+			Register();
+		}
+
+		public void Send(MSG_ENUM id, uint value)
+		{
+			ByteWriteStream w = GameServer.Msg(id, GetAccID());
+			w.Write(value);
+			byte[] data = w.PitchData();
+			SendMessage(data, data.Length);
+		}
+	}
+
+	[Fact]
+	public void ASecondPlayerLeavesHisSeatAndLaterEscapes()
+	{
+		using (TestGame game = Seated(101, 0))
+		{
+			Other other = new Other();
+			other.mLoginIp = "127.0.0.1";
+			other.mLoginPort = game.mServer.Port;
+			other.SetAccountInfo(1, "other", "pw2");
+			other.Connect();
+			Action<Func<bool>> until = condition => game.Until(() => { other.Service(); return condition(); });
+			until(() => other.GetAccID() != 0);
+			other.Send(MSG_ENUM.CLIENT2GAME_REQ_ENTER_TABLE, 0);
+			until(() => Seat(1).mPlayerNameLabel.text == "other");
+			other.Send(MSG_ENUM.CLIENT2GAME_REQ_LEAVE_TABLE, 0);
+			until(() => Seat(1).mPlayerNameLabel.text == "" && GameManager.PlayerMgr.GetPlayer(1).PlayerID == 0);
+			other.Send(MSG_ENUM.CLIENT2GAME_REQ_ENTER_TABLE, 0);
+			until(() => Seat(1).mPlayerNameLabel.text == "other");
+			game.Do("click MainPlayerTableUI.OnReadyClick");
+			other.Send(MSG_ENUM.CLIENT2GAME_READY, 0);
+			until(() => GameManager.MainPlayer.IsInGame);
+			other.Release();
+			game.Until(() => game.Dialog == "玩家" + other.GetAccID() + "意外断开连接或逃跑！");
+		}
+	}
 }
