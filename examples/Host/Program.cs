@@ -123,13 +123,8 @@ public static class Program
 		object widget = field.GetValue(c);
 		if (indexed.Length > 1) widget = ((Array)widget).GetValue(int.Parse(indexed[1]));
 		if (widget is UIInput) ((UIInput)widget).value = text;
-		else if (widget is UIToggle) SetToggle((UIToggle)widget, text == "on" || text == "true");
+		else if (widget is UIToggle) ((UIToggle)widget).value = text == "on" || text == "true";
 		else field.SetValue(c, Convert.ChangeType(text, field.FieldType));
-	}
-
-	private static void SetToggle(UIToggle toggle, bool value)
-	{
-		toggle.value = value;
 	}
 
 	/// <summary>What is on screen: the scene, the open dialog and the shown texts.</summary>

@@ -92,36 +92,34 @@ public partial class GameServer
 			return;
 		}
 		other.mFriendRequests.Add(asker.mInfo.dwAccID);
-		ByteWriteStream ws = Msg(MSG_ENUM.CLIENT2CENTER_REQ_ADDFRIEND, id);
-		WritePlayer(ws, asker.mInfo);
-		ws.Write(1);
-		Send(other, ws);
+		SendFriendRequest(other, asker, 1);
+	}
+
+	/// <summary>CLIENT2CENTER_REQ_ADDFRIEND from the server: player from, with AddId 1 (a request) or 2 (accepted).</summary>
+	private void SendFriendRequest(Account to, Account from, int addId)
+	{
+		ByteWriteStream ws = Msg(MSG_ENUM.CLIENT2CENTER_REQ_ADDFRIEND, to.mInfo.dwAccID);
+		WritePlayer(ws, from.mInfo);
+		ws.Write(addId);
+		Send(to, ws);
 	}
 
 	/// <summary>The answer to a request: its asker's id with AddId 2 (accept: both become friends and the asker is told) or 3 (decline).</summary>
 	private void OnAnswerFriend(Session session, byte[] data)
 	{
 		Account me = session.mAccount;
-		ByteReadStream rs = Read(data);
-		uint askerId = ReadUInt(rs);
-		string skip;
-		int addId;
-		int number;
-		rs.Read(out skip);
-		for (int i = 0; i < 4; ++i) rs.Read(out number);
-		rs.Read(out addId);
+		MSG_CLIENT2CENTER_REQ_ADDFRIEND answer = new MSG_CLIENT2CENTER_REQ_ADDFRIEND();
+		answer.FromBytes(data);
+		uint askerId = (uint)answer.mAddFriendInfo.PlayerId;
 		Account asker;
-		if (me == null || !me.mFriendRequests.Remove(askerId) || addId != 2 || !mAccountsById.TryGetValue(askerId, out asker))
+		if (me == null || !me.mFriendRequests.Remove(askerId) || answer.mAddFriendInfo.AddId != 2 || !mAccountsById.TryGetValue(askerId, out asker))
 		{
 			return;
 		}
 		if (!me.mFriends.Contains(askerId)) me.mFriends.Add(askerId);
 		if (!asker.mFriends.Contains(me.mInfo.dwAccID)) asker.mFriends.Add(me.mInfo.dwAccID);
 		asker.mFriendRequests.Remove(me.mInfo.dwAccID);
-		ByteWriteStream ws = Msg(MSG_ENUM.CLIENT2CENTER_REQ_ADDFRIEND, askerId);
-		WritePlayer(ws, me.mInfo);
-		ws.Write(2);
-		Send(asker, ws);
+		SendFriendRequest(asker, me, 2);
 	}
 
 	/// <summary>{mPlayerID}: the two players are no longer friends (the other sees it at their next login).</summary>
