@@ -702,10 +702,11 @@ public class Net : NetDriver
 
     public override void OnConnectFailed()
     {
-        // Off the login scene a failed connect only returns to the login scene; the retry dialog
-        // is shown only once that scene is loaded.
+        // Off the login scene a failed connect is recorded as OnLostConnect records it and returns
+        // to the login scene, which shows the retry dialog once it is loaded.
         if (Application.loadedLevelName != "LoginScene")
         {
+            if (mNetState != NetStateLogout) mNetState = NetStateConnectFail;
             Application.LoadLevelAsync("LoginScene");
             return;
         }

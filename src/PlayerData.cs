@@ -389,6 +389,7 @@ public class PlayerData
             case PhoneBoundResult.PBR_UNLABOUNDPHONESUCC:
                 GameManager.sGameFunctionMgr.Show("解除绑定手机成功", MessageBox.DialogType.OK, null, null);
                 mPhoneUnBound.Hide();
+                mMainUI.UpdateUI();
                 break;
             case PhoneBoundResult.PBR_UNLABOUNDPHONEFAILED:
                 GameManager.sGameFunctionMgr.Show("解除绑定手机失败", MessageBox.DialogType.OK, null, null);

@@ -185,7 +185,7 @@ public class LobbyTests
 			Steps(game, "click PhoneUnbound.Hide", "click PlayerInfoUI.OnWidgetClick 3", "type PhoneUnbound.mPhoneNum 13900139000", "click PhoneUnbound.OnIdentify");
 			Sms(game, "13900139000", "PhoneUnbound.mIdentify");
 			game.Do("click PhoneUnbound.OnBound");
-			game.Until(() => game.Dialog == "解除绑定手机成功" && Me.dwIsBound == 0 && !Ui<PlayerInfoUI>().mPhoneUnBound.activeSelf);
+			game.Until(() => game.Dialog == "解除绑定手机成功" && Me.dwIsBound == 0 && !Ui<PlayerInfoUI>().mPhoneUnBound.activeSelf && Ui<UIManage>().mTitle_bound.activeSelf);
 		}
 	}
 

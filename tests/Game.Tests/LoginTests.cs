@@ -112,6 +112,24 @@ public class LoginTests
 		}
 	}
 
+	[Fact]
+	public void StartWithNoServerOffersRetryUntilItIsUp()
+	{
+		using (TestGame game = new TestGame())
+		{
+			int port = game.mServer.Port;
+			game.mServer.Stop();
+			Engine.Reset();
+			Scenes.Boot("127.0.0.1", port, "1.0");
+			game.Until(() => game.Dialog == "与服务器失去链接，需要重新登录");
+			game.Do("click MessageBox.OnOkClick");
+			game.Until(() => game.Dialog == "连接服务器失败，重新连接");
+			game.mServer.Start(port);
+			game.Do("click MessageBox.OnOkClick");
+			game.Until(() => Net.msInstance.GetNetState() == 0 && game.Dialog == null);
+		}
+	}
+
 	class SecondClient : NetWork.NetDriver
 	{
 		public override void OnConnectLoginServerSucessful()
