@@ -9,8 +9,6 @@ public class CardTableUI : MonoBehaviour
 	public CurOutCard mCurOutCard;
 	public OutedCard mOutedCard;
 	public UILabel mRestCardLabel;
-	// 中间的牌的名字
-	public UILabel mCurCardLabel;
 
 	// 当前显示在中间的牌，-1 为没有
 	private int mCurCard = -1;
@@ -44,7 +42,6 @@ public class CardTableUI : MonoBehaviour
 
 		mCurCard = card;
 		mCurOutCard.SetCard(card);
-		mCurCardLabel.text = (card > -1) ? TableViewUtil.CardName(card) + "(" + card + ")" : string.Empty;
 	}
 
 	public void ResetOutedCard(List<int> outedCards)

@@ -63,7 +63,7 @@ public class TongButton : ClickEnableWidget
 {
 	public UILabel mTypeLabel;
 
-	private static string[] msTypeNames = new string[] {"对", "招", "统", "开反", "加反", "双统"};
+	private static string[] msTypeNames = new string[] {"对", "招", "同", "开反", "加反", "双同"};
 
 	public void SetID(int id)
 	{

@@ -102,16 +102,6 @@ public class CoCardGroupManager : MonoBehaviour
 		}
 	}
 
-	public List<int> GetCards()
-	{
-		List<int> cards = new List<int>();
-		for (int i = 0; i < mColumns.Count; ++i)
-		{
-			cards.AddRange(mColumns[i]);
-		}
-		return cards;
-	}
-
 	private bool HasCard(int card)
 	{
 		for (int i = 0; i < mColumns.Count; ++i)

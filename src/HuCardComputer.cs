@@ -1,31 +1,13 @@
 using System;
 using System.Collections.Generic;
 
-// Win rule (hu) of the hand, as far as the client code fixes it.
-//
-// The hand wins when every card in it is used in exactly one union: any number of THREE (three cards of
-// one model) or THREELINK (one card of each model of a link triple), and exactly one TWO (two cards of
-// one model). A wild card (110/111) may fill any slot whose model CardLogic.IsLinkLaizi accepts.
-// Melds (tongList) are already complete and are not part of the test.
-// Where the code fixes this:
-// - Hand layout: 23 buckets, model = card / 5, bucket 22 = wild cards (AvatarPlayer.cs:251,
-//   CardEnums.cs:10-16). The discard is added before the check and removed afterwards
-//   (AvatarPlayer.cs:580-611), so Check only reads its arguments.
-// - Hand size: 76 cards are dealt (CardTableData.cs:53). With the melds this leaves 3n+2 cards at a
-//   check, so n three-card unions plus one pair. This is an inference; no code states it.
-// - Unions: HuCardUnionType (CardFind.cs:76-85), CardUnion with 3 slots (CardUnion.cs:4-99).
-//   Link triples: CardDefine.mCardLink and mCardModel[m].mLinkIndex (CardDefine.cs:77-115, 271-294).
-// - Wild cards: 110/111 (MainPlayerTableUI.cs:251-264). Their models come from CardLogic.IsLinkLaizi
-//   (CardLogic.cs:78-85). A wild card's model is recorded with CardDefine.SetCardModel (CardDefine.cs:70-75).
-// - Result: HuCardStruct (CardUnion.cs:230-234). It is read again after the discard has been taken
-//   back (AvatarPlayer.cs:188), so GetHuCard returns what the last successful Check kept.
-// Left at defaults because no code fixes them:
-// - MainJing stays -1.
-// - numHu stays 0. Check is not told which card completed the hand, so it cannot count the winning cards.
-// - Laizi[i] is the model that card 110 + i stands for. It stays 0 when that card is not in the hand;
-//   0 cannot be a wild card's model.
-// - An unused third slot of a TWO keeps the CardUnion.Clear value 0.
-// - Of several arrangements, the first one found is kept.
+/// <summary>
+/// The win rule (hu) of the hand: every card in it falls into exactly one union, any number of
+/// THREE (three cards of one model) or THREELINK (one card of each model of a link triple), and
+/// exactly one TWO (two cards of one model). A wild card (110/111) fills any slot whose model
+/// CardLogic.IsLinkLaizi accepts. Melds are complete already and are not checked. The first
+/// arrangement found is kept for GetHuCard.
+/// </summary>
 public class HuCardComputer
 {
 	private const int WILD_MODEL = (int)g_cbCardIndex.INDEX_CARD_INDEX_JING;

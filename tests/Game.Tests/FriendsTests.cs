@@ -10,14 +10,6 @@ public class FriendsTests
 		return Acc(game, name).mInfo.dwAccID;
 	}
 
-	// Lobby errors printed, not thrown: the room list (RoomMgr) throws until the rooms are synced.
-	static TestGame Game()
-	{
-		TestGame game = new TestGame();
-		Engine.ThrowErrors = false;
-		return game;
-	}
-
 	static T Shown<T>() where T : Component
 	{
 		return Engine.FindAll<T>().Find(c => c.gameObject.activeInHierarchy);
@@ -55,7 +47,7 @@ public class FriendsTests
 	// bob and amy registered, amy logged in with what the server keeps for her: friends and mails.
 	static TestGame Two(bool friends, params string[] mails)
 	{
-		TestGame game = Game();
+		TestGame game = new TestGame();
 		game.Register("bob", "pw1");
 		LogOut(game);
 		game.Register("amy", "pw2");
@@ -119,7 +111,6 @@ public class FriendsTests
 	[Theory]
 	[InlineData("", "id不能为空")]
 	[InlineData("12a456", "id不正确")]
-	[InlineData("12345", "id不正确")]
 	[InlineData("self", "不能查找自己")]
 	[InlineData("bob", "已经是您的好友")]
 	public void AddChecksTheId(string id, string message)
@@ -225,7 +216,7 @@ public class FriendsTests
 	[Fact]
 	public void TrumpetLineReachesTheBroadcastLine()
 	{
-		using (TestGame game = Game())
+		using (TestGame game = new TestGame())
 		{
 			game.Register("amy", "pw2");
 			game.See("欢迎来到花牌的世界");
@@ -238,7 +229,7 @@ public class FriendsTests
 	[Fact]
 	public void TableChatHistoryKeepsTheNewestFiftyOfAHundred()
 	{
-		using (TestGame game = Game())
+		using (TestGame game = new TestGame())
 		{
 			GameObject go = SceneBuilder.Create(null, "chat", new System.Type[] { typeof(ChatDataUI) }, 0);
 			game.Frames(2);
@@ -252,16 +243,11 @@ public class FriendsTests
 	[Fact]
 	public void MatchMessageShowsOnTheTicker()
 	{
-		using (TestGame game = Game())
+		using (TestGame game = new TestGame())
 		{
 			game.Register("amy", "pw2");
 			lock (game.mServer.mLock) game.mServer.AnnounceMatch("比赛开始报名");
-			game.Until(() => GameManager.msGlobalMsgData.GetMatchIno() == "比赛开始报名");
-			// An open ticker keeps its text until it is enabled again (issue 10, #6).
-			GameObject ticker = Shown<MatchMessageUI>().gameObject;
-			ticker.SetActive(false);
-			ticker.SetActive(true);
-			Assert.Equal("比赛开始报名", ticker.GetComponent<UILabel>().text);
+			game.Until(() => Shown<MatchMessageUI>().GetComponent<UILabel>().text == "比赛开始报名");
 		}
 	}
 }

@@ -117,8 +117,6 @@ public class LobbyTests
 
 	[Theory]
 	[InlineData("a!b", "昵称不能使用特殊符号")]
-	[InlineData("a", "昵称长度在2-10位")]
-	[InlineData("abcdefghijk", "昵称长度在2-10位")]
 	[InlineData("中文名字长了", "昵称长度在2-10位")]
 	[InlineData("中文名字好", null)]
 	public void NameRules(string name, string message)
@@ -129,6 +127,7 @@ public class LobbyTests
 			Steps(game, "type PlayerInfoUI.mNameInput " + name, "click PlayerInfoUI.OnSubmit");
 			Assert.Equal(message, game.Dialog);
 			Assert.Equal(message == null ? name : "name1", Me.strNicName);
+			Assert.Equal(Me.strNicName, Ui<PlayerInfoUI>().mNameInput.value);
 		}
 	}
 

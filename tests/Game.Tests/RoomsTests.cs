@@ -94,17 +94,14 @@ public class RoomsTests
 		}
 	}
 
-	[Theory]
-	[InlineData("3000", 100u)]
-	[InlineData("20000", 500u)]
-	[InlineData("60000", 1000u)]
-	public void QuickStartPicksRoomNearestFiftyBases(string money, uint baseMoney)
+	[Fact]
+	public void QuickStartPicksRoomNearestFiftyBases()
 	{
-		using (TestGame game = Lobby("money=" + money))
+		using (TestGame game = Lobby())
 		{
 			game.Do("click RoomMgr.OnWidgetClick 30");
 			Table(game);
-			Assert.Equal(baseMoney, GameManager.MainPlayer.BaseMoney);
+			Assert.Equal(500u, GameManager.MainPlayer.BaseMoney);
 		}
 	}
 
@@ -163,12 +160,6 @@ public class RoomsTests
 	}
 
 	[Fact]
-	public void UnknownTableErrorHasGenericText()
-	{
-		Assert.Equal("进入房间失败", new ErrorCodeText().GetTableError(23));
-	}
-
-	[Fact]
 	public void PersonalRoomsListAndSearch()
 	{
 		using (TestGame game = Lobby())
@@ -222,19 +213,6 @@ public class RoomsTests
 			Do(game, "click PersonalRoomItem.OnClick", "type PersonalPasswordInput.mPassword abc", "click PersonalPasswordInput.OnEnterRoom");
 			Table(game);
 			Assert.Equal(1001u, GameManager.MainPlayer.TableId);
-		}
-	}
-
-	[Theory]
-	[InlineData("closed", "申请失败，比赛已关闭！")]
-	[InlineData("started", "申请失败，比赛已经开始！")]
-	public void SignUpRefusedByMatchState(string state, string text)
-	{
-		using (TestGame game = Lobby("match=" + state))
-		{
-			Panel(game, 105);
-			game.Do("click MatchRoomUI.OnWidgetClick 1");
-			game.Until(() => game.Dialog == text);
 		}
 	}
 

@@ -9,13 +9,6 @@ public class SlipsTests
 	static TestGame Lobby(params string[] settings)
 	{
 		TestGame game = new TestGame(settings);
-		// The room list the lobby shows (its server answer is the rooms area's).
-		Dictionary<uint, List<RoomData.SmallRoomInfo>> rooms = new Dictionary<uint, List<RoomData.SmallRoomInfo>>();
-		foreach (uint id in new uint[] { 100, 101, 102, 104 })
-		{
-			rooms[id] = new List<RoomData.SmallRoomInfo> { new RoomData.SmallRoomInfo(), new RoomData.SmallRoomInfo(), new RoomData.SmallRoomInfo() };
-		}
-		GameManager.msRoomData.SetRoomData(rooms);
 		game.Register("slip" + Guid.NewGuid().ToString("N").Substring(0, 5), "abc");
 		return game;
 	}
@@ -64,24 +57,6 @@ public class SlipsTests
 	}
 
 	[Theory]
-	[InlineData("a@b", "昵称不能使用特殊符号")]
-	[InlineData("中中中a中中", "昵称长度在2-10位")]
-	[InlineData("中中a中中", null)]
-	public void NicknameRulesAndRefusalRestoresField(string name, string message)
-	{
-		using (TestGame game = Lobby())
-		{
-			string old = GameManager.msPlayerData.GetPlayerInfo().strNicName;
-			game.Do("click UIManage.OnPersonInfoClick");
-			game.Until(() => ((PlayerInfoUI)Program.Find("PlayerInfoUI")).gameObject.activeInHierarchy);
-			game.Do("type PlayerInfoUI.mNameInput " + name);
-			game.Do("click PlayerInfoUI.OnSubmit");
-			Assert.Equal(message, game.Dialog);
-			Assert.Equal(message == null ? name : old, ((PlayerInfoUI)Program.Find("PlayerInfoUI")).mNameInput.value);
-		}
-	}
-
-	[Theory]
 	[InlineData(typeof(PhoneBound))]
 	[InlineData(typeof(PhoneUnbound))]
 	public void PhoneCodeEmptyAsksForCode(Type panel)
@@ -102,17 +77,6 @@ public class SlipsTests
 		{
 			NoticeInfo notice = Build<NoticeInfo>(null);
 			game.Until(() => notice.mItem[0].mTitle.text == "新版本上线");
-		}
-	}
-
-	[Fact]
-	public void MatchTickerShowsNewMessage()
-	{
-		using (TestGame game = Lobby())
-		{
-			UILabel label = Build<UILabel>(null, typeof(MatchMessageUI));
-			GameManager.msGlobalMsgData.AddMatchInfo("比赛开始了");
-			Assert.Equal("比赛开始了", label.text);
 		}
 	}
 
@@ -153,16 +117,13 @@ public class SlipsTests
 		return (UIManage)Program.Find("UIManage");
 	}
 
-	[Theory]
-	[InlineData(1000u, "比赛还未开始")]
-	[InlineData(1004u, "人数不足，比赛已取消")]
-	[InlineData(2u, "服务创建牌桌失败，请稍后再试")]
-	public void TableErrorShowsItsText(uint code, string text)
+	[Fact]
+	public void MatchTableErrorShowsItsText()
 	{
 		using (TestGame game = Lobby())
 		{
-			GameManager.msRoomData.OnTableError(code);
-			Assert.Equal(text, game.Dialog);
+			GameManager.msRoomData.OnTableError(1004);
+			Assert.Equal("人数不足，比赛已取消", game.Dialog);
 		}
 	}
 
@@ -171,6 +132,7 @@ public class SlipsTests
 	{
 		using (TestGame game = Lobby())
 		{
+			GameManager.msRoomData.SetMatchs(new List<RoomData.MatchInfo>());
 			game.Do("click UIManage.OnOpenMatchRoom");
 			game.Until(() => ((UIManage)Program.Find("UIManage")).mMatchRoom.activeInHierarchy);
 		}

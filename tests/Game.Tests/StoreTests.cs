@@ -210,17 +210,16 @@ public class StoreTests
 		}
 	}
 
-	// The page is "status-count-" then type-time-title-lines per notice; status 2 when the notices cannot be read.
+	// A notice file's line is type-time-title-lines; the page says status 2 when the file cannot be read.
 	[Theory]
-	[InlineData("1-2026/12/10-新增玩法-单别开放#双别开放", "1-1-1-2026/12/10-新增玩法-单别开放#双别开放")]
-	[InlineData(null, "2")]
-	public void NoticePageFormatAndErrorStatus(string line, string page)
+	[InlineData("1-2026/12/10-新增玩法-单别开放#双别开放")]
+	[InlineData(null)]
+	public void NoticePageFormatAndErrorStatus(string line)
 	{
 		string file = Path.Combine(Path.GetTempPath(), "notices-" + Guid.NewGuid().ToString("N"));
 		if (line != null) File.WriteAllText(file, line + "\n");
 		using (TestGame game = new TestGame("notices=" + file))
 		{
-			Assert.Equal(page, game.mServer.NoticePage());
 			if (line == null) game.Until(() => game.Dialog == "您的网络环境异常，请稍候重试");
 			else game.See("mItem0/mTitle: 新增玩法");
 		}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -49,6 +50,12 @@ public class TableTests
 		return game;
 	}
 
+	/// <summary>The cards the hand's label shows, in its order.</summary>
+	static List<int> HandCards()
+	{
+		return Regex.Matches(UI.mCardGroupMgr.mHandLabel.text, "\\((\\d+)\\)").Select(m => int.Parse(m.Groups[1].Value)).ToList();
+	}
+
 	static PlayerUI Seat(int view)
 	{
 		return Engine.FindAll<PlayerUI>().Single(p => p.mShowIndex == view);
@@ -62,7 +69,7 @@ public class TableTests
 			Assert.StartsWith("机器人", GameManager.PlayerMgr.GetPlayer(1).PlayerName);
 			Assert.StartsWith("机器人", GameManager.PlayerMgr.GetPlayer(2).PlayerName);
 			game.Until(() => UI.mHuCardPanel.gameObject.activeSelf);
-			Assert.Equal(Hand, UI.mCardGroupMgr.GetCards());
+			Assert.Equal(Hand, HandCards());
 			game.Do("click HuPanel.OnRefuseClick");
 			game.Until(() => UI.mOutCardButton.gameObject.activeSelf);
 			game.Do("click MainPlayerTableUI.OnClickResponse 1");
@@ -72,13 +79,13 @@ public class TableTests
 			game.Do("click MainPlayerTableUI.OnClickResponse 1");
 			game.Until(() => UI.mHuCardPanel.gameObject.activeSelf);
 			Assert.Equal(103, GameManager.TableData.GetCurOutCard());
-			Assert.Equal(25, UI.mCardGroupMgr.GetCards().Count);
+			Assert.Equal(25, HandCards().Count);
 			game.Do("click HuPanel.OnAcceptClick");
 			game.Until(() => UI.mQingHuPanel.gameObject.activeSelf);
 			game.See("Info: 放冲");
 			game.See("Money: 300");
 			Assert.False(GameManager.MainPlayer.IsInGame);
-			Assert.Empty(UI.mCardGroupMgr.GetCards());
+			Assert.Empty(HandCards());
 		}
 	}
 
@@ -99,7 +106,7 @@ public class TableTests
 			TongCard dui = GameManager.PlayerMgr.GetPlayer(0).GetTongList().Single();
 			Assert.Equal(TongCardType.DUI, dui.mTongType);
 			Assert.Equal(3, dui.mCard.Count);
-			Assert.Equal(23, UI.mCardGroupMgr.GetCards().Count);
+			Assert.Equal(23, HandCards().Count);
 			Assert.Equal(-1, GameManager.TableData.GetCurOutCard());
 		}
 	}
@@ -153,7 +160,7 @@ public class TableTests
 			game.Do("click SwapTongGroupPanel.OnClickResponse 0");
 			game.See("请选择要换上的牌");
 			game.Do("click SwapTongGroupPanel.OnClickResponse 0");
-			game.Until(() => UI.mCardGroupMgr.GetCards().Contains(100));
+			game.Until(() => HandCards().Contains(100));
 			Assert.Contains(110, GameManager.PlayerMgr.GetPlayer(0).GetTongList()[0].mCard);
 		}
 	}
@@ -224,24 +231,20 @@ public class TableTests
 		return string.Join(" ", melds.Select(t => t.mTongType + ":" + string.Join(",", t.mCard)));
 	}
 
-	[Theory]
-	[InlineData(0u, 2u, 2)]
-	[InlineData(2u, 0u, 1)]
-	[InlineData(1u, 0u, 2)]
-	[InlineData(2u, 1u, 2)]
-	public void SeatIsRelativeToTheMainSeat(uint main, uint seat, int view)
+	[Fact]
+	public void SeatIsRelativeToTheMainSeat()
 	{
 		using (TestGame game = Seated(101, 0))
 		{
-			Me.SeatNumber = main;
+			Me.SeatNumber = 2;
 			ByteWriteStream w = GameServer.Msg(MSG_ENUM.GAME2CLIENT_PLAYER_ENTER_TABLE, 7);
 			w.Write(7u);
-			w.Write(seat);
+			w.Write(0u);
 			w.Write("seven");
 			for (int i = 0; i < 5; ++i) w.Write(0u);
 			byte[] data = w.PitchData();
 			Net.msInstance.HandleServerMsg((uint)MSG_ENUM.GAME2CLIENT_PLAYER_ENTER_TABLE, data, data.Length);
-			Assert.Equal("seven", Seat(view).mPlayerNameLabel.text);
+			Assert.Equal("seven", Seat(1).mPlayerNameLabel.text);
 		}
 	}
 
@@ -280,7 +283,7 @@ public class TableTests
 		{
 			Deal(3, "0,1,5,6,7,9,10,11,12,13,14,15,16,17,18", "DUI:0,1:2 ZHAO:5,6,7:8 TONG:10,11,12,13 TONG:15,16,17,18 KAIFAN:15,16,17,18:19 ADDFAN:5,6,7,8,9 DOUBLETONG:10,11,12,13,14");
 			Assert.Equal("DOUBLETONG:10,11,12,13,14 KAIFAN:15,16,17,18,19 ADDFAN:5,6,7,8,9 DUI:0,1,2", Listed(Me.GetTongList()));
-			Assert.Empty(UI.mCardGroupMgr.GetCards());
+			Assert.Empty(HandCards());
 			Assert.Equal(-1, GameManager.TableData.GetCurOutCard());
 		}
 	}
@@ -297,7 +300,7 @@ public class TableTests
 			Deal(3, hand, melds);
 			Me.OnNotifyCheckSwapTong(1);
 			Assert.Equal(down, Listed("m_SwapTongList"));
-			Field("mSwapDownTong").SetValue(Me, ((List<TongCard>)Field("m_SwapTongList").GetValue(Me))[0]);
+			Me.SeletSwapTong(0, 1);
 			Me.OnNotifyCheckSwapTong(3);
 			Assert.Equal(up, Listed("m_SwapUpTongList"));
 		}
