@@ -1,4 +1,4 @@
-// Replaces the NGUI helper calls the game makes (AddChild, PlaySound, SetActive), written from the game's calls.
+// Replaces the NGUI helper calls the game makes (AddChild, PlaySound), written from the game's calls.
 using UnityEngine;
 
 public static class NGUITools
@@ -7,33 +7,15 @@ public static class NGUITools
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = (GameObject)Object.Instantiate(prefab);
-		Place(parent, go);
-		return go;
-	}
-
-	/// <summary>Adds a new empty GameObject under parent.</summary>
-	public static GameObject AddChild(GameObject parent)
-	{
-		GameObject go = new GameObject();
-		Place(parent, go);
-		return go;
-	}
-
-	static void Place(GameObject parent, GameObject go)
-	{
 		if (parent != null) go.transform.parent = parent.transform;
 		go.transform.localPosition = new Vector3(0f, 0f, 0f);
 		go.transform.localScale = new Vector3(1f, 1f, 1f);
 		go.transform.localRotation = Quaternion.identity;
+		return go;
 	}
 
 	/// <summary>Sound is a device: this plays nothing and writes nothing.</summary>
 	public static void PlaySound(AudioClip clip)
 	{
-	}
-
-	public static void SetActive(GameObject go, bool state)
-	{
-		if (go != null) go.SetActive(state);
 	}
 }

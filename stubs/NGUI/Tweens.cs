@@ -11,7 +11,6 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
 	public static UITweener current;
-	public float duration = 1f;
 	public float tweenFactor;
 	public List<Action> onFinished = new List<Action>();
 	bool mForward = true;
@@ -44,12 +43,6 @@ public abstract class UITweener : MonoBehaviour
 	public void AddOnFinished(Action callback)
 	{
 		if (callback != null) onFinished.Add(callback);
-	}
-
-	public void SetOnFinished(Action callback)
-	{
-		onFinished.Clear();
-		AddOnFinished(callback);
 	}
 
 	void Update()

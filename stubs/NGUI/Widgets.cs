@@ -60,7 +60,6 @@ public class UISprite : UIWidget
 
 public class UIInput : MonoBehaviour
 {
-	public static UIInput current;
 	public UILabel label;
 	string mValue = "";
 

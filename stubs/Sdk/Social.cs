@@ -1,22 +1,17 @@
-// Stand-in of the share SDK (a phone SDK): it keeps its settings and, for a share, calls the
-// delegate back with 200 when the image file exists, else with an error code and message.
+// Stand-in of the share SDK (a phone SDK): its settings are taken and dropped, and a share calls
+// the delegate back with 200 when the image file exists, else with an error code and message.
 using System.IO;
 
 public static class Social
 {
 	public delegate void ShareDelegate(Platform platform, int stCode, string errorMsg);
 
-	public static string msAppKey;
-	public static string msTargetUrl;
-
 	public static void SetAppKey(string appKey)
 	{
-		msAppKey = appKey;
 	}
 
 	public static void SetTargetUrl(string url)
 	{
-		msTargetUrl = url;
 	}
 
 	public static void SetQQAppIdAndAppKey(string appId, string appKey)

@@ -28,10 +28,6 @@ namespace UnityEngine
 		public static void print(object message) => Debug.Log(message);
 		// Runs the first step now, the rest from the frame loop.
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this);
-		public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
-		public void CancelInvoke() => Engine.CancelInvoke(this, null);
-		public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
 	}
 
 	public class Collider : Component
@@ -83,23 +79,12 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float mSeconds;
-
-		public WaitForSeconds(float seconds)
-		{
-			mSeconds = seconds;
-		}
-	}
-
 	// A running coroutine; yield it from another coroutine to wait for its end.
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour mOwner;
 		internal IEnumerator mRoutine;
 		internal object mWait;
-		internal float mWaitLeft;
 		internal bool mDone;
 		internal int mStartTick;
 	}
@@ -135,15 +120,5 @@ namespace UnityEngine
 		public AddComponentMenu(string menuName)
 		{
 		}
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute
-	{
 	}
 }

@@ -13,24 +13,13 @@ namespace UnityEngine
 	{
 		// Called with the level name when a level loads, to build that scene's objects.
 		public static Action<string> SceneBuilder;
-		// Called by Application.Quit.
-		public static Action OnQuit;
 		// Rethrow exceptions of message methods instead of logging them (tests).
 		public static bool ThrowErrors;
-
-		class Invocation
-		{
-			public MonoBehaviour mOwner;
-			public string mMethod;
-			public float mTimeLeft;
-			public int mStartTick;
-		}
 
 		const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static List<GameObject> msObjects = new List<GameObject>();
 		static List<Component> msUnstarted = new List<Component>();
 		static List<Coroutine> msCoroutines = new List<Coroutine>();
-		static List<Invocation> msInvokes = new List<Invocation>();
 		static List<Object> msDestroyQueue = new List<Object>();
 		static List<AsyncOperation> msLoads = new List<AsyncOperation>();
 		static string msPendingLevel;
@@ -43,7 +32,7 @@ namespace UnityEngine
 		static HashSet<KeyCode> msKeys = new HashSet<KeyCode>();
 		static HashSet<KeyCode> msKeysDown = new HashSet<KeyCode>();
 
-		// One frame: pending level load, Start, FixedUpdate, Update, coroutines and Invokes,
+		// One frame: pending level load, Start, FixedUpdate, Update, coroutines,
 		// LateUpdate, then the objects destroyed during the frame go.
 		public static void Tick()
 		{
@@ -73,7 +62,6 @@ namespace UnityEngine
 			CallAll("FixedUpdate");
 			CallAll("Update");
 			RunCoroutines();
-			RunInvokes();
 			CallAll("LateUpdate");
 			FlushDestroyed();
 			msKeysDown.Clear();
@@ -83,12 +71,6 @@ namespace UnityEngine
 			msHeldBefore.UnionWith(msHeld);
 			Time.frameCount++;
 			Time.time += Time.deltaTime;
-		}
-
-		public static void Tick(int frames)
-		{
-			for (int i = 0; i < frames; ++i)
-				Tick();
 		}
 
 		// All live GameObjects, roots and children, in creation order.
@@ -119,7 +101,7 @@ namespace UnityEngine
 			return list;
 		}
 
-		// Destroys everything (kept objects too) and clears the engine state, SceneBuilder and OnQuit.
+		// Destroys everything (kept objects too) and clears the engine state and SceneBuilder.
 		public static void Reset()
 		{
 			try
@@ -136,7 +118,6 @@ namespace UnityEngine
 				msObjects.Clear();
 				msUnstarted.Clear();
 				msCoroutines.Clear();
-				msInvokes.Clear();
 				msDestroyQueue.Clear();
 				msLoads.Clear();
 				msPendingLevel = null;
@@ -144,22 +125,12 @@ namespace UnityEngine
 					keys.Clear();
 				PlayerPrefs.DeleteAll();
 				SceneBuilder = null;
-				OnQuit = null;
 				Application.loadedLevelName = "";
 				Application.quitRequested = false;
 				Time.frameCount = 0;
 				Time.time = 0f;
 				Time.deltaTime = 0.02f;
 			}
-		}
-
-		// Sends OnApplicationPause(paused) to every awake script.
-		public static void Pause(bool paused)
-		{
-			foreach (GameObject go in msObjects.ToArray())
-				foreach (Component c in go.mComponents.ToArray())
-					if (!c.mDestroyed && c.mAwoken && c is MonoBehaviour)
-						Send(c, "OnApplicationPause", paused, true);
 		}
 
 		// The key is down (GetKey and GetKeyDown) during the next frame only.
@@ -367,9 +338,7 @@ namespace UnityEngine
 				Report(co.mOwner, "coroutine " + co.mRoutine.GetType().Name, e);
 				return;
 			}
-			if (co.mWait is WaitForSeconds)
-				co.mWaitLeft = ((WaitForSeconds)co.mWait).mSeconds;
-			else if (co.mWait is IEnumerator)
+			if (co.mWait is IEnumerator)
 				co.mWait = StartCoroutine(co.mOwner, (IEnumerator)co.mWait);
 		}
 
@@ -382,8 +351,6 @@ namespace UnityEngine
 		// null, a number or anything else waits one frame.
 		static bool Ready(Coroutine co)
 		{
-			if (co.mWait is WaitForSeconds)
-				return (co.mWaitLeft -= Time.deltaTime) <= 1e-5f;
 			if (co.mWait is WWW)
 				return ((WWW)co.mWait).isDone;
 			if (co.mWait is Coroutine)
@@ -393,7 +360,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Coroutines and Invokes wait while their object is inactive and end when it is destroyed.
+		// Coroutines wait while their object is inactive and end when it is destroyed.
 		static void RunCoroutines()
 		{
 			foreach (Coroutine co in msCoroutines.ToArray())
@@ -404,39 +371,6 @@ namespace UnityEngine
 					Finish(co);
 				else if (co.mStartTick != msTick && co.mOwner.mGameObject.activeInHierarchy && Ready(co))
 					Step(co);
-			}
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine co in msCoroutines.ToArray())
-				if (ReferenceEquals(co.mOwner, owner))
-					Finish(co);
-		}
-
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
-		{
-			msInvokes.Add(new Invocation { mOwner = owner, mMethod = method, mTimeLeft = time, mStartTick = msTick });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			msInvokes.RemoveAll(inv => ReferenceEquals(inv.mOwner, owner) && (method == null || inv.mMethod == method));
-		}
-
-		static void RunInvokes()
-		{
-			foreach (Invocation inv in msInvokes.ToArray())
-			{
-				if (!msInvokes.Contains(inv))
-					continue;
-				if (Object.IsNull(inv.mOwner) || Object.IsNull(inv.mOwner.mGameObject))
-					msInvokes.Remove(inv);
-				else if (inv.mStartTick != msTick && inv.mOwner.mGameObject.activeInHierarchy && (inv.mTimeLeft -= Time.deltaTime) <= 1e-5f)
-				{
-					msInvokes.Remove(inv);
-					Call(inv.mOwner, inv.mMethod);
-				}
 			}
 		}
 

@@ -113,17 +113,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		// This object, then its children depth first; as in Unity only active objects count.
-		public T GetComponentInChildren<T>()
-		{
-			if (!activeInHierarchy)
-				return default(T);
-			T found = GetComponent<T>();
-			for (int i = 0; found == null && i < mTransform.mChildren.Count; ++i)
-				found = mTransform.mChildren[i].mGameObject.GetComponentInChildren<T>();
-			return found;
-		}
-
 		// This object, then its parents; as in Unity only active objects count.
 		public T GetComponentInParent<T>()
 		{
@@ -140,14 +129,6 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType);
 		public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null, false);
 		public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true);
-		public void SendMessageUpwards(string methodName) => SendUpwards(methodName, null, false);
-		public void SendMessageUpwards(string methodName, object value) => SendUpwards(methodName, value, true);
-
-		void SendUpwards(string methodName, object value, bool hasValue)
-		{
-			for (Transform t = mTransform; t != null; t = t.mParent)
-				Engine.SendMessage(t.mGameObject, methodName, value, hasValue);
-		}
 	}
 
 	public class Component : Object
@@ -175,7 +156,6 @@ namespace UnityEngine
 		public T GetComponent<T>() => mGameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => mGameObject.GetComponents<T>();
 		public Component GetComponent(Type type) => mGameObject.GetComponent(type);
-		public T GetComponentInChildren<T>() => mGameObject.GetComponentInChildren<T>();
 		public T GetComponentInParent<T>() => mGameObject.GetComponentInParent<T>();
 		public void SendMessage(string methodName) => mGameObject.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => mGameObject.SendMessage(methodName, value);
@@ -232,20 +212,6 @@ namespace UnityEngine
 		}
 
 		public int childCount => mChildren.Count;
-		public Transform GetChild(int index) => mChildren[index];
-
-		// Child by name; "a/b" walks down a path. Inactive children count.
-		public Transform Find(string name)
-		{
-			Transform current = this;
-			foreach (string part in name.Split('/'))
-			{
-				current = current.mChildren.Find(child => child.name == part);
-				if (current == null)
-					return null;
-			}
-			return current;
-		}
 
 		// Enumerates a snapshot, so children may be moved or destroyed meanwhile.
 		public IEnumerator GetEnumerator() => mChildren.ToArray().GetEnumerator();

@@ -85,15 +85,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b) : this(r, g, b, 1f)
 		{
 		}
-
-		public static Color white => new Color(1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f);
-		public static Color red => new Color(1f, 0f, 0f);
-		public static Color green => new Color(0f, 1f, 0f);
-		public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-		public static bool operator !=(Color x, Color y) => !(x == y);
-		public override bool Equals(object other) => other is Color && this == (Color)other;
-		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
 	}
 
 	public struct Rect
