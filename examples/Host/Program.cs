@@ -146,6 +146,7 @@ public static class Program
 			if (!go.activeInHierarchy || go.transform.parent == null && go.GetComponent<MessageBox>() != null) continue;
 			foreach (Component c in go.GetComponents<Component>())
 			{
+				if (c is Behaviour && !((Behaviour)c).enabled) continue;
 				string text = c is UILabel ? ((UILabel)c).text : c is UIInput ? ((UIInput)c).value : c is UITextList ? string.Join(" | ", ((UITextList)c).lines)
 					: c is UISprite ? ((UISprite)c).spriteName : null;
 				if (!string.IsNullOrEmpty(text) && c.GetComponentInParent<MessageBox>() == null)

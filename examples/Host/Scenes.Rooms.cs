@@ -11,6 +11,14 @@ public static partial class Scenes
 		SceneBuilder.msHidden.Add("RoomMgr.mSmallroom");
 		SceneBuilder.msArrayLength["RoomMgr.mBigRoomPlayerNum"] = 4;
 		SceneBuilder.msArrayLength["RoomMgr.mSmallRoomPlayerNum"] = 6;
+		// Each view holds its own counts (and the table list its room's name).
+		SceneBuilder.msWire[typeof(RoomMgr)] = c =>
+		{
+			RoomMgr rooms = (RoomMgr)c;
+			Under(rooms.mBigroom, rooms.mBigRoomPlayerNum);
+			Under(rooms.mSmallroom, rooms.mSmallRoomPlayerNum);
+			Under(rooms.mSmallroom, rooms.mSmallRoomname);
+		};
 
 		SceneBuilder.msCarries["PersonalRoomUI.mCreatNewRoom"] = new Type[] { typeof(PersonalRoomCreate) };
 		SceneBuilder.msHidden.Add("PersonalRoomUI.mCreatNewRoom");

@@ -25,5 +25,10 @@ public static partial class Scenes
 		Add("LoginScene", typeof(NoticeInfo));
 		SceneBuilder.msHidden.Add("NoticeInfo.mItem");
 		SceneBuilder.msHidden.Add("NoticeInfo.mNotcieShowPanel");
+		SceneBuilder.msWire[typeof(NoticeInfo)] = c =>
+		{
+			NoticeInfo notice = (NoticeInfo)c;
+			Under(notice.mNotcieShowPanel, notice.mTitle, notice.mTime, notice.mContent);
+		};
 	}
 }

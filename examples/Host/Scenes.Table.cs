@@ -33,7 +33,23 @@ public static partial class Scenes
 		SceneBuilder.msArrayLength["CardGroup.mCardSprites"] = 8;
 		// The seats in scene order show seat 0 (the local player), 1 and 2.
 		int seat = 0;
-		SceneBuilder.msWire[typeof(PlayerUI)] = c => ((PlayerUI)c).mShowIndex = seat++ % 3;
+		SceneBuilder.msWire[typeof(PlayerUI)] = c =>
+		{
+			PlayerUI player = (PlayerUI)c;
+			player.mShowIndex = seat++ % 3;
+			Under(player.mHead, player.mHeadSprite);
+		};
+		// The out button plays the selected card with id 1.
+		SceneBuilder.msWire[typeof(MainPlayerTableUI)] = c => ((MainPlayerTableUI)c).mOutCardButton.mID = 1;
+		// The popup's labels, head and buttons sit under mFriendInfo, which its close hides.
+		SceneBuilder.msWire[typeof(TablePlayerInfo)] = c =>
+		{
+			TablePlayerInfo info = (TablePlayerInfo)c;
+			Under(info.mFriendInfo, info.mNamelable, info.mSexlable, info.mTitlelable, info.mWinlable, info.mHeadImage,
+				info.mMoneylabel0, info.mMoneylabel, info.mBtn[0].transform, info.mBtn[1].transform);
+		};
+		// The chat panel shows the table's chat history.
+		SceneBuilder.msCarries["TableMenuMange.mChat"] = new Type[] { typeof(ChatPanel), typeof(ChatDataUI) };
 		// The meld rows and the played-card columns are prefabs.
 		SceneBuilder.msWire[typeof(TongPanel)] = c => ((TongPanel)c).TongZuType = Row();
 		SceneBuilder.msWire[typeof(HuPanel)] = c => ((HuPanel)c).TongZuType = Row();

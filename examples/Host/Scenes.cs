@@ -13,6 +13,14 @@ public static partial class Scenes
 			new Type[] { typeof(LoginFunction) },
 		};
 		SceneBuilder.msCarries["LoginFunction.mCodeManage"] = new Type[] { typeof(CodeManage) };
+		// Each form's inputs sit under its panel; the register panel opens on its button.
+		SceneBuilder.msHidden.Add("LoginFunction.mRegisterPanel");
+		SceneBuilder.msWire[typeof(LoginFunction)] = c =>
+		{
+			LoginFunction login = (LoginFunction)c;
+			Under(login.mLoginPanel, login.mLoginAcount, login.mLoginCode);
+			Under(login.mRegisterPanel, login.mRegisterAcount, login.mRegisterCode, login.mRegisterCode2);
+		};
 		SceneBuilder.msScenes["MainScene"] = new List<Type[]>();
 		SceneBuilder.msScenes["TableScene"] = new List<Type[]>();
 		// The lobby: UIManage and the panels it opens; each part adds what its panels hold.
@@ -47,6 +55,17 @@ public static partial class Scenes
 	{
 		SceneBuilder.msCarries["UIManage." + field] = types;
 		SceneBuilder.msHidden.Add("UIManage." + field);
+	}
+
+	/// <summary>Moves each part (with the button a label sits on) from beside the panel to under it.</summary>
+	static void Under(GameObject panel, params Component[] parts)
+	{
+		foreach (Component part in parts)
+		{
+			Transform t = part.transform;
+			while (t.parent != panel.transform.parent) t = t.parent;
+			t.parent = panel.transform;
+		}
 	}
 
 	/// <summary>Adds an object with these components to a scene.</summary>
