@@ -2,6 +2,7 @@
 // builds each scene the code loads, ticks frames) and reads typed commands on standard input, so a
 // person or a script uses the game the way a player clicks it. See the README for the commands.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
@@ -21,9 +22,25 @@ public static class Program
 		Scenes.Boot(ip, port, args.Length > 2 ? args[2] : "1.0");
 		Run(20);
 		Console.WriteLine("ready; type help");
-		string line;
-		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+		// As in Unity the frames run on by themselves: lines are read on their own thread, and each
+		// command runs on this one between two frames.
+		BlockingCollection<string> typed = new BlockingCollection<string>();
+		Thread reader = new Thread(() =>
 		{
+			string read;
+			while ((read = Console.ReadLine()) != null) typed.Add(read);
+			typed.CompleteAdding();
+		});
+		reader.IsBackground = true;
+		reader.Start();
+		while (!Application.quitRequested && !typed.IsCompleted)
+		{
+			string line;
+			if (!typed.TryTake(out line))
+			{
+				Run(1);
+				continue;
+			}
 			try
 			{
 				Console.WriteLine(Command(line.Trim()));
