@@ -278,6 +278,7 @@ public partial class GameServer
 		account.mInfo.dwAccID = mNextId++;
 		account.mInfo.strNicName = name;
 		account.mInfo.dwGameMoney = uint.Parse(Setting("money", "20000"));
+		account.mInfo.dwNumDoublecard = uint.Parse(Setting("doublecards", "0"));
 		mAccounts[name] = account;
 		mAccountsById[account.mInfo.dwAccID] = account;
 		Console.WriteLine("account " + name + " = " + account.mInfo.dwAccID);
@@ -290,6 +291,11 @@ public partial class GameServer
 		session.mAccount = account;
 		account.mSession = session;
 		session.Send(Msg(result, id).Apply(w => w.Write(0u)));
+		// The download addresses (a folder on this machine by default) go before the version, whose
+		// update prompt opens the pc one.
+		string port = PagePort() != "" ? PagePort() : Port.ToString();
+		string download = Setting("download", "http://127.0.0.1:" + port + "/download/");
+		session.Send(Msg(MSG_ENUM.CLIENT2CENTER_GetURL, id).Apply(w => { w.Write(download + "iphone"); w.Write(download + "pc"); w.Write(download + "apk"); }));
 		session.Send(Msg(MSG_ENUM.CENTER2CLIENT_VERSION, id).Apply(w => { w.Write(Setting("version", "1.0")); w.Write(Setting("update", "")); }));
 		foreach (Action<Session> hook in mLobbyHooks) hook(session);
 		SendUserInfo(account);

@@ -273,11 +273,16 @@ public partial class GameServer
 	static GameServer msNoticeServer;
 	static TcpListener msNoticeListener;
 
+	string PagePort()
+	{
+		Uri proxy;
+		return Setting("http", Uri.TryCreate(Environment.GetEnvironmentVariable("http_proxy") ?? "", UriKind.Absolute, out proxy) ? proxy.Port.ToString() : "");
+	}
+
 	void StartNoticePage()
 	{
 		msNoticeServer = this;
-		Uri proxy;
-		string port = Setting("http", Uri.TryCreate(Environment.GetEnvironmentVariable("http_proxy") ?? "", UriKind.Absolute, out proxy) ? proxy.Port.ToString() : "");
+		string port = PagePort();
 		if (msNoticeListener != null || port == "") return;
 		try
 		{
