@@ -27,7 +27,7 @@ public partial class GameServer
 		mLoginHooks.Add(SyncFriendsAndMails);
 	}
 
-	/// <summary>Shows a match message on every player's ticker: for the match sign-up, called under mLock after its own reply is sent.</summary>
+	/// <summary>Shows a match message on every player's ticker; the match sign-up (Rooms.cs OnApplyMatch) calls it after its own reply.</summary>
 	public void AnnounceMatch(string text)
 	{
 		ByteWriteStream ws = Msg(MSG_ENUM.CENTER2CLIENT_MATCHMESSAGE, 0);
@@ -58,15 +58,21 @@ public partial class GameServer
 		Send(account, ws);
 	}
 
+	/// <summary>The win ratio in whole percent: the wins of all hands played.</summary>
+	private static int WinRatio(PlayerInfoData p)
+	{
+		uint games = p.dwWinNum + p.dwLostNum + p.dwNoLostNum;
+		return games > 0 ? (int)Math.Round(p.dwWinNum * 100.0 / games) : 0;
+	}
+
 	/// <summary>A player's entry as FriendInfo/AddFriendInfo carry it: id, name, sex, title, win ratio, head.</summary>
 	private static void WritePlayer(ByteWriteStream ws, PlayerInfoData p)
 	{
-		uint games = p.dwWinNum + p.dwLostNum + p.dwNoLostNum;
 		ws.Write((int)p.dwAccID);
 		ws.Write(p.strNicName);
 		ws.Write((int)p.dwSex);
 		ws.Write((int)p.dwTitle);
-		ws.Write(games > 0 ? (int)Math.Round(p.dwWinNum * 100.0 / games) : 0);
+		ws.Write(WinRatio(p));
 		ws.Write((int)p.dwHeadIndex);
 	}
 

@@ -18,6 +18,8 @@ public partial class GameServer
 		public int mReliefDay;
 		public uint mReliefTimes;
 		public bool mMatchApplied;
+		/// <summary>The match fee is taken once per sign-up, at the first entry to the match table.</summary>
+		public bool mMatchPaid;
 		public uint mMatchHands;
 		public uint mMatchScore;
 		public DateTime mMatchEnd;
@@ -38,12 +40,12 @@ public partial class GameServer
 	}
 
 	public const uint MatchRoomId = 16, QuickMatchRoomId = 19, PersonalRoomId = 20;
-	public const uint MatchFee = 1000, MatchHands = 10;
+	public const uint MatchFee = 1000, MatchHands = 10, MatchStart = 20, MatchEnd = 21;
 	public readonly List<SmallRoom> mSmallRooms = new List<SmallRoom>();
 	public readonly Dictionary<uint, RoomTable> mRoomTables = new Dictionary<uint, RoomTable>();
 	private uint mNextTableId = 1001;
 
-	partial void SeatAtTable(Account account, uint roomId, uint gameType, uint baseMoney, uint tableId);
+	partial void SeatAtTable(Account account, RoomTable room);
 
 	partial void InitRooms()
 	{
@@ -70,10 +72,7 @@ public partial class GameServer
 			SendMatchs(session.mAccount);
 			GiveRelief(session.mAccount);
 		});
-		mLeaveHooks.Add(session =>
-		{
-			if (session.mAccount.mRoomId != 0) SendNumPlayers(session.mAccount.mRoomId, session.mAccount);
-		});
+		mLeaveHooks.Add(session => LeaveRoomTable(session.mAccount));
 		On(MSG_ENUM.CLIENT2CENTER_REQ_ENTER_ROOM, OnEnterRoom);
 		On(MSG_ENUM.CLIENT2GAME_REQ_ENTER_TABLE, OnEnterTable);
 		On(MSG_ENUM.CLIENT2CENTER_REQPERSONALROOM, (session, data) => SendPersonalTables(session.mAccount));
@@ -106,13 +105,13 @@ public partial class GameServer
 		return list;
 	}
 
-	/// <summary>The online players at the tables of a small room, but the one leaving.</summary>
-	private uint NumPlayers(uint smallRoomId, Account leaving)
+	/// <summary>The online players at the tables of a small room.</summary>
+	private uint NumPlayers(uint smallRoomId)
 	{
 		uint n = 0;
 		foreach (Account a in mAccounts.Values)
 		{
-			if (a != leaving && a.mSession != null && a.mTableId != 0 && a.mSmallRoomId == smallRoomId) ++n;
+			if (a.mSession != null && a.mTableId != 0 && a.mSmallRoomId == smallRoomId) ++n;
 		}
 		return n;
 	}
@@ -128,14 +127,14 @@ public partial class GameServer
 			w.Write((uint)list.Count);
 			foreach (SmallRoom r in list)
 			{
-				foreach (uint v in new uint[] { r.mGameType, r.mId, r.mLevel, r.mBase, r.mCharge, r.mMin, r.mMax, NumPlayers(r.mId, null) }) w.Write(v);
+				foreach (uint v in new uint[] { r.mGameType, r.mId, r.mLevel, r.mBase, r.mCharge, r.mMin, r.mMax, NumPlayers(r.mId) }) w.Write(v);
 			}
 		}
 		Send(account, w);
 	}
 
 	/// <summary>GAME2CLIENT_UPDATE_NUM_PLAYER for one room, to everyone online.</summary>
-	public void SendNumPlayers(uint room, Account leaving = null)
+	public void SendNumPlayers(uint room)
 	{
 		List<SmallRoom> list = mSmallRooms.FindAll(r => r.mRoomId == room);
 		ByteWriteStream w = Msg(MSG_ENUM.GAME2CLIENT_UPDATE_NUM_PLAYER, 0);
@@ -144,7 +143,7 @@ public partial class GameServer
 		foreach (SmallRoom r in list)
 		{
 			w.Write(r.mId);
-			w.Write(NumPlayers(r.mId, leaving));
+			w.Write(NumPlayers(r.mId));
 		}
 		Broadcast(w);
 	}
@@ -201,7 +200,7 @@ public partial class GameServer
 		if (error == 0 && id == MatchRoomId)
 		{
 			string state = Setting("match", "open");
-			error = state == "closed" ? 1001u : state == "wait" ? 1000u : !account.mMatchApplied ? 1002u : money < MatchFee ? 3u : 0u;
+			error = state == "closed" ? 1001u : state == "wait" ? 1000u : !account.mMatchApplied ? 1002u : !account.mMatchPaid && money < MatchFee ? 3u : 0u;
 		}
 		if (error != 0)
 		{
@@ -225,34 +224,37 @@ public partial class GameServer
 		GiveSeat(account, table);
 	}
 
-	/// <summary>
-	/// Sends ENTER_TABLE and hands the player over to the table. Seats on the wire are relative to
-	/// the receiver (see Table.cs), so the player's own seat is 0.
-	/// </summary>
+	/// <summary>Hands the player over to the table (which sends ENTER_TABLE) and counts him in its small room.</summary>
 	private void GiveSeat(Account account, RoomTable table)
 	{
+		SeatAtTable(account, table);
 		account.mRoomId = table.mRoomId;
 		account.mSmallRoomId = table.mSmallRoomId;
 		account.mTableId = table.mId;
-		Send(account, RoomMsg(MSG_ENUM.GAME2CLIENT_ENTER_TABLE, account, w =>
-		{
-			w.Write(0u);
-			w.Write(table.mGameType);
-			w.Write(table.mBase);
-			w.Write(table.mId);
-		}));
-		SeatAtTable(account, table.mRoomId, table.mGameType, table.mBase, table.mId);
+		SendNumPlayers(table.mRoomId);
+	}
+
+	/// <summary>
+	/// The player is out of his room and its table (a leave, a kick, a drop; the client is back in the
+	/// hall, RoomData.SetUI): the counts go without him, and a personal table left empty leaves the list.
+	/// </summary>
+	public void LeaveRoomTable(Account account)
+	{
+		RoomTable table;
+		if (account == null) return;
+		account.mRoomId = 0;
+		if (!mRoomTables.TryGetValue(account.mTableId, out table)) return;
+		account.mSmallRoomId = 0;
+		account.mTableId = 0;
+		if (table.mRoomId == 106 && AtTable(table.mId).Count == 0) mRoomTables.Remove(table.mId);
 		SendNumPlayers(table.mRoomId);
 	}
 
 	/// <summary>LEAVE_ROOM_RESULT 0: the player is out of the room and its table, back to the lobby.</summary>
 	public void LeaveRoom(Account account)
 	{
-		uint room = account.mRoomId;
-		account.mRoomId = 0;
-		account.mTableId = 0;
+		LeaveRoomTable(account);
 		SendResult(account, MSG_ENUM.CENTER2CLIENT_LEAVE_ROOM_RESULT, 0);
-		if (room != 0) SendNumPlayers(room);
 	}
 
 	private List<RoomTable> PersonalTables()
@@ -323,7 +325,7 @@ public partial class GameServer
 		ByteWriteStream w = Msg(MSG_ENUM.GAME2CLIENT_UPDATE_MATCHS, account.mInfo.dwAccID);
 		w.Write(1u);
 		foreach (uint v in new uint[] { MatchRoomId, 0, state == "open" || state == "started" ? 1u : 0u, account.mMatchApplied ? 1u : 0u,
-			account.mMatchScore, MatchHands, account.mMatchHands, 20, 21, rest, 3, MatchFee })
+			account.mMatchScore, MatchHands, account.mMatchHands, MatchStart, MatchEnd, rest, 3, MatchFee })
 		{
 			w.Write(v);
 		}
@@ -332,7 +334,10 @@ public partial class GameServer
 		Send(account, w);
 	}
 
-	/// <summary>Isapply 1 signs up, 0 withdraws; answered with APPLYMATCHRES.</summary>
+	/// <summary>
+	/// Isapply 1 signs up (a new count of hands and score, the fee due again, and the sign-up on every
+	/// player's match ticker), 0 withdraws; answered with APPLYMATCHRES.
+	/// </summary>
 	private void OnApplyMatch(Session session, byte[] data)
 	{
 		Account account = session.mAccount;
@@ -350,17 +355,24 @@ public partial class GameServer
 			result = id != MatchRoomId ? 2u : state == "closed" ? 3u : state == "started" ? 1u : account.mMatchApplied ? 4u : 0u;
 		}
 		if (result == 0 || result == 6) account.mMatchApplied = result == 0;
+		if (result == 0)
+		{
+			account.mMatchHands = account.mMatchScore = 0;
+			account.mMatchPaid = false;
+		}
 		SendResult(account, MSG_ENUM.CENTER2CLIENT_APPLYMATCHRES, result);
+		if (result == 0) AnnounceMatch(account.mInfo.strNicName + "报名参加了" + MatchStart + "~" + MatchEnd + "点比赛");
 	}
 
 	/// <summary>
-	/// At a match table: the fee is taken for the match (not the quick match), and when the match
-	/// time (setting matchtime, seconds) is over the result is sent and the sign-up ends.
+	/// At a match table: the fee is taken for the match (not the quick match) once per sign-up, and
+	/// when the match time (setting matchtime, seconds) is over the result is sent and the sign-up ends.
 	/// </summary>
 	private void StartMatch(Account account, uint id)
 	{
-		if (id == MatchRoomId)
+		if (id == MatchRoomId && !account.mMatchPaid)
 		{
+			account.mMatchPaid = true;
 			account.mInfo.dwGameMoney -= MatchFee;
 			SendMoney(account);
 		}

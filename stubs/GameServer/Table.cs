@@ -26,6 +26,7 @@ public partial class GameServer
 		public bool mReady;
 		public bool mDouble;
 		public bool mAuto;
+		public int mMoney;									//what the last hand won or lost
 		public int mLastDraw = -1;
 		public List<int> mHand = new List<int>();
 		public List<TongCard> mMelds = new List<TongCard>();
@@ -46,12 +47,10 @@ public partial class GameServer
 
 	internal class Table
 	{
-		public uint mRoomId;
-		public uint mGameType;
-		public uint mBaseMoney;
-		public uint mTableId;
+		public RoomTable mRoom;
 		public Seat[] mSeats = new Seat[3];
 		public bool mPlaying;
+		public DateTime mStart;
 		public List<int> mDeck = new List<int>();
 		public int mNext;
 		public int mCurCard = -1;
@@ -67,7 +66,7 @@ public partial class GameServer
 
 	partial void InitTable()
 	{
-		On(MSG_ENUM.CLIENT2GAME_REQ_LEAVE_TABLE, (session, data) => LeaveTable(session.mAccount, true));
+		On(MSG_ENUM.CLIENT2GAME_REQ_LEAVE_TABLE, (session, data) => Kick(session.mAccount, 0));
 		On(MSG_ENUM.CLIENT2GAME_REQ_SWITCH_TABLE, OnSwitchTable);
 		On(MSG_ENUM.CLIENT2GAME_READY, OnReady);
 		On(MSG_ENUM.CLIENT2GAME_CONTINUE, (session, data) => Reply(session, MSG_ENUM.CLIENT2GAME_CONTINUE, data));
@@ -79,30 +78,37 @@ public partial class GameServer
 		On(MSG_ENUM.CLIENT2GAME_SEND_TEXTCHAT, OnTextChat);
 		On(MSG_ENUM.CLIENT2CENTER_REQSWAPTONG, OnReqSwapTong);
 		On(MSG_ENUM.CLIENT2CENTER_SWAPTONG, OnSwapTong);
-		mLeaveHooks.Add(session => LeaveTable(session.mAccount, false));
+		mLeaveHooks.Add(session => LeaveTable(session.mAccount));
 	}
 
 	/// <summary>
-	/// Seats the account at a table of that small room with a free seat, or at a new one; the rooms
-	/// part has sent GAME2CLIENT_ENTER_TABLE (seat 0) before.
+	/// Seats the account at a table of that room table with a free seat, or at a new one, and tells
+	/// him with GAME2CLIENT_ENTER_TABLE (his seat there), then who sits where.
 	/// </summary>
-	partial void SeatAtTable(Account account, uint roomId, uint gameType, uint baseMoney, uint tableId)
+	partial void SeatAtTable(Account account, RoomTable room)
 	{
-		SeatAt(account, roomId, gameType, baseMoney, tableId, null);
+		SeatAt(account, room, null);
 	}
 
-	private void SeatAt(Account account, uint roomId, uint gameType, uint baseMoney, uint tableId, Table not)
+	private void SeatAt(Account account, RoomTable room, Table not)
 	{
-		LeaveTable(account, false);
-		Table table = mTables.Find(t => t != not && t.mTableId == tableId && !t.mPlaying && Array.Exists(t.mSeats, s => s == null));
+		LeaveTable(account);
+		Table table = mTables.Find(t => t != not && t.mRoom == room && !t.mPlaying && Array.Exists(t.mSeats, s => s == null));
 		if (table == null)
 		{
-			table = new Table { mRoomId = roomId, mGameType = gameType, mBaseMoney = baseMoney, mTableId = tableId };
+			table = new Table { mRoom = room };
 			mTables.Add(table);
 		}
 		int seat = Array.IndexOf(table.mSeats, null);
 		table.mSeats[seat] = new Seat { mAccount = account, mId = account.mInfo.dwAccID, mName = account.mInfo.strNicName };
 		account.mTable = table;
+		Send(account, Msg(MSG_ENUM.GAME2CLIENT_ENTER_TABLE, account.mInfo.dwAccID).Apply(w =>
+		{
+			w.Write((uint)seat);
+			w.Write(room.mGameType);
+			w.Write(room.mBase);
+			w.Write(room.mId);
+		}));
 		for (int i = 0; i < 3; ++i)
 		{
 			Seat other = table.mSeats[i];
@@ -124,13 +130,14 @@ public partial class GameServer
 		uint head = s.mAccount != null ? p.dwHeadIndex : (uint)from;
 		ByteWriteStream w = Msg(MSG_ENUM.GAME2CLIENT_PLAYER_ENTER_TABLE, s.mId);
 		w.Write(s.mId);
-		w.Write((uint)((from - to + 3) % 3));
+		w.Write((uint)from);
 		w.Write(s.mName);
 		w.Write(head);
 		w.Write(p.dwSex);
 		w.Write(p.dwTitle);
 		w.Write(p.dwVipLevel);
-		w.Write(5000);
+		// In hundredths of a percent: the client divides it by 100 (Player.OnPlayerEnterTable).
+		w.Write(WinRatio(p) * 100);
 		Send(table.mSeats[to].mAccount, w);
 	}
 
@@ -148,14 +155,21 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// A leave by request is answered with KICK_PLAYER; a player who drops mid-hand is announced as
-	/// escaped and his seat played as a bot's until the hand ends.
+	/// KICK_PLAYER takes the player off his table and out of its small room: reason 0 answers his
+	/// leave, 1 and 2 follow a hand that left his money below or above the room's limits.
 	/// </summary>
-	private void LeaveTable(Account account, bool answer)
+	private void Kick(Account account, uint reason)
 	{
 		if (account == null) return;
-		Table table = account.mTable;
-		if (answer) Send(account, Msg(MSG_ENUM.GAME2CLIENT_KICK_PLAYER, account.mInfo.dwAccID).Apply(w => w.Write(0u)));
+		Send(account, Msg(MSG_ENUM.GAME2CLIENT_KICK_PLAYER, account.mInfo.dwAccID).Apply(w => w.Write(reason)));
+		LeaveTable(account);
+		LeaveRoomTable(account);
+	}
+
+	/// <summary>A player who drops mid-hand is announced as escaped and his seat played as a bot's until the hand ends.</summary>
+	private void LeaveTable(Account account)
+	{
+		Table table = account != null ? account.mTable : null;
 		if (table == null) return;
 		account.mTable = null;
 		int i = Array.FindIndex(table.mSeats, s => s != null && s.mAccount == account);
@@ -178,14 +192,7 @@ public partial class GameServer
 	{
 		Table table = session.mAccount.mTable;
 		if (table == null || table.mPlaying) return;
-		Send(session.mAccount, Msg(MSG_ENUM.GAME2CLIENT_ENTER_TABLE, session.mAccount.mInfo.dwAccID).Apply(w =>
-		{
-			w.Write(0u);
-			w.Write(table.mGameType);
-			w.Write(table.mBaseMoney);
-			w.Write(table.mTableId);
-		}));
-		SeatAt(session.mAccount, table.mRoomId, table.mGameType, table.mBaseMoney, table.mTableId, table);
+		SeatAt(session.mAccount, table.mRoom, table);
 	}
 
 	/// <summary>
@@ -225,7 +232,7 @@ public partial class GameServer
 
 	private void Deal(Table table)
 	{
-		int count = table.mGameType < 2 ? 110 : table.mGameType == 2 ? 111 : 112;
+		int count = table.mRoom.mGameType < 2 ? 110 : table.mRoom.mGameType == 2 ? 111 : 112;
 		List<int> deck = new List<int>();
 		string order = Setting("deck", "");
 		foreach (string c in order.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
@@ -252,6 +259,7 @@ public partial class GameServer
 		table.mDeck = deck;
 		table.mNext = 0;
 		table.mPlaying = true;
+		table.mStart = DateTime.Now;
 		table.mCurCard = -1;
 		table.mSteps.Clear();
 		for (int i = 0; i < 3; ++i)
@@ -465,12 +473,14 @@ public partial class GameServer
 
 	/// <summary>
 	/// The hand ends with the winner's request: his arrangement as sent, every seat's melds, the
-	/// losers paying the base money each (the discarder twice), reputation 1 to the winner.
+	/// losers paying the base money each (the discarder twice), reputation 1 and a reward of one
+	/// ticket to the winner.
 	/// </summary>
 	private void Hu(Table table, Step step, byte[] data)
 	{
 		bool self = step.mArg == 1;
-		int b = (int)table.mBaseMoney;
+		int b = (int)table.mRoom.mBase;
+		int reward = 1;
 		ByteWriteStream w = Msg(MSG_ENUM.GAME2CLIENT_PLAYER_HU, table.mSeats[step.mSeat].mId);
 		w.Write(3);
 		int win = 0;
@@ -492,12 +502,12 @@ public partial class GameServer
 		byte[] tail = new byte[16];
 		Array.Copy(BitConverter.GetBytes(table.mSeats[step.mSeat].mId), 0, tail, 0, 4);
 		Array.Copy(BitConverter.GetBytes(self ? table.mSeats[step.mSeat].mLastDraw : table.mCurCard), 0, tail, 8, 4);
-		Array.Copy(BitConverter.GetBytes(1), 0, tail, 12, 4);
+		Array.Copy(BitConverter.GetBytes(reward), 0, tail, 12, 4);
 		List<byte> message = new List<byte>(head);
 		message.AddRange(tongs);
 		for (int i = 8; i < data.Length; ++i) message.Add(data[i]);
 		message.AddRange(tail);
-		EndHand(table, message.ToArray());
+		EndHand(table, message.ToArray(), table.mSeats[step.mSeat], reward);
 	}
 
 	private void Settle(ByteWriteStream w, Seat s, int money, int reputation, int huType)
@@ -506,6 +516,7 @@ public partial class GameServer
 		w.Write(money);
 		w.Write(reputation);
 		w.Write((uint)huType);
+		s.mMoney = money;
 		if (s.mAccount != null) s.mAccount.mInfo.dwGameMoney = (uint)Math.Max(0, (int)s.mAccount.mInfo.dwGameMoney + money);
 	}
 
@@ -514,21 +525,30 @@ public partial class GameServer
 		ByteWriteStream w = Msg(MSG_ENUM.GAME2CLIENT_HUANG, 0);
 		w.Write(3u);
 		foreach (Seat s in table.mSeats) Settle(w, s, 0, 0, 6);
-		EndHand(table, w.PitchData());
+		EndHand(table, w.PitchData(), null, 0);
 	}
 
-	private void EndHand(Table table, byte[] message)
+	/// <summary>
+	/// After the result, each seated account is counted (see Count); then a player whose money is now
+	/// below the room's minimum or above its maximum is kicked (reason 1 or 2).
+	/// </summary>
+	private void EndHand(Table table, byte[] message, Seat winner, int reward)
 	{
 		ToAll(table, message, null);
 		table.mPlaying = false;
 		table.mSteps.Clear();
 		table.mAwait = null;
 		++table.mAwaitGeneration;
+		uint seconds = (uint)(DateTime.Now - table.mStart).TotalSeconds;
 		for (int i = 0; i < 3; ++i)
 		{
 			Seat s = table.mSeats[i];
 			s.mReady = false;
-			if (s.mAccount == null && !s.mBot)
+			if (s.mAccount != null)
+			{
+				Count(table, s, s == winner ? reward : 0, seconds);
+			}
+			else if (!s.mBot)
 			{
 				// A player who escaped leaves his seat now.
 				table.mSeats[i] = null;
@@ -536,6 +556,49 @@ public partial class GameServer
 			}
 		}
 		if (!Array.Exists(table.mSeats, s => s != null && s.mAccount != null)) mTables.Remove(table);
+		SmallRoom r = FindSmallRoom(table.mRoom.mSmallRoomId);
+		foreach (Seat s in (Seat[])table.mSeats.Clone())
+		{
+			if (s == null || s.mAccount == null) continue;
+			uint money = s.mAccount.mInfo.dwGameMoney;
+			if (money < r.mMin || money > r.mMax) Kick(s.mAccount, money < r.mMin ? 1u : 2u);
+		}
+	}
+
+	/// <summary>
+	/// What a hand changes in a seated account, each sent as the client reads it
+	/// (PlayerData.SetPlayerData): the money, the winner's reward in tickets, a win, a loss or a
+	/// no-loss in the day's counters and the profile's, the hand's seconds, and at a match table its
+	/// hands and score.
+	/// </summary>
+	private void Count(Table table, Seat s, int reward, uint seconds)
+	{
+		Account a = s.mAccount;
+		PlayerInfoData p = a.mInfo;
+		SendPlayerData(a, PlayerDataEnum.PD_MONEY, p.dwGameMoney);
+		if (reward > 0) SendPlayerData(a, PlayerDataEnum.PD_GOLD, p.dwGoldMoney += (uint)reward);
+		if (s.mMoney > 0)
+		{
+			p.dwWinNum++;
+			SendPlayerData(a, PlayerDataEnum.PD_DAY_WIN_NUM, ++p.dwDayWinNum);
+		}
+		else if (s.mMoney < 0)
+		{
+			p.dwLostNum++;
+			SendPlayerData(a, PlayerDataEnum.PD_DAY_LOSS_NUM, ++p.dwDayLostNum);
+		}
+		else
+		{
+			p.dwNoLostNum++;
+			SendPlayerData(a, PlayerDataEnum.PD_DAY_NOLOSS_NUM, ++p.dwDayNoLostNum);
+		}
+		SendPlayerData(a, PlayerDataEnum.PD_DAY_GAME_TIME, p.dwDayGameTime += seconds);
+		if (table.mRoom.mRoomId == 105)
+		{
+			a.mMatchHands++;
+			a.mMatchScore = (uint)Math.Max(0, (int)a.mMatchScore + s.mMoney);
+			SendMatchs(a);
+		}
 	}
 
 	/// <summary>Auto play on: the seat's turns are played for it, its checks passed.</summary>

@@ -77,6 +77,8 @@ public class RoomsTests
 			Assert.Equal(500u, GameManager.MainPlayer.BaseMoney);
 			Assert.Equal(1u, GameManager.MainPlayer.GameType);
 			game.Until(() => GameManager.msRoomData.GetRoomPlayernum(102) == 1);
+			game.Do("click TableMenuMange.OnWidgetClick 1");
+			game.Until(() => GameManager.msRoomData.GetRoomPlayernum(102) == 0);
 		}
 	}
 
@@ -253,7 +255,7 @@ public class RoomsTests
 	[Fact]
 	public void MatchSignUpWithdrawEnterAndResult()
 	{
-		using (TestGame game = Lobby("matchtime=1"))
+		using (TestGame game = Lobby("matchtime=4", "deck=0,1,2,5,6,7,10,11,12,15,16,17,20,21,22,30,31,32,35,36,37,45,46,47,100,101"))
 		{
 			Panel(game, 105);
 			Assert.Equal("报名条件：1000金币（入场后扣除）", Shown<MatchRoomUI>().mMatchNeedFee.text);
@@ -272,7 +274,16 @@ public class RoomsTests
 			Assert.Equal(19000u, GameManager.msPlayerData.GetPlayerInfo().dwGameMoney);
 			game.Until(() => Shown<MatchTableUI>() != null && Shown<MatchTableUI>().mMatch.activeSelf);
 			Assert.Equal("0/10", Shown<MatchTableUI>().mInfo[2].text);
-			game.Until(() => game.Dialog == "比赛已结束，您完成0/10局。您获得积分为0。");
+			game.Do("click TableMenuMange.OnWidgetClick 1");
+			Panel(game, 105);
+			game.Do("click MatchRoomUI.OnWidgetClick 2");
+			Table(game);
+			Assert.Equal(19000u, GameManager.msPlayerData.GetPlayerInfo().dwGameMoney);
+			game.Until(() => Shown<MainPlayerTableUI>() != null);
+			game.Do("click MainPlayerTableUI.OnReadyClick");
+			game.Until(() => Shown<HuPanel>() != null);
+			game.Do("click HuPanel.OnAcceptClick");
+			game.Until(() => game.Dialog == "比赛已结束，您完成1/10局。您获得积分为20。");
 		}
 	}
 }

@@ -79,6 +79,12 @@ public class TableTests
 			game.See("Money: 300");
 			Assert.False(GameManager.MainPlayer.IsInGame);
 			Assert.Empty(UI.mCardGroupMgr.GetCards());
+			game.Until(() => GameManager.msPlayerData.GetPlayerInfo().dwGameMoney == 20300);
+			Assert.Equal(1u, GameManager.msPlayerData.GetPlayerInfo().dwGoldMoney);
+			game.Do("click TableMenuMange.OnWidgetClick 1");
+			game.Until(() => Application.loadedLevelName == "MainScene");
+			game.Do("click UIManage.OnRewardPanel");
+			game.See("进行游戏1/5局");
 		}
 	}
 
