@@ -1,6 +1,7 @@
-// Friends, friend requests, mail and the broadcast line: per account the ids of its friends and of
-// the players asking to be its friend, and its mails. All three are synced at login; a request or a
-// mail reaches its player at once when they are online, or with the next login's sync.
+// The friends part of the server stand-in: friends, friend requests, mail, the broadcast line and the
+// match ticker. Per account the ids of its friends and of the players asking to be its friend, and
+// its mails. All three are synced at login; a request or a mail reaches its player at once when they
+// are online, or with the next login's sync.
 using System;
 using System.Collections.Generic;
 

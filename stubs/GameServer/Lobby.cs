@@ -1,6 +1,6 @@
-// The lobby's messages: name, sex and head changes, the clock, phone binding and password reset by
-// a code the stand-in "texts" to its console, invite cards, feedback, the device id and the spring
-// dialog switch (setting spring=on).
+// The lobby part of the server stand-in: name, sex and head changes, the clock, phone binding and
+// password reset by a code the stand-in "texts" to its console, invite cards, feedback, the device
+// id and the spring dialog switch (setting spring=on).
 using System;
 using System.Collections.Generic;
 using NetWork;

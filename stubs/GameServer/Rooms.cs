@@ -1,7 +1,7 @@
-// Rooms up to the table: the room list and its player counts, entering a room and a table in it,
-// personal tables, matches, and the relief money. What happens at a table is in Table.cs, which
-// takes a player over through SeatAtTable, called right after ENTER_TABLE is sent. Settings:
-// relief=2000 (relief money, 0 for none), closed=103,104 (rooms not open yet),
+// The rooms part of the server stand-in, up to the table: the room list and its player counts,
+// entering a room and a table in it, personal tables, matches, and the relief money. What happens at
+// a table is in Table.cs, which takes a player over through SeatAtTable and sends ENTER_TABLE.
+// Settings: relief=2000 (relief money, 0 for none), closed=103,104 (rooms not open yet),
 // match=open|wait|started|closed, matchtime=3600 (seconds from entering a match table to its result).
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,12 @@
-// The table of the stand-in: three seats, empty seats taken by plain bots once a player is ready,
-// a deal of the table's deck (shuffled, or in the order of the setting deck=c,c,...: those cards
-// first, the rest after them in ascending order; the dealer gets the first 26, the next seats 25
-// each, the draws follow), then the turns of JOBS.md table §6: each check awaits one reply and
-// counts as a pass after tablewait seconds (default 25, longer than the client panels' own 19.5 s);
-// an out card not played in that time is played for the player. Seat numbers on the wire are
-// relative to the receiver, whose GAME2CLIENT_ENTER_TABLE says seat 0. It does not judge a hu or a
-// meld: it applies what the client sends.
+// The table of the server stand-in: three seats, empty seats taken by plain bots once a player is
+// ready, a deal of the table's deck (shuffled, or in the order of the setting deck=c,c,...: those
+// cards first, the rest after them in ascending order; the dealer gets the first 26, the next seats
+// 25 each, the draws follow), then the turns: the seat to play is asked for a tong, then a hu, then
+// plays a card; on a discard the next two seats are asked in turn for a hu and a zhao, and the next
+// seat draws. Each ask awaits one reply and counts as a pass after tablewait seconds (default 25,
+// longer than the client panels' own 19.5 s); an out card not played in that time is played for the
+// player. Seat numbers on the wire are the table's own (0..2); the client turns them relative to its
+// own seat. It does not judge a hu or a meld: it applies what the client sends.
 using System;
 using System.Collections.Generic;
 using System.Threading;
