@@ -246,8 +246,11 @@ public class FriendsTests
 		using (TestGame game = new TestGame())
 		{
 			game.Register("amy", "pw2");
-			lock (game.mServer.mLock) game.mServer.AnnounceMatch("比赛开始报名");
-			game.Until(() => Shown<MatchMessageUI>().GetComponent<UILabel>().text == "比赛开始报名");
+			game.Do("click RoomMgr.OnWidgetClick 105");
+			game.Do("click UIManage.OnOpenMatchRoom");
+			game.See("20~21点比赛");
+			game.Do("click MatchRoomUI.OnWidgetClick 1");
+			game.Until(() => Shown<MatchMessageUI>().GetComponent<UILabel>().text == "amy报名参加了20~21点比赛");
 		}
 	}
 }
