@@ -293,7 +293,8 @@ public partial class GameServer
 		session.Send(Msg(result, id).Apply(w => w.Write(0u)));
 		// The download addresses (a folder on this machine by default) go before the version, whose
 		// update prompt opens the pc one.
-		string port = PagePort() != "" ? PagePort() : Port.ToString();
+		string port = PagePort();
+		if (port == "") port = Port.ToString();
 		string download = Setting("download", "http://127.0.0.1:" + port + "/download/");
 		session.Send(Msg(MSG_ENUM.CLIENT2CENTER_GetURL, id).Apply(w => { w.Write(download + "iphone"); w.Write(download + "pc"); w.Write(download + "apk"); }));
 		session.Send(Msg(MSG_ENUM.CENTER2CLIENT_VERSION, id).Apply(w => { w.Write(Setting("version", "1.0")); w.Write(Setting("update", "")); }));

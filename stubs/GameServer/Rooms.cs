@@ -153,11 +153,6 @@ public partial class GameServer
 		Send(account, RoomMsg(id, account, w => w.Write(result)));
 	}
 
-	public void SendMoney(Account account)
-	{
-		Send(account, RoomMsg(MSG_ENUM.CENTER2CLIENT_SET_PLAYERDATANUM, account, w => { w.Write((uint)PlayerDataEnum.PD_MONEY); w.Write(account.mInfo.dwGameMoney); }));
-	}
-
 	/// <summary>Relief money (at most 4 times a day) when the money is below the lowest room's minimum.</summary>
 	public void GiveRelief(Account account)
 	{
@@ -173,7 +168,7 @@ public partial class GameServer
 		if (account.mInfo.dwGameMoney >= lowest || relief == 0 || account.mReliefTimes >= 4) return;
 		account.mReliefTimes++;
 		account.mInfo.dwGameMoney += relief;
-		SendMoney(account);
+		SendPlayerData(account, PlayerDataEnum.PD_MONEY, account.mInfo.dwGameMoney);
 		Send(account, RoomMsg(MSG_ENUM.CENTER2CLIENT_SEND_MONEY, account, w => { w.Write(account.mReliefTimes); w.Write(relief); }));
 	}
 
@@ -374,7 +369,7 @@ public partial class GameServer
 		{
 			account.mMatchPaid = true;
 			account.mInfo.dwGameMoney -= MatchFee;
-			SendMoney(account);
+			SendPlayerData(account, PlayerDataEnum.PD_MONEY, account.mInfo.dwGameMoney);
 		}
 		uint seconds = uint.Parse(Setting("matchtime", "3600"));
 		account.mMatchEnd = DateTime.Now.AddSeconds(seconds);

@@ -50,7 +50,7 @@ public partial class GameServer
 			{
 				account.mStoreStarted = true;
 				account.mInfo.dwGoldMoney += uint.Parse(Setting("tickets", "0"));
-				StoreSetNum(account, PlayerDataEnum.PD_GOLD, account.mInfo.dwGoldMoney);
+				SendPlayerData(account, PlayerDataEnum.PD_GOLD, account.mInfo.dwGoldMoney);
 			}
 			SendRewardStates(account);
 			SendNotices(account);
@@ -86,11 +86,6 @@ public partial class GameServer
 		ByteWriteStream ws = Msg(id, account.mInfo.dwAccID);
 		fields(ws);
 		Send(account, ws);
-	}
-
-	public void StoreSetNum(Account account, PlayerDataEnum type, uint num)
-	{
-		StoreSend(account, MSG_ENUM.CENTER2CLIENT_SET_PLAYERDATANUM, w => { w.Write((uint)type); w.Write(num); });
 	}
 
 	/// <summary>Both boards, highest first, and each online account's own place (zero-based).</summary>
@@ -180,7 +175,7 @@ public partial class GameServer
 			return;
 		}
 		account.mInfo.dwGameMoney += state[2];
-		StoreSetNum(account, PlayerDataEnum.PD_MONEY, account.mInfo.dwGameMoney);
+		SendPlayerData(account, PlayerDataEnum.PD_MONEY, account.mInfo.dwGameMoney);
 		if (type == 3)
 		{
 			account.mLoginDays = (int)state[1] + 1;
@@ -205,7 +200,7 @@ public partial class GameServer
 		else
 		{
 			account.mInfo.dwGoldMoney -= msExchangeCost[tier];
-			StoreSetNum(account, PlayerDataEnum.PD_GOLD, account.mInfo.dwGoldMoney);
+			SendPlayerData(account, PlayerDataEnum.PD_GOLD, account.mInfo.dwGoldMoney);
 			mExchanges.Add(account.mName + ": " + content);
 			Console.WriteLine("exchange request from " + account.mName + ": " + content);
 		}
@@ -273,6 +268,7 @@ public partial class GameServer
 	static GameServer msNoticeServer;
 	static TcpListener msNoticeListener;
 
+	/// <summary>The notice page's port: the setting http, else the port of http_proxy, else none.</summary>
 	string PagePort()
 	{
 		Uri proxy;
