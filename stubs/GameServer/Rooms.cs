@@ -331,7 +331,8 @@ public partial class GameServer
 
 	/// <summary>
 	/// Isapply 1 signs up (a new count of hands and score, the fee due again, and the sign-up on every
-	/// player's match ticker), 0 withdraws; answered with APPLYMATCHRES.
+	/// player's match ticker), 0 withdraws; a change of the sign-up sends the match list first, so the
+	/// refresh on APPLYMATCHRES shows it; answered with APPLYMATCHRES.
 	/// </summary>
 	private void OnApplyMatch(Session session, byte[] data)
 	{
@@ -355,6 +356,7 @@ public partial class GameServer
 			account.mMatchHands = account.mMatchScore = 0;
 			account.mMatchPaid = false;
 		}
+		if (result == 0 || result == 6) SendMatchs(account);
 		SendResult(account, MSG_ENUM.CENTER2CLIENT_APPLYMATCHRES, result);
 		if (result == 0) AnnounceMatch(account.mInfo.strNicName + "报名参加了" + MatchStart + "~" + MatchEnd + "点比赛");
 	}

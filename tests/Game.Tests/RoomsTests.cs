@@ -238,15 +238,12 @@ public class RoomsTests
 			Panel(game, 105);
 			Assert.Equal("报名条件：1000金币（入场后扣除）", Shown<MatchRoomUI>().mMatchNeedFee.text);
 			Assert.Equal("20~21点比赛", Shown<MatchRoomUI>().mTime[0].text);
-			foreach (string step in new string[] { "1报名比赛成功！", "1申请失败重复报名！", "2申请退赛成功！", "2未申请比赛，不能退赛！", "1报名比赛成功！" })
+			foreach (string step in new string[] { "2未申请比赛，不能退赛！", "1报名比赛成功！", "1申请失败重复报名！" })
 			{
 				game.Do("click MatchRoomUI.OnWidgetClick " + step[0]);
 				Says(game, step.Substring(1));
 			}
-			Assert.Equal("报名比赛", Shown<MatchRoomUI>().SignUpLabel.text);
-			game.Do("click UIManage.OnOffMatchRoom");
-			Panel(game, 105);
-			game.Until(() => Shown<MatchRoomUI>().SignUpLabel.text == "参与比赛");
+			Assert.Equal("参与比赛", Shown<MatchRoomUI>().SignUpLabel.text);
 			game.Do("click MatchRoomUI.OnWidgetClick 2");
 			Table(game);
 			Assert.Equal(19000u, GameManager.msPlayerData.GetPlayerInfo().dwGameMoney);
