@@ -350,13 +350,16 @@ public partial class GameServer
 		{
 			result = id != MatchRoomId ? 2u : state == "closed" ? 3u : state == "started" ? 1u : account.mMatchApplied ? 4u : 0u;
 		}
-		if (result == 0 || result == 6) account.mMatchApplied = result == 0;
 		if (result == 0)
 		{
 			account.mMatchHands = account.mMatchScore = 0;
 			account.mMatchPaid = false;
 		}
-		if (result == 0 || result == 6) SendMatchs(account);
+		if (result == 0 || result == 6)
+		{
+			account.mMatchApplied = result == 0;
+			SendMatchs(account);
+		}
 		SendResult(account, MSG_ENUM.CENTER2CLIENT_APPLYMATCHRES, result);
 		if (result == 0) AnnounceMatch(account.mInfo.strNicName + "报名参加了" + MatchStart + "~" + MatchEnd + "点比赛");
 	}
