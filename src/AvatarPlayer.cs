@@ -832,14 +832,20 @@ public class AvatarPlayer : Player
         {
             case 0:        //没有换的
                 m_SwapTongList.Clear();
-                mUI.TriggleSwapTongPanel(m_SwapTongList, 0);
+                if (mUI != null)
+                {
+                    mUI.TriggleSwapTongPanel(m_SwapTongList, 0);
+                }
               break;
 
             case 1:        //有牌可以换
                 m_SwapTongList.Clear();
                 FillSwapTongList();
                 FillSwapDoubleTongList();
-                mUI.TriggleSwapTongPanel(m_SwapTongList, 1);
+                if (mUI != null)
+                {
+                    mUI.TriggleSwapTongPanel(m_SwapTongList, 1);
+                }
                 break;
 
             case 2:        //数据异常
@@ -858,7 +864,10 @@ public class AvatarPlayer : Player
                 {
                     FillSwapUpTongList();
                 }
-                mUI.TriggleSwapTongPanel(m_SwapUpTongList, 2);
+                if (mUI != null)
+                {
+                    mUI.TriggleSwapTongPanel(m_SwapUpTongList, 2);
+                }
                 break;
 
             // The table melds are adjusted first and the hand after that. The hand edits below use
@@ -950,25 +959,22 @@ public class AvatarPlayer : Player
                 {
                     m_CurCardArray[(mSwapDownTong.mCard[m]) / 5].Remove(mSwapDownTong.mCard[m]);
                 }
-                if(mUI!= null)
+                UpdateTongList();
+            
+                // Only lists with two or more cards are sorted. The sorted order is what
+                // GetSpliteNum relies on.
+                for (int i = 0; i < (int)g_cbCardIndex.MAX_INDEX; ++i)
                 {
-                    UpdateTongList();
-                
-                    // Only lists with two or more cards are sorted. The sorted order is what
-                    // GetSpliteNum relies on.
-                    for (int i = 0; i < (int)g_cbCardIndex.MAX_INDEX; ++i)
+                    if (m_CurCardArray[i].Count > 1)
                     {
-                        if (m_CurCardArray[i].Count > 1)
-                        {
-                            m_CurCardArray[i].Sort();
-                        }
+                        m_CurCardArray[i].Sort();
                     }
+                }
 
-                    if (mUI != null)
-                    {
-                        mUI.ClearGroup();
-                        mUI.ResetCardGroup(m_CurCardArray);
-                    }
+                if (mUI != null)
+                {
+                    mUI.ClearGroup();
+                    mUI.ResetCardGroup(m_CurCardArray);
                 }
                 break;
             default:

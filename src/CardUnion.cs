@@ -243,7 +243,7 @@ public class HuCardStruct {
 	}
 	
 	public void WriteToBytes(byte[] bytes, int nPos) {
-		// A single byte; -1 is written as 255 and read back as 255, not -1.
+		// A single byte; -1 is written as 255 and read back as -1.
 		bytes[nPos] = (byte)MainJing;
 		bytes[nPos + 1] = (byte)numHu;
 		bytes[nPos + 2] = (byte)Laizi[0];
@@ -261,7 +261,7 @@ public class HuCardStruct {
 	}
 	
 	public void ReadFromBytes(byte[] bytes, int nPos) {
-		MainJing = bytes[nPos];
+		MainJing = (sbyte)bytes[nPos];
 		numHu = bytes[nPos + 1];
 		Laizi[0] = bytes[nPos + 2];
 		Laizi[1] = bytes[nPos + 3];

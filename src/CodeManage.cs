@@ -9,6 +9,7 @@ public class CodeManage : MonoBehaviour {
 	public UIInput[]		mInput;
 	public UILabel			mIdentifylabel;
 	private bool			mIsGetIdentify;
+	private bool			mHasIdentify;//已请求验证码，倒计时结束后仍可重置
 	private float currenttime;
 
 	public int				mLevel;//用于区分是未登陆重置密码还是登陆后重置密码
@@ -32,6 +33,7 @@ public class CodeManage : MonoBehaviour {
 		mIdentifylabel.parent.GetComponent<BoxCollider>().enabled =  true;
 		mIdentifylabel.text = "获取验证";
 		mIsGetIdentify = false;
+		mHasIdentify = false;
 		waitTime = 60;
 		currenttime = 0;
     }
@@ -100,11 +102,12 @@ public class CodeManage : MonoBehaviour {
         // Starts the countdown only after the request is sent, so a failed validation leaves the
         // button usable.
         mIsGetIdentify = true;
+        mHasIdentify = true;
         currenttime = 0;
 	}
 	public void OnReset()
 	{
-		if (!mIsGetIdentify)
+		if (!mHasIdentify)
 		{//没有未请求验证码，但是用户只门输入了验证信息，弹出提示框
 			GameManager.sGameFunctionMgr.Show("请先获取验证码", MessageBox.DialogType.OK,null,null);
 			return ;
@@ -138,8 +141,8 @@ public class CodeManage : MonoBehaviour {
             msg.mACCID = Net.msInstance.GetAccID();
         }
 		msg.mPhonenum = mInput [0].value;
-		// The code box must hold digits that fit a UInt32, otherwise Convert.ToUInt32 throws.
-		msg.mBoundstr = System.Convert.ToUInt32(mInput[1].value);
+		// A code that is not a UInt32 goes as 0, which the server refuses as a wrong code.
+		uint.TryParse(mInput[1].value, out msg.mBoundstr);
 		msg.passWord = mInput[2].value;
 		byte[] sendBuf = msg.ToBytes ();
 		Net.msInstance.SendMessage (sendBuf, (int)sendBuf.Length);

@@ -23,14 +23,14 @@ public class FriendAddUI : MonoBehaviour
         }
         System.Text.RegularExpressions.Regex reg1 = new System.Text.RegularExpressions.Regex("[0-9]+");
         System.Text.RegularExpressions.Match result1 = reg1.Match(mAddPlayerid.value);
-        // Ids must be all digits and at least six long; values beyond Int32 range make
-        // Convert.ToInt32 throw.
-        if (result1.Length != mAddPlayerid.value.Length || mAddPlayerid.value.Length < 6)//不是数字
+        // Ids must be all digits, at least six long and within Int32 range.
+        int id;
+        if (result1.Length != mAddPlayerid.value.Length || mAddPlayerid.value.Length < 6 || !int.TryParse(mAddPlayerid.value, out id))//不是数字
         {
             GameManager.sGameFunctionMgr.Show("id不正确", MessageBox.DialogType.OK, null, null);
             return;
         }
-        GameManager.Friend.AddFriend(System.Convert.ToInt32(mAddPlayerid.value));
+        GameManager.Friend.AddFriend(id);
     }
     /// <summary>
     /// Rebuilds all rows from scratch; Destroy is deferred, so old rows remain until the frame

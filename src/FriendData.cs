@@ -262,9 +262,13 @@ public class FriendData
 	//查找好友注意里面做了判断
 	public FriendInfo FindFriend(string nFindID)
 	{
-		// Convert.ToInt32 throws on non-numeric text; the id is compared with the account id
-		// before the local search.
-		int id =Convert.ToInt32(nFindID);
+		// The id is checked as a number, then compared with the account id before the local search.
+		int id;
+		if (!int.TryParse(nFindID, out id))
+		{
+			GameManager.sGameFunctionMgr.Show("id不正确", MessageBox.DialogType.OK);
+			return null;
+		}
 		if (id == Net.msInstance.GetAccID())
 		{
 			GameManager.sGameFunctionMgr.Show("不能查找自己", MessageBox.DialogType.OK);

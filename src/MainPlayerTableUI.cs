@@ -63,8 +63,7 @@ public class MainPlayerTableUI : MonoBehaviour
 		}
 		set
 		{
-			// Turning it on only shows the button; the backing flag is never changed here, so the
-			// getter keeps returning its initial value.
+			// Turning it on shows the button unless it was already on; the getter returns the last value set.
 			if (value)
 			{
 				if (!IsUseDoule)
@@ -76,6 +75,7 @@ public class MainPlayerTableUI : MonoBehaviour
 			{
 				mDoubleBtn.SetActive(false);
 			}
+			IsUseDoule = value;
 		}
 	}
 
@@ -320,7 +320,7 @@ public class MainPlayerTableUI : MonoBehaviour
 	public void Update()
 	{
 		// Game time accumulates every frame while a hand is in progress.
-		if (GameManager.MainPlayer.IsInGame)
+		if (GameManager.MainPlayer != null && GameManager.MainPlayer.IsInGame)
 		{
 			GameManager.msPlayerData.AddGameTime(Time.deltaTime);
 		}

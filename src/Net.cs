@@ -207,7 +207,11 @@ public class Net : NetDriver
                 type = typeof(MSG_GAME2CLIENT_READY);
                 MSG_GAME2CLIENT_READY message4 = (MSG_GAME2CLIENT_READY)StructConvert.ByteToStruct(pData, type);
 
-                GameManager.PlayerMgr[message4.m_playerId].OnReady(message4.mUseDoubleCard != 0);
+                Player readyPlayer = GameManager.PlayerMgr[message4.m_playerId];
+                if (readyPlayer != null)
+                {
+                    readyPlayer.OnReady(message4.mUseDoubleCard != 0);
+                }
                 break;
             case MSG_ENUM.GAME2CLIENT_PLAYER_ENTER_TABLE:
                 MSG_GAME2CLIENT_PLAYER_ENTER_TABLE message5 = new MSG_GAME2CLIENT_PLAYER_ENTER_TABLE();
@@ -435,9 +439,7 @@ public class Net : NetDriver
             case MSG_ENUM.CENTER2CLIENT_CHAT:
                 MSG_CENTER2CLIENT_CHAT chat = new MSG_CENTER2CLIENT_CHAT();
                 chat.FromBytes(pData);
-                // The chat is only stored while a chat object exists, although the data goes to
-                // msGlobalMsgData.
-                if (GameManager.msChat != null)
+                if (GameManager.msGlobalMsgData != null)
                     GameManager.msGlobalMsgData.AddChat(chat.mContent, chat.mIsclear);
                 break;
             #endregion

@@ -107,7 +107,7 @@ public class NoticeInfo : MonoBehaviour
                 mItem[i].UpdateUI(info[i].Type, info[i].strTitle);
             }
         }
-
+        infoList.Dispose();
     }
     /// <summary>
     /// ID indexes the loaded list; it must be below info.Count.

@@ -114,7 +114,7 @@ public class PhoneBound : MonoBehaviour
         pack.mACCID = Net.msInstance.GetAccID();
         pack.mBoundId = 0;
         pack.mPhonenum = mPhoneNum.value.ToString();
-        pack.mBoundStr = Convert.ToUInt32(mIdentify.value);        
+        uint.TryParse(mIdentify.value, out pack.mBoundStr);        
         byte[] data = pack.ToBytes();
         Net.msInstance.SendMessage(data, data.Length);
         

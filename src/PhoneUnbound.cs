@@ -113,7 +113,7 @@ public class PhoneUnbound : MonoBehaviour
         // This must match the 1 used when the code was requested.
         pack.mBoundId = 1;
         pack.mPhonenum = mPhoneNum.value.ToString();
-        pack.mBoundStr = Convert.ToUInt32(mIdentify.value);        
+        uint.TryParse(mIdentify.value, out pack.mBoundStr);        
         byte[] data = pack.ToBytes();
         Net.msInstance.SendMessage(data, data.Length);
         

@@ -234,7 +234,7 @@ public class PlayerInfoUI : LibClickResponseWidget
         // at that span. For example, level 2 with 4000 exp in the game table gives 1500 of 7500.
         // The parameter hides the field of the same name, so whichever table is passed is the one
         // used.
-        exp -= mExpData[level];
+        exp = exp < mExpData[level] ? 0 : exp - mExpData[level];
         uint nextexp = mExpData[level + 1] - mExpData[level];
 
         if (exp > nextexp) 

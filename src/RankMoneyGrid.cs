@@ -17,7 +17,7 @@ public class RankMoneyGrid : MonoBehaviour
         // the list indices.
         GameObject oj = (GameObject)GameObject.Instantiate(mMoneyRankItem);
         // The leading "0" sorts this row ahead of the "friendItem" rows when the grid sorts by
-        // name.
+        // name; their numbers have three digits, so row 10 sorts after row 9.
         oj.name = "0selfItem";
         oj.transform.parent = transform;
         oj.transform.localScale = new Vector3(1, 1, 1);
@@ -26,7 +26,7 @@ public class RankMoneyGrid : MonoBehaviour
         for (int i = 0; i < infos.Count; ++i)
         {
             GameObject o = (GameObject)GameObject.Instantiate(mMoneyRankItem);
-            o.name = "friendItem" + i;
+            o.name = "friendItem" + i.ToString("D3");
             o.transform.parent = transform;
             o.transform.localScale = new Vector3(1, 1, 1);
             o.GetComponent<RankMoneyItem>().UpdateUI(i, infos[i].num, infos[i].name);

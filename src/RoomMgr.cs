@@ -146,6 +146,7 @@ public class RoomMgr : LibClickResponseWidget
 		{
 			mBigRoomPlayerNum[0].text = GameManager.msRoomData.GetRoomPlayernum(101).ToString();
 			mBigRoomPlayerNum[1].text = GameManager.msRoomData.GetRoomPlayernum(102).ToString();
+			mBigRoomPlayerNum[2].text = GameManager.msRoomData.GetRoomPlayernum(103).ToString();
 			mBigRoomPlayerNum[3].text = GameManager.msRoomData.GetRoomPlayernum(104).ToString();
 		}else
 		{

@@ -54,7 +54,7 @@ public class TableMenuMange : MonoBehaviour
 		case 2:
 			// Hosting turns on auto-play and needs a hand in progress; otherwise a notice is
 			// shown. The menu closes either way.
-			if (GameManager.MainPlayer.IsInGame && GameManager.MainPlayer != null)
+			if (GameManager.MainPlayer != null && GameManager.MainPlayer.IsInGame)
 			{
 				GameManager.MainPlayer.AutoOutCard = true;
 				mHosting.SetActive(true);

@@ -208,6 +208,9 @@ public class LobbyTests
 				Steps(game, "type CodeManage.mInput[1] " + w[0].Trim('-'), "type CodeManage.mInput[2] " + w[1], "type CodeManage.mInput[3] " + w[2], "click CodeManage.OnReset");
 				game.Until(() => game.Dialog == w[3]);
 			}
+			Time.deltaTime = 61f;
+			game.Frames(1);
+			Time.deltaTime = 0.02f;
 			Sms(game, "13700137000", "CodeManage.mInput[1]");
 			game.Do("click CodeManage.OnReset");
 			game.Until(() => game.Dialog == "修改成功，您的账号是：reset1，密码是：xyz1。请重新登陆");

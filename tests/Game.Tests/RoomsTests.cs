@@ -69,6 +69,7 @@ public class RoomsTests
 		using (TestGame game = Lobby())
 		{
 			Assert.Equal("0", Shown<RoomMgr>().mBigRoomPlayerNum[0].text);
+			Assert.Equal("0", Shown<RoomMgr>().mBigRoomPlayerNum[2].text);
 			Do(game, "click RoomMgr.OnWidgetClick 102", "click RoomMgr.OnWidgetClick 2");
 			Assert.Equal("5万金币以上", Shown<RoomMgr>().mSmallRoomPlayerNum[5].text);
 			Assert.Equal("本房间最少需要5万金币,您的金币不足，请冲值", game.Dialog);

@@ -63,9 +63,9 @@ public class StoreTests
 			game.Register("ann", "abc");
 			game.Do("click UIManage.OnRankPanel");
 			game.Until(() => GameManager.Leaderboard.GetSelfLevel(0) == 1);
-			game.See("friendItem0/mName: p90001");
-			game.See("friendItem1/mName: ann");
-			game.See("friendItem2/mName: p90002");
+			game.See("friendItem000/mName: p90001");
+			game.See("friendItem001/mName: ann");
+			game.See("friendItem002/mName: p90002");
 			RankMoneyItem self = Engine.FindAll<RankMoneyItem>().Single(r => r.name == "0selfItem");
 			Assert.Equal("Rank_2", self.mRankImage.spriteName);
 			Assert.Equal("金币：2.0万", self.mMoney.text);

@@ -329,6 +329,28 @@ public class TableTests
 	}
 
 	[Fact]
+	public void TableAndHostingWithNoMainPlayer()
+	{
+		using (TestGame game = Seated(101, 0))
+		{
+			GameManager.MainPlayer = null;
+			game.Do("click TableMenuMange.OnWidgetClick 2");
+			Assert.Equal("牌局未开始不能托管", game.Dialog);
+			game.Frames(2);
+		}
+	}
+
+	[Fact]
+	public void HuArrangementKeepsNoMainCardThroughItsBytes()
+	{
+		HuCardStruct hu = new HuCardStruct();
+		byte[] bytes = new byte[hu.GetSize()];
+		hu.WriteToBytes(bytes, 0);
+		hu.ReadFromBytes(bytes, 0);
+		Assert.Equal(-1, hu.MainJing);
+	}
+
+	[Fact]
 	public void ClockOnTheSeatToPlayAndTheMenuInAHand()
 	{
 		using (TestGame game = Play(Deck(103)))
