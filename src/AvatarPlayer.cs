@@ -702,16 +702,16 @@ public class AvatarPlayer : Player
         HuType ht = qhu.GetHuType();
         if (ht == HuType.RECEIVE || ht == HuType.ZIMO)
         {
-            int num = (int)SoundMgr.TableAudioIndex.SAI_HUR;
+            int soundIndex = (int)SoundMgr.TableAudioIndex.SAI_HUR;
             if (ht == HuType.ZIMO)
             {
-                num = (int)SoundMgr.TableAudioIndex.SAI_HUZ;
+                soundIndex = (int)SoundMgr.TableAudioIndex.SAI_HUZ;
             }
             // The win sound uses the winner's sex and is skipped if that player cannot be found.
             Player player = GameManager.PlayerMgr[qhu.WinPlayerID];
             if (player != null)
             {
-                SoundMgr.msInstance.PlayTableSound(player.Sex == (uint)SEX.SEX_MALE, num);
+                SoundMgr.msInstance.PlayTableSound(player.Sex == (uint)SEX.SEX_MALE, soundIndex);
             }
         }
         // Table data is cleared last, after the results panel has read qhu.

@@ -87,16 +87,16 @@ class  CardDefine
 
         // The array grows by one on each call and keeps earlier links in order. For example, WU
         // ends with {2, 6, 7, 8}.
-        int[] tmpArr = new int[nLen+1];
+        int[] newLinks = new int[nLen+1];
         for (int i=0; i<nLen; i++)
         {
-            tmpArr[i] = mCardModel[model].mLinkIndex[i];
+            newLinks[i] = mCardModel[model].mLinkIndex[i];
         }
 
         //加上新的联系关系
-        tmpArr[nLen] = nLinkIndex;
+        newLinks[nLen] = nLinkIndex;
 
-        mCardModel[model].mLinkIndex = tmpArr;
+        mCardModel[model].mLinkIndex = newLinks;
     }
 
     void InitCardModel()

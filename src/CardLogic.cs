@@ -213,7 +213,7 @@ internal class CardLogic {
 		for(int i = 0;i < cards.Length; i++){
 			// Each model holds 5 card values, e.g. card 37 belongs to model 7; cards must be below
 			// 115 to fit the 23 models.
-			int modelIndex = (int)cards[i] / 5;
+			int modelIndex = cards[i] / 5;
 			cardArray[modelIndex].Add(cards[i]);	
 		}
 		
@@ -318,21 +318,21 @@ internal class CardLogic {
 	public HuCardStruct GetHuCard(){
 		return mHuComputer.GetHuCard();
 	}
-	private void printCardArray(List<int>[] array)
+	private void printCardArray(List<int>[] cardArray)
 	{
 		string dump = "CardArray \n";
 		for(int i = 0;i < 23; i++)
 		{
-			if(array[i].Count > 0)
+			if(cardArray[i].Count > 0)
 			{
 				dump += "model = ";
 				dump += i;
 				dump += " Num = ";
-				dump += array[i].Count;
+				dump += cardArray[i].Count;
 				dump += "   Array:";
-				for(int j = 0; j < array[i].Count; j++)
+				for(int j = 0; j < cardArray[i].Count; j++)
 				{
-					dump += array[i][j];
+					dump += cardArray[i][j];
 					dump += ",";
 				}
 				dump += "\n";

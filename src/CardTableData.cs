@@ -51,14 +51,13 @@ public class CardTableData
 		// 76 cards are treated as already dealt, so e.g. a 110-card game starts with 34 left. An
 		// unknown gameType keeps the previous mTotalNum.
 		mRestCardNum = mTotalNum - 76;
-		SetRestCardNum(0);
+		ReduceRestCardNum(0);
 	}
 	
 	/// <summary>
-	/// Takes a count to subtract, not a new total; passing 0 just pushes the current count to the
-	/// UI.
+	/// Passing 0 just pushes the current count to the UI.
 	/// </summary>
-	public void SetRestCardNum(int num)
+	public void ReduceRestCardNum(int num)
 	{
 		mRestCardNum -= num;
 		if (mUI != null)
@@ -101,9 +100,9 @@ public class CardTableData
 	/// </summary>
 	public int PlayerPeekCurCard()
 	{
-		int temp = CurCard;
+		int card = CurCard;
 		CurCard = -1;
-		return temp;
+		return card;
 	}
 
 	public int GetCurOutCard()

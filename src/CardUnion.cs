@@ -140,9 +140,9 @@ internal class CardUnionListSet {
 		mCount = 0;
 	}
 	
-	private void AddCardList(int num) {
-		mCapacity += num;
-		for(int i = 0; i < num; ++i) {
+	private void AddCardList(int count) {
+		mCapacity += count;
+		for(int i = 0; i < count; ++i) {
 			mCardListList.Add(new List<CardUnion>());
 		}
 	}
@@ -152,30 +152,30 @@ internal class CardUnionListSet {
 	/// list2, so order does not matter.
 	/// </summary>
 	private bool IsListSame(List<CardUnion> list1, List<CardUnion> list2) {
-		int num = list1.Count;
-		if(num != list2.Count) {
+		int count = list1.Count;
+		if(count != list2.Count) {
 			return false;
 		}
 		
-		bool[] faitList = new bool[num];
-		for(int i = 0; i < num; ++i) {
-			faitList[i] = false;
+		bool[] matched = new bool[count];
+		for(int i = 0; i < count; ++i) {
+			matched[i] = false;
 		}
 		
-		for(int i = 0; i < num; ++i) {
-			bool isSame = true;
-			for(int j = 0; j < num; ++j) {
-				if(faitList[j]) {
+		for(int i = 0; i < count; ++i) {
+			bool noMatch = true;
+			for(int j = 0; j < count; ++j) {
+				if(matched[j]) {
 					continue;
 				}
 				if(list1[i] == list2[j]) {
-					isSame = false;
-					faitList[j] = true;
+					noMatch = false;
+					matched[j] = true;
 					break;
 				}
 			}
 			
-			if(isSame) {
+			if(noMatch) {
 				return false;	
 			}
 		}
@@ -187,36 +187,36 @@ internal class CardUnionListSet {
 	/// and empties the freed tail slots.
 	/// </summary>
 	public void RemoveSameList() {
-		bool[] faitList = new bool[mCount];
+		bool[] removed = new bool[mCount];
 		for(int i = 0; i < mCount; ++i) {
-			faitList[i] = false;
+			removed[i] = false;
 		}
 		
-		int removeMax = mCount;
+		int freeSlot = mCount;
 		int newCount = mCount;
 		
 		for(int i = 0; i < mCount - 1; ++i) {
-			if(faitList[i]) {
+			if(removed[i]) {
 				continue;
 			}
 			for(int j = i + 1; j < mCount; ++j) {
 				if(IsListSame(mCardListList[i], mCardListList[j])) {
-					if(removeMax > j) {
-						removeMax = j;	
+					if(freeSlot > j) {
+						freeSlot = j;	
 					}
 					--newCount;
-					faitList[j] = true;
+					removed[j] = true;
 				}
 			}
 		}
 		
 		// Compaction starts at the first removed slot; slots before it already hold survivors.
-		for(int i = removeMax + 1; i < mCount; ++i) {
-			if(!faitList[i]) {
-				List<CardUnion> tmpList = mCardListList[removeMax];
-				mCardListList[removeMax] = mCardListList[i];
+		for(int i = freeSlot + 1; i < mCount; ++i) {
+			if(!removed[i]) {
+				List<CardUnion> tmpList = mCardListList[freeSlot];
+				mCardListList[freeSlot] = mCardListList[i];
 				mCardListList[i] = tmpList;	
-				++removeMax;
+				++freeSlot;
 			}	
 		}
 		for(int i = newCount; i < mCount; ++i) {
@@ -249,13 +249,12 @@ public class HuCardStruct {
 		bytes[nPos + 2] = (byte)Laizi[0];
 		bytes[nPos + 3] = (byte)Laizi[1];
 
-		byte[] tmp = BitConverter.GetBytes(MainJing);
-		int num = mCardUnionList.Count;
-		tmp = BitConverter.GetBytes(num);
-		Array.Copy(tmp, 0, bytes, nPos + 4, 4);
+		int count = mCardUnionList.Count;
+		byte[] countBytes = BitConverter.GetBytes(count);
+		Array.Copy(countBytes, 0, bytes, nPos + 4, 4);
 		
 		int size = CardUnion.GetSize();
-		for(int i = 0; i < num; ++i) {
+		for(int i = 0; i < count; ++i) {
 			mCardUnionList[i].WriteToBytes(bytes, nPos + 8 + i * size);
 		}
 	}
@@ -266,10 +265,10 @@ public class HuCardStruct {
 		Laizi[0] = bytes[nPos + 2];
 		Laizi[1] = bytes[nPos + 3];
 		
-		int num = BitConverter.ToInt32(bytes, nPos + 4);
+		int count = BitConverter.ToInt32(bytes, nPos + 4);
 		mCardUnionList.Clear();
 		int size = CardUnion.GetSize();
-		for(int i = 0; i < num; ++i) {
+		for(int i = 0; i < count; ++i) {
 			CardUnion union = new CardUnion();
 			union.ReadFromBytes(bytes, nPos + 8 + i * size);
 			mCardUnionList.Add(union);

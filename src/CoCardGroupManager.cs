@@ -142,13 +142,13 @@ public class CoCardGroupManager : MonoBehaviour
 		{
 			for (int j = 0; j < mColumns[i].Count; ++j)
 			{
-				int c = mColumns[i][j];
-				string name = TableViewUtil.CardName(c) + "(" + c + ")";
+				int card = mColumns[i][j];
+				string name = TableViewUtil.CardName(card) + "(" + card + ")";
 				if (j > 0)
 				{
 					sb.Append(' ');
 				}
-				sb.Append(c == mSelectCard ? "[" + name + "]" : name);
+				sb.Append(card == mSelectCard ? "[" + name + "]" : name);
 			}
 			sb.Append('\n');
 		}

@@ -23,15 +23,15 @@ public class CurOutCard : MonoBehaviour
 		// Valid indices are 0 to 111, which includes the two wild cards.
 		if (CardIndex > -1 && CardIndex < 112)
 		{
-			string spriteName = string.Empty;
+			string spriteName;
 			
 			if (GameManager.msSystemData.IsConfigOpen(SystemData.Config.CARD_CONFIG))
 			{
-				spriteName = GameManager.CardDef.GetCardShow((int)CardIndex).mLName;
+				spriteName = GameManager.CardDef.GetCardShow(CardIndex).mLName;
 			}
 			else
 			{
-				spriteName = GameManager.CardDef.GetCardShow((int)CardIndex).mName;
+				spriteName = GameManager.CardDef.GetCardShow(CardIndex).mName;
 			}
 			
 			mLeft.spriteName = spriteName;

@@ -25,10 +25,10 @@ struct MSG_CLIENT2CENTER_SWAPTONG
 
     public byte[] ToBytes()
     {
-        int num = TongCard.GetSize();
+        int cardSize = TongCard.GetSize();
         // Buffer size is TongCard.GetSize() plus 12 header bytes; WriteToBytes must fill exactly
         // GetSize() bytes from offset 12.
-        byte[] buff = new byte[num + 3 * sizeof(uint)];
+        byte[] buff = new byte[cardSize + 3 * sizeof(uint)];
         byte[] data = BitConverter.GetBytes(mId);
         Array.Copy(data, 0, buff, 0, sizeof(uint));
         data = BitConverter.GetBytes(mAccId);

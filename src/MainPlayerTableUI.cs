@@ -271,17 +271,17 @@ public class MainPlayerTableUI : MonoBehaviour
 	public void SwapTong()
 	{
 		MSG_CLIENT2CENTER_REQSWAPTONG msg = new MSG_CLIENT2CENTER_REQSWAPTONG();
-		msg.mId = 107;
+		msg.mId = (uint)MSG_ENUM.CLIENT2CENTER_REQSWAPTONG;
 		msg.mAccid = Net.msInstance.GetAccID();
 
 		byte[] buffer = msg.ToBytes();
 		Net.msInstance.SendMessage(buffer, buffer.Length);
 	}
 
-	public void TriggleSwapTongPanel(List<TongCard> listTong, int index)
+	public void TriggleSwapTongPanel(List<TongCard> listTong, int mode)
 	{
 		mSwapTongPanel.Show();
-		mSwapTongPanel.SetGroup(index, listTong);
+		mSwapTongPanel.SetGroup(mode, listTong);
 	}
 	// Swap tong region end
 	// The ready button, and mDoubleBtn: ready with the double card.

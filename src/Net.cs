@@ -119,8 +119,8 @@ public class Net : NetDriver
             //旧的接口有需要的话可以参考这里改一下，用结构的话系统写法简单点
             case MSG_ENUM.CENTER2CLIENT_SET_REWARD_DEST:
                 Type type = typeof(MSG_CENTER2CLIENT_SET_REWARD_DEST);
-                MSG_CENTER2CLIENT_SET_REWARD_DEST message = (MSG_CENTER2CLIENT_SET_REWARD_DEST)StructConvert.ByteToStruct(pData, type);
-                GameManager.RewardData.SetDestData((GameRewardData.RewardType)message.mType , message.mDestData);
+                MSG_CENTER2CLIENT_SET_REWARD_DEST rewardDest = (MSG_CENTER2CLIENT_SET_REWARD_DEST)StructConvert.ByteToStruct(pData, type);
+                GameManager.RewardData.SetDestData((GameRewardData.RewardType)rewardDest.mType , rewardDest.mDestData);
                 break;
 
             case MSG_ENUM.CENTER2CLIENT_UPDATE_REWARD_STATE:
@@ -146,13 +146,13 @@ public class Net : NetDriver
 
             case MSG_ENUM.CENTER2CLIENT_SET_PLAYERDATANUM:
                 type = typeof(MSG_CENTER2CLIENT_SET_PLAYERDATANUM);
-                MSG_CENTER2CLIENT_SET_PLAYERDATANUM message1 = (MSG_CENTER2CLIENT_SET_PLAYERDATANUM)StructConvert.ByteToStruct(pData, type);
-                GameManager.msPlayerData.SetPlayerData((PlayerDataEnum)message1.mType, message1.mNum);
+                MSG_CENTER2CLIENT_SET_PLAYERDATANUM playerDataNum = (MSG_CENTER2CLIENT_SET_PLAYERDATANUM)StructConvert.ByteToStruct(pData, type);
+                GameManager.msPlayerData.SetPlayerData((PlayerDataEnum)playerDataNum.mType, playerDataNum.mNum);
                 break;
             case MSG_ENUM.CENTER2CLIENT_USECARD:
                 MSG_CENTER2CLIENT_USECARD usecard = new MSG_CENTER2CLIENT_USECARD();
                 usecard.FromBytes(pData);
-                GameManager.msPlayerData.IsCommitSuccessful(usecard.mtest);
+                GameManager.msPlayerData.IsCommitSuccessful(usecard.mResult);
                 break;
             #endregion
 
@@ -199,35 +199,35 @@ public class Net : NetDriver
                 break;
             case MSG_ENUM.GAME2CLIENT_ENTER_TABLE:
                 type = typeof(MSG_GAME2CLIENT_ENTER_TABLE);
-                MSG_GAME2CLIENT_ENTER_TABLE message3 = (MSG_GAME2CLIENT_ENTER_TABLE)StructConvert.ByteToStruct(pData, type);
+                MSG_GAME2CLIENT_ENTER_TABLE enterTable = (MSG_GAME2CLIENT_ENTER_TABLE)StructConvert.ByteToStruct(pData, type);
 
-                GameManager.msRoomData.OnEnterTable(message3.mSeatNumber, message3.mGameType, message3.mBaseMoney, message3.mTableId);
+                GameManager.msRoomData.OnEnterTable(enterTable.mSeatNumber, enterTable.mGameType, enterTable.mBaseMoney, enterTable.mTableId);
                 break;
             case MSG_ENUM.GAME2CLIENT_READY:
                 type = typeof(MSG_GAME2CLIENT_READY);
-                MSG_GAME2CLIENT_READY message4 = (MSG_GAME2CLIENT_READY)StructConvert.ByteToStruct(pData, type);
+                MSG_GAME2CLIENT_READY ready = (MSG_GAME2CLIENT_READY)StructConvert.ByteToStruct(pData, type);
 
-                Player readyPlayer = GameManager.PlayerMgr[message4.m_playerId];
+                Player readyPlayer = GameManager.PlayerMgr[ready.m_playerId];
                 if (readyPlayer != null)
                 {
-                    readyPlayer.OnReady(message4.mUseDoubleCard != 0);
+                    readyPlayer.OnReady(ready.mUseDoubleCard != 0);
                 }
                 break;
             case MSG_ENUM.GAME2CLIENT_PLAYER_ENTER_TABLE:
-                MSG_GAME2CLIENT_PLAYER_ENTER_TABLE message5 = new MSG_GAME2CLIENT_PLAYER_ENTER_TABLE();
-                message5.FromBytes(pData);
+                MSG_GAME2CLIENT_PLAYER_ENTER_TABLE playerEnterTable = new MSG_GAME2CLIENT_PLAYER_ENTER_TABLE();
+                playerEnterTable.FromBytes(pData);
 
                 int mainSeat = (int)GameManager.MainPlayer.SeatNumber;
                 // Converts the absolute seat from the server into a seat relative to the local
                 // player for a three-seat table; adding 3 before the modulo keeps the result in
                 // 0..2. Example: main seat 2 and new seat 0 give (0+3-2)%3 = 1.
-                int otherSeat = (int)((message5.mSeatNumber + 3 - mainSeat) % 3);
+                int otherSeat = (int)((playerEnterTable.mSeatNumber + 3 - mainSeat) % 3);
 
                 Player player = GameManager.PlayerMgr.GetPlayer(otherSeat);
                 if (player != null)
                 {
-                    player.OnPlayerEnterTable(message5.mPlayerId, message5.mPlayerName, message5.mHeadIndex, message5.mSex,
-                        message5.mTitle, message5.mVipLevel, message5.mWinratio, message5.mSeatNumber);
+                    player.OnPlayerEnterTable(playerEnterTable.mPlayerId, playerEnterTable.mPlayerName, playerEnterTable.mHeadIndex, playerEnterTable.mSex,
+                        playerEnterTable.mTitle, playerEnterTable.mVipLevel, playerEnterTable.mWinratio, playerEnterTable.mSeatNumber);
                 }
                 break;
 
@@ -254,13 +254,13 @@ public class Net : NetDriver
             /// </summary>
             case MSG_ENUM.GAME2CLIENT_PLAYER_SENDCARDS:
                 type = typeof(MSG_GAME2CLIENT_PLAYER_SENDCARDS);
-                MSG_GAME2CLIENT_PLAYER_SENDCARDS message6 = (MSG_GAME2CLIENT_PLAYER_SENDCARDS)StructConvert.ByteToStruct(pData, type);
+                MSG_GAME2CLIENT_PLAYER_SENDCARDS playerSendCards = (MSG_GAME2CLIENT_PLAYER_SENDCARDS)StructConvert.ByteToStruct(pData, type);
 
-                Player player1 = GameManager.PlayerMgr[message6.mPlayerId];
+                Player sendCardsPlayer = GameManager.PlayerMgr[playerSendCards.mPlayerId];
 
-                if (player1 != null)
+                if (sendCardsPlayer != null)
                 {
-                    player1.OnPlayerSendCards((int)message6.mCount, (int)message6.mOutCardSort);
+                    sendCardsPlayer.OnPlayerSendCards((int)playerSendCards.mCount, (int)playerSendCards.mOutCardSort);
                 }
                 break;
 
@@ -269,15 +269,15 @@ public class Net : NetDriver
             /// </summary>
             case MSG_ENUM.GAME2CLIENT_SENDCARD:
                 type = typeof(MSG_GAME2CLIENT_SENDCARD);
-                MSG_GAME2CLIENT_SENDCARD message7 = (MSG_GAME2CLIENT_SENDCARD)StructConvert.ByteToStruct(pData, type);
+                MSG_GAME2CLIENT_SENDCARD sendCard = (MSG_GAME2CLIENT_SENDCARD)StructConvert.ByteToStruct(pData, type);
 
-                Player player2 = GameManager.PlayerMgr[message7.mPlayerId];
-                if (player2 != null)
+                Player sendCardPlayer = GameManager.PlayerMgr[sendCard.mPlayerId];
+                if (sendCardPlayer != null)
                 {
-                    player2.OnSendCard((int)message7.mCardIndex);
+                    sendCardPlayer.OnSendCard((int)sendCard.mCardIndex);
                     // The rest card count is updated only when the receiving player is known; a
                     // message for an unknown player ID leaves it unchanged.
-                    GameManager.TableData.SetRestCardNum(1);
+                    GameManager.TableData.ReduceRestCardNum(1);
                 }
 
                 break;
@@ -285,9 +285,9 @@ public class Net : NetDriver
             case MSG_ENUM.GAME2CLIENT_NOTIFY_OUTCARD:
 
                 type = typeof(MSG_GAME2CLIENT_NOTIFY_OUTCARD);
-                MSG_GAME2CLIENT_NOTIFY_OUTCARD message8 = (MSG_GAME2CLIENT_NOTIFY_OUTCARD)StructConvert.ByteToStruct(pData, type);
+                MSG_GAME2CLIENT_NOTIFY_OUTCARD notifyOutCard = (MSG_GAME2CLIENT_NOTIFY_OUTCARD)StructConvert.ByteToStruct(pData, type);
 
-                Player notifyPlayer = GameManager.PlayerMgr[message8.mPlayerId];
+                Player notifyPlayer = GameManager.PlayerMgr[notifyOutCard.mPlayerId];
                 if (notifyPlayer != null)
                 {
                     notifyPlayer.OnNotifyOutCard();
@@ -296,19 +296,19 @@ public class Net : NetDriver
 
             case MSG_ENUM.GAME2CLIENT_PLAYER_OUTCARD:
                 type = typeof(MSG_GAME2CLIENT_PLAYER_OUTCARD);
-                MSG_GAME2CLIENT_PLAYER_OUTCARD message9 = (MSG_GAME2CLIENT_PLAYER_OUTCARD)StructConvert.ByteToStruct(pData, type);
+                MSG_GAME2CLIENT_PLAYER_OUTCARD playerOutCard = (MSG_GAME2CLIENT_PLAYER_OUTCARD)StructConvert.ByteToStruct(pData, type);
 
-                Player outCardPlayer = GameManager.PlayerMgr[message9.mPlayerId];
+                Player outCardPlayer = GameManager.PlayerMgr[playerOutCard.mPlayerId];
                 if (outCardPlayer != null)
                 {
-                    outCardPlayer.OnOutCard((int)message9.mCardIndex);
+                    outCardPlayer.OnOutCard((int)playerOutCard.mCardIndex);
                 }
 
                 // The auto-play flag is only applied when the card came from the local account, so
                 // other players' auto play does not switch the local player to auto out.
                 if (outCardPlayer != null && outCardPlayer.PlayerID == GameManager.msPlayerData.GetPlayerInfo().dwAccID)
                 {
-                    if (message9.mIsAutoPlay == 1)
+                    if (playerOutCard.mIsAutoPlay == 1)
                     {
                         AvatarPlayer mainPlayer = GameManager.MainPlayer;
                         if (mainPlayer != null)
@@ -361,16 +361,16 @@ public class Net : NetDriver
             #region 桌子相关
             case MSG_ENUM.GAME2CLIENT_KICK_PLAYER:
                 type = typeof(MSG_GAME2CLIENT_KICK_PLAYER);
-                MSG_GAME2CLIENT_KICK_PLAYER message10 = (MSG_GAME2CLIENT_KICK_PLAYER)StructConvert.ByteToStruct(pData, type);
+                MSG_GAME2CLIENT_KICK_PLAYER kickPlayer = (MSG_GAME2CLIENT_KICK_PLAYER)StructConvert.ByteToStruct(pData, type);
 
-                GameManager.msRoomData.OnLeaveTable(message10.mReason);
+                GameManager.msRoomData.OnLeaveTable(kickPlayer.mReason);
                 break;
 
             case MSG_ENUM.GAME2CLIENT_PLAYER_LEAVE_TABLE:
                 type = typeof(MSG_GAME2CLIENT_PLAYER_LEAVE_TABLE);
-                MSG_GAME2CLIENT_PLAYER_LEAVE_TABLE message11 = (MSG_GAME2CLIENT_PLAYER_LEAVE_TABLE)StructConvert.ByteToStruct(pData, type);
+                MSG_GAME2CLIENT_PLAYER_LEAVE_TABLE playerLeave = (MSG_GAME2CLIENT_PLAYER_LEAVE_TABLE)StructConvert.ByteToStruct(pData, type);
 
-                Player leavePlayer = GameManager.PlayerMgr[message11.mPlayerId];
+                Player leavePlayer = GameManager.PlayerMgr[playerLeave.mPlayerId];
 
                 if (leavePlayer != null)
                 {
@@ -394,8 +394,8 @@ public class Net : NetDriver
 
             case MSG_ENUM.GAME2CLIENT_TABLE_ERROR:
                 type = typeof(MSG_GAME2CLIENT_TABLE_ERROR);
-                MSG_GAME2CLIENT_TABLE_ERROR message14 = (MSG_GAME2CLIENT_TABLE_ERROR)StructConvert.ByteToStruct(pData, type);
-                GameManager.msRoomData.OnTableError(message14.mResult);
+                MSG_GAME2CLIENT_TABLE_ERROR tableError = (MSG_GAME2CLIENT_TABLE_ERROR)StructConvert.ByteToStruct(pData, type);
+                GameManager.msRoomData.OnTableError(tableError.mResult);
                 break;
             case MSG_ENUM.GAME2CLIENT_TABLE_EXTRA_DATA:
                 type = typeof(MSG_GAME2CLIENT_TABLE_EXTRA_DATA);

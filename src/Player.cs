@@ -321,7 +321,7 @@ public class Player
                 }
                 // The new group goes before the first TONG, ZHAO or DUI, so it stays after other
                 // KAIFAN, ADDFAN and DOUBLETONG groups.
-                int idx = m_TongList.Count;
+                int kaifanIndex = m_TongList.Count;
                 for (int i = 0; i < m_TongList.Count; ++i)
                 {
                     TongCard item = m_TongList[i];
@@ -329,13 +329,13 @@ public class Player
                         ( item.mTongType == TongCardType.ZHAO ) ||
                         ( item.mTongType == TongCardType.DUI ))
                     {
-                        idx = i;
+                        kaifanIndex = i;
                         break;
                     }
                 }
                 // Inserted before the card is added; the list holds the reference, so the added
                 // card still shows up.
-                m_TongList.Insert(idx, tCard);
+                m_TongList.Insert(kaifanIndex, tCard);
                 tCard.mCard.Add(GameManager.TableData.PlayerPeekCurCard());
                 tCard.mCard.Sort();
                 break;
@@ -354,7 +354,7 @@ public class Player
                         }
                     }
                 }
-                int idx1 = m_TongList.Count;
+                int addfanIndex = m_TongList.Count;
                 for (int i = 0; i < m_TongList.Count; ++i)
                 {
                     TongCard item = m_TongList[i];
@@ -362,26 +362,26 @@ public class Player
                         ( item.mTongType == TongCardType.ZHAO ) ||
                         ( item.mTongType == TongCardType.DUI ))
                     {
-                        idx1 = i;
+                        addfanIndex = i;
                         break;
                     }
                 }
-                m_TongList.Insert(idx1, tCard);
+                m_TongList.Insert(addfanIndex, tCard);
                 break;
 		case TongCardType.TONG:
                 // TONG goes after all fan groups and before the first ZHAO or DUI.
-                int idx2 = m_TongList.Count;
+                int tongIndex = m_TongList.Count;
                 for (int i = 0; i < m_TongList.Count; ++i)
                 {
                     TongCard item = m_TongList[i];
 				if (( item.mTongType == TongCardType.ZHAO ) ||
                         ( item.mTongType == TongCardType.DUI ))
                     {
-                        idx2 = i;
+                        tongIndex = i;
                         break;
                     }
                 }
-                m_TongList.Insert(idx2, tCard);
+                m_TongList.Insert(tongIndex, tCard);
                 break;
             case TongCardType.DOUBLETONG:
                 // Same single-TONG removal rule as KAIFAN.
@@ -400,17 +400,17 @@ public class Player
 
                 // DOUBLETONG goes after the existing DOUBLETONG groups, so they stay at the head
                 // of the list in arrival order.
-                int idx3 = m_TongList.Count;
+                int doubleTongIndex = m_TongList.Count;
                 for (int i = 0; i < m_TongList.Count; ++i)
                 {
                     TongCard item = m_TongList[i];
                     if (item.mTongType != TongCardType.DOUBLETONG)
                     {
-                        idx3 = i;
+                        doubleTongIndex = i;
                         break;
                     }
                 }
-                m_TongList.Insert(idx3, tCard);
+                m_TongList.Insert(doubleTongIndex, tCard);
                 break;
         }
 

@@ -28,9 +28,9 @@ public struct PlayerHuData
         stream.Read(out Reputation);
 
         // The hu type arrives as an unsigned 32-bit value and is cast to HuType.
-        uint nHuTmp = 0;
-        stream.Read(out nHuTmp);
-        mHuType = (HuType)nHuTmp;
+        uint nHuType = 0;
+        stream.Read(out nHuType);
+        mHuType = (HuType)nHuType;
     }
 
     public uint mPlayerID;

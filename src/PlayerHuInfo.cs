@@ -15,15 +15,15 @@ public class PlayerHuInfo : MonoBehaviour
 	public void SetData(PlayerHuData playerData)
 	{
 		// A player not found shows the generic name.
-		Player tmpPlayer = GameManager.PlayerMgr[playerData.mPlayerID];
+		Player player = GameManager.PlayerMgr[playerData.mPlayerID];
 
-		if (tmpPlayer == null)
+		if (player == null)
 		{
 			Name.text = "玩家";
 		}
 		else
 		{
-			Name.text = tmpPlayer.PlayerName;
+			Name.text = player.PlayerName;
 		}
 
 		Money.text = playerData.mMoney.ToString();

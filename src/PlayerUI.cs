@@ -40,21 +40,21 @@ public class PlayerUI : MonoBehaviour
 				return;
 			}
 
-			string tmp = string.Empty;
+			string spriteName = string.Empty;
 			
 			switch (value)
 			{
 			case 0:
-				tmp = "Table_Icon_First";
+				spriteName = "Table_Icon_First";
 				break;
 			case 1:
-				tmp = "Table_Icon_Seccond";
+				spriteName = "Table_Icon_Seccond";
 				break;
 			case 2:
-				tmp = "Table_Icon_Third";
+				spriteName = "Table_Icon_Third";
 				break;
 			}
-			mZhuangIndex.spriteName = tmp;
+			mZhuangIndex.spriteName = spriteName;
 		}
 	}
 	

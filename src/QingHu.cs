@@ -30,24 +30,24 @@ public class QingHu {
 	public void ReadFromBytes(byte[] bytes, int nPos) {
 		// Layout: count-prefixed player records, count-prefixed tong records, the combination
 		// block, then the fixed tail; each record has the fixed size its type reports.
-		int num = BitConverter.ToInt32(bytes, nPos);
+		int count = BitConverter.ToInt32(bytes, nPos);
 		nPos += 4;
 
 		int size = PlayerHuData.GetSize();
 		mPlayerData.Clear();
-		for(int i = 0; i < num; ++i) {
+		for(int i = 0; i < count; ++i) {
 			PlayerHuData playerData = new PlayerHuData();
 			playerData.ReadFromBytes(bytes, nPos);
 			nPos += size;
 			mPlayerData.Add(playerData);
 		}
 
-		num = BitConverter.ToInt32(bytes, nPos);
+		count = BitConverter.ToInt32(bytes, nPos);
 		nPos += 4;
 		
 		size = TongCard.GetSize();
 		mCardTongList.Clear();
-		for(int i = 0; i < num; ++i) {
+		for(int i = 0; i < count; ++i) {
 			TongCard card = new TongCard();
 			card.ReadFromBytes(bytes, nPos, true);
 			nPos += size;

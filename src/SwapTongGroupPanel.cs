@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class SwapTongGroupPanel : MonoBehaviour {
     public SwapTongPanel mSwapTongPanel;
     public GameObject TongZuType;
-    public void SetGroup(int nCurCardIndex, List<TongCard> tongList)
+    public void SetGroup(int mode, List<TongCard> tongList)
     {
 
         // Old items are removed before rebuilding. Destroy takes effect at the end of the frame,

@@ -34,9 +34,9 @@ public class TablePlayerInfo : LibClickResponseWidget
 			// For self, the add-friend button is hidden and the remaining button is centred at x
 			// 0.
 			mBtn[1].SetActive(false);
-			Vector3 temp0 = mBtn[0].transform.localPosition;
-			temp0.x = 0f;
-			mBtn[0].transform.localPosition = temp0;
+			Vector3 selfBtnPos = mBtn[0].transform.localPosition;
+			selfBtnPos.x = 0f;
+			mBtn[0].transform.localPosition = selfBtnPos;
 			break;
 		case 1://好友
 			mMoneylabel0.gameObject.SetActive(false);
@@ -46,9 +46,9 @@ public class TablePlayerInfo : LibClickResponseWidget
 			mBtn[0].SetActive(true);
 			mBtn[1].SetActive(true);
 			// With two buttons, the first moves to x -125 to make room for the second.
-			Vector3 temp = mBtn[0].transform.localPosition;
-			temp.x = -125f;
-			mBtn[0].transform.localPosition = temp;
+			Vector3 friendBtnPos = mBtn[0].transform.localPosition;
+			friendBtnPos.x = -125f;
+			mBtn[0].transform.localPosition = friendBtnPos;
 			break;
 		case 2://非好友
 			mMoneylabel0.gameObject.SetActive(false);
@@ -57,9 +57,9 @@ public class TablePlayerInfo : LibClickResponseWidget
 
 			mBtn[0].SetActive(true);
 			mBtn[1].SetActive(true);
-			Vector3 temp2 = mBtn[0].transform.localPosition;
-			temp2.x = -125f;
-			mBtn[0].transform.localPosition = temp2;
+			Vector3 strangerBtnPos = mBtn[0].transform.localPosition;
+			strangerBtnPos.x = -125f;
+			mBtn[0].transform.localPosition = strangerBtnPos;
 
 			ShowInfo(2);
 			break;

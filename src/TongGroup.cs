@@ -17,7 +17,7 @@ public class TongGroup : MonoBehaviour
         // Card count must not exceed mCardSprites.Length, or indexing throws.
         for (int i = 0; i < nCardCount; ++i)
         {
-            string strCardName = string.Empty;
+            string strCardName;
             if (GameManager.msSystemData.IsConfigOpen(SystemData.Config.CARD_CONFIG))
             {
                 strCardName = GameManager.CardDef.GetCardShow(tCard.mCard[i]).mLName;

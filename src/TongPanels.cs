@@ -233,12 +233,12 @@ public class SwapTongPanel : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-	public void SetGroup(int index, List<TongCard> listTong)
+	public void SetGroup(int mode, List<TongCard> listTong)
 	{
-		mMode = index;
-		mGroupPanel.SetGroup(index, listTong);
+		mMode = mode;
+		mGroupPanel.SetGroup(mode, listTong);
 
-		switch (index)
+		switch (mode)
 		{
 		case 1:
 			mTipLabel.text = "请选择要换下的牌";
