@@ -37,7 +37,7 @@ public class MatchRoomUI : MonoBehaviour
                 // Sends sign-up message 94 with Isapply 1 for the current match. mInfo is set only
                 // by UpdateUI, so match info must have arrived first.
                 MSG_CLIENT2CENTER_REQAPPLYMATCH sendMsg = new MSG_CLIENT2CENTER_REQAPPLYMATCH();
-                sendMsg.mId = 94;
+                sendMsg.mId = (uint)MSG_ENUM.CLIENT2CENTER_REQAPPLYMATCH;
                 sendMsg.mACCID = Net.msInstance.GetAccID();
                 sendMsg.smallRoomId = mInfo.smallRoomId;
                 sendMsg.Isapply = 1;
@@ -56,7 +56,7 @@ public class MatchRoomUI : MonoBehaviour
                 else
                 {
                     MSG_CLIENT2CENTER_REQAPPLYMATCH sendMsg1 = new MSG_CLIENT2CENTER_REQAPPLYMATCH();
-                    sendMsg1.mId = 94;
+                    sendMsg1.mId = (uint)MSG_ENUM.CLIENT2CENTER_REQAPPLYMATCH;
                     sendMsg1.mACCID = Net.msInstance.GetAccID();
                     sendMsg1.smallRoomId = mInfo.smallRoomId;
                     sendMsg1.Isapply = 0;

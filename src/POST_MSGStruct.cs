@@ -557,29 +557,29 @@ struct MSG_CENTER2CLIENT_ROOM_INFO
 		stream.Read(out mId);
 		stream.Read(out mAccId);
 		mRoomInfo = new Dictionary<uint, List<RoomData.SmallRoomInfo>>();
-		uint typeCount = 0;
-		stream.Read(out typeCount);
-		for (int t = 0; t < (int)typeCount; ++t)
+		uint roomCount = 0;
+		stream.Read(out roomCount);
+		for (int t = 0; t < (int)roomCount; ++t)
 		{
-			List<RoomData.SmallRoomInfo> roomInfo = new List<RoomData.SmallRoomInfo>();
-			uint type1 = 0;
-			uint numRoom = 0;
-			stream.Read(out type1);
-			stream.Read(out numRoom);
-			for (int i = 0; i < (int)numRoom; ++i)
+			List<RoomData.SmallRoomInfo> smallRooms = new List<RoomData.SmallRoomInfo>();
+			uint roomId = 0;
+			uint smallRoomCount = 0;
+			stream.Read(out roomId);
+			stream.Read(out smallRoomCount);
+			for (int i = 0; i < (int)smallRoomCount; ++i)
 			{
-				RoomData.SmallRoomInfo smallRoomInfoTmp = new RoomData.SmallRoomInfo();
-				roomInfo.Add(smallRoomInfoTmp);
-				stream.Read(out smallRoomInfoTmp.mGameType);
-				stream.Read(out smallRoomInfoTmp.mID);
-				stream.Read(out smallRoomInfoTmp.mRoomLevel);
-				stream.Read(out smallRoomInfoTmp.mBaseCore);
-				stream.Read(out smallRoomInfoTmp.mChargeCore);
-				stream.Read(out smallRoomInfoTmp.mMinCore);
-				stream.Read(out smallRoomInfoTmp.mMaxCore);
-				stream.Read(out smallRoomInfoTmp.mNumPlayers);
+				RoomData.SmallRoomInfo smallRoomInfo = new RoomData.SmallRoomInfo();
+				smallRooms.Add(smallRoomInfo);
+				stream.Read(out smallRoomInfo.mGameType);
+				stream.Read(out smallRoomInfo.mID);
+				stream.Read(out smallRoomInfo.mRoomLevel);
+				stream.Read(out smallRoomInfo.mBaseCore);
+				stream.Read(out smallRoomInfo.mChargeCore);
+				stream.Read(out smallRoomInfo.mMinCore);
+				stream.Read(out smallRoomInfo.mMaxCore);
+				stream.Read(out smallRoomInfo.mNumPlayers);
 			}
-            mRoomInfo[type1] = roomInfo;
+            mRoomInfo[roomId] = smallRooms;
 		}
     }
 };
@@ -913,7 +913,7 @@ struct MSG_CENTER2CLIENT_USECARD
 {
     public uint mId;
     public uint mAccId;
-    public int  mtest;
+    public int  mResult;
 
     public void FromBytes(byte[] bytes)
     {
@@ -921,7 +921,7 @@ struct MSG_CENTER2CLIENT_USECARD
 		stream.SetReadData(bytes);
 		stream.Read(out mId);
 		stream.Read(out mAccId);
-		stream.Read(out mtest);
+		stream.Read(out mResult);
     }
 };
 
@@ -958,17 +958,17 @@ struct MSG_CENTER2CLIENT_NOTICE
         mListData = new List<SystemData.NotifyData>();
 		for (int i = 0; i < count; i++)
 		{
-			SystemData.NotifyData ms=new SystemData.NotifyData();
-			stream.Read(out ms.Type);
-			stream.Read(out ms.strTitle);
-			stream.Read(out ms.strTime);
-			stream.Read(out ms.ContentCount);
-			ms.strContent = new string[ms.ContentCount];
-			for (int j = 0; j < ms.ContentCount; j++)
+			SystemData.NotifyData notify=new SystemData.NotifyData();
+			stream.Read(out notify.Type);
+			stream.Read(out notify.strTitle);
+			stream.Read(out notify.strTime);
+			stream.Read(out notify.ContentCount);
+			notify.strContent = new string[notify.ContentCount];
+			for (int j = 0; j < notify.ContentCount; j++)
 			{
-				stream.Read(out ms.strContent[j]);
+				stream.Read(out notify.strContent[j]);
 			}
-			mListData.Add(ms);
+			mListData.Add(notify);
 		}
 	}
 };

@@ -14,11 +14,11 @@ public class PersonalRoomGrid : MonoBehaviour
         }
         for (int i = 0; i < infos.Count; i++)
         {
-            GameObject friendItem = NGUITools.AddChild(gameObject, mPerRoomItem);
-            friendItem.name = "friendItem" + i;
-            friendItem.transform.parent = transform;
-            friendItem.GetComponent<PersonalRoomItem>().UpdateUI(infos[i]);
-            friendItem.GetComponent<PersonalRoomItem>().SetPasswordPanel(mPasswordobj);
+            GameObject roomItem = NGUITools.AddChild(gameObject, mPerRoomItem);
+            roomItem.name = "friendItem" + i;
+            roomItem.transform.parent = transform;
+            roomItem.GetComponent<PersonalRoomItem>().UpdateUI(infos[i]);
+            roomItem.GetComponent<PersonalRoomItem>().SetPasswordPanel(mPasswordobj);
             gameObject.GetComponent<UIGrid>().repositionNow = true;
         }
     }

@@ -46,7 +46,7 @@ public class PersonalRoomUI : MonoBehaviour
         if (mRoomId.value == string.Empty)
         {
             MSG_CLIENT2CENTER_REQPERSONALROOM sendMsg = new MSG_CLIENT2CENTER_REQPERSONALROOM();
-            sendMsg.mId = 93;
+            sendMsg.mId = (uint)MSG_ENUM.CLIENT2CENTER_REQPERSONALROOM;
             sendMsg.mAccId = Net.msInstance.GetAccID();
             sendMsg.mRoomId = 106;
             byte[] pMsg = sendMsg.ToBytes();

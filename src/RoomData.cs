@@ -137,14 +137,14 @@ public class RoomData
     /// is not in the list are skipped, and an unknown room ID or an empty list changes nothing and
     /// does not refresh the UI.
     /// </summary>
-    public void SetRoomPlayerNum(UInt32 mRoomID, List<NumPlayerData> numPlayerList)
+    public void SetRoomPlayerNum(UInt32 roomID, List<NumPlayerData> numPlayerList)
     {
         if (numPlayerList == null || numPlayerList.Count == 0)
         {
             return;
         }
         List<SmallRoomInfo> roomInfo = null;
-        mRoomInfos.TryGetValue(mRoomID, out roomInfo);
+        mRoomInfos.TryGetValue(roomID, out roomInfo);
         if (roomInfo != null)
         { 
             for(int i = 0; i < numPlayerList.Count; i++)
@@ -210,9 +210,9 @@ public class RoomData
 		}
 		else
 		{
-			int num = Convert.ToInt32(roomid);
+			int index = Convert.ToInt32(roomid);
 			//计算最小面值的房间人数总和
-			return mRoomInfos[mCurrentRoomID][num].mNumPlayers;
+			return mRoomInfos[mCurrentRoomID][index].mNumPlayers;
 		}
 	}
 	/// <summary>
@@ -220,9 +220,9 @@ public class RoomData
 	/// </summary>
 	public UInt32 GetRoomMinMoney(UInt32 id)
 	{
-		int num = Convert.ToInt32(id);
+		int index = Convert.ToInt32(id);
 		//获取房间的最低金币
-		return mRoomInfos[mCurrentRoomID][num].mMinCore;
+		return mRoomInfos[mCurrentRoomID][index].mMinCore;
 	}
     public void SetMatchs(List<MatchInfo> listMatch)
     {
@@ -346,15 +346,15 @@ public class RoomData
     //on response to ReqEnterRoom 
     public void OnEnterRoomResult(UInt32 uResult)
     {
-        MessageBox mStatus = GameManager.sGameFunctionMgr;
-        if (mStatus != null)
-            mStatus.HideProcess();
+        MessageBox messageBox = GameManager.sGameFunctionMgr;
+        if (messageBox != null)
+            messageBox.HideProcess();
         // On failure, goes back to the hall if already in the main scene; otherwise loads the main
         // scene.
         if (uResult != 0)
         {
-            if (mStatus != null)
-                mStatus.Show(GameManager.ErrorData.GetEnterLeaveRoomError(uResult), MessageBox.DialogType.OK, null, null);
+            if (messageBox != null)
+                messageBox.Show(GameManager.ErrorData.GetEnterLeaveRoomError(uResult), MessageBox.DialogType.OK, null, null);
             if (Application.loadedLevelName == "MainScene")
             {            
                 ReqEnterRoom(100);
@@ -421,9 +421,9 @@ public class RoomData
     //request enter table event
     public void ReqEnterTable(int tableId)
     {
-        MessageBox mStatus = GameManager.sGameFunctionMgr;
+        MessageBox messageBox = GameManager.sGameFunctionMgr;
         string status = string.Empty;
-        UInt32 nMinMoney = GameManager.msPlayerData.GetPlayerInfo().dwGameMoney;
+        UInt32 playerMoney = GameManager.msPlayerData.GetPlayerInfo().dwGameMoney;
         UInt32 nBase = 0;
         UInt32 nMinCore = 0;
         UInt32 nMaxCore = 0;
@@ -448,27 +448,27 @@ public class RoomData
         {
             // Turns the position within a room into a global small-room ID: position 2 in room 102
             // becomes 2 + 1 * 4 = 6.
-            tableId = Convert.ToInt32(tableId) + (Convert.ToInt32(mCurrentRoomID) - 101) * 4;
-            List<SmallRoomInfo> sInfo = GetCurrentRoomInfo();
-            if (sInfo == null)
+            tableId = tableId + (Convert.ToInt32(mCurrentRoomID) - 101) * 4;
+            List<SmallRoomInfo> smallRooms = GetCurrentRoomInfo();
+            if (smallRooms == null)
                 return;
-            SmallRoomInfo reInfo = null;
+            SmallRoomInfo smallRoom = null;
             // 查找此面值的房间
-            for (int i = 0; i < sInfo.Count; i++)
+            for (int i = 0; i < smallRooms.Count; i++)
             {
-                if (sInfo[i].mID == tableId)
+                if (smallRooms[i].mID == tableId)
                 {
-                    reInfo = sInfo[i];
+                    smallRoom = smallRooms[i];
                     break;
                 }
             }
-            if (reInfo == null)
+            if (smallRoom == null)
             {
                 return;
             }
-            nMinCore = reInfo.mMinCore;
+            nMinCore = smallRoom.mMinCore;
             // nMaxCore is read here but never compared, so only the minimum balance blocks entry.
-            nMaxCore = reInfo.mMaxCore;
+            nMaxCore = smallRoom.mMaxCore;
             status = "本房间";
         }
         //比赛场房间的进入
@@ -479,17 +479,17 @@ public class RoomData
                 return;
             }
 
-            MatchInfo reInfo = null;
+            MatchInfo match = null;
             // 查找此场次
             for (int i = 0; i < mListMatch.Count; i++)
             {
                 if (mListMatch[i].smallRoomId == tableId)
                 {
-                    reInfo = mListMatch[i];
+                    match = mListMatch[i];
                     break;
                 }
             }
-            if (reInfo == null)
+            if (match == null)
             {
                 return;
             }
@@ -499,7 +499,7 @@ public class RoomData
         {
             return;
         }
-        if (nMinMoney < nMinCore)
+        if (playerMoney < nMinCore)
         {
 
             // Amounts above 10000 are shown in units of 10000: 25000 is shown as 2.5.
@@ -513,8 +513,8 @@ public class RoomData
             {
                 status += "最少需要" + (nMinCore).ToString() + "金币,您的金币不足，请冲值";
             }
-            if (mStatus != null)
-                mStatus.Show(status, MessageBox.DialogType.OKCANCEL, EnterStorePanel, null);
+            if (messageBox != null)
+                messageBox.Show(status, MessageBox.DialogType.OKCANCEL, EnterStorePanel, null);
         }
         else
         {
@@ -621,16 +621,16 @@ public class RoomData
     //进入快速开始匹配的牌桌
     public void ReqQuickEnterTable()
     {
-        MessageBox mStatus = GameManager.sGameFunctionMgr;
+        MessageBox messageBox = GameManager.sGameFunctionMgr;
         mQuickEnterTableID = FindSuitableID(mQuickRoomID);
 
         if (mQuickEnterTableID >= 0)
         {
             mCurrentRoomID = QuickStartRoomID;
 
-            if (mStatus != null)
+            if (messageBox != null)
 			{	
-				mStatus.ShowProcess("正在进入房间......");
+				messageBox.ShowProcess("正在进入房间......");
 			}
             MSG_CLIENT2CENTER_REQ_ENTER_ROOM Request = new MSG_CLIENT2CENTER_REQ_ENTER_ROOM();
             Request.mId = Convert.ToUInt32(FunctionCenterEvent.CLIENT2CENTER_REQ_ENTER_ROOM);
@@ -644,9 +644,9 @@ public class RoomData
             return;
         }
         // else notify to switch store panel 
-        if (mStatus != null)
+        if (messageBox != null)
         {
-            mStatus.Show("您的金币不足，没有找到合适的房间,请冲值", MessageBox.DialogType.OKCANCEL, EnterStorePanel, null);
+            messageBox.Show("您的金币不足，没有找到合适的房间,请冲值", MessageBox.DialogType.OKCANCEL, EnterStorePanel, null);
         }	
 
     }
@@ -659,26 +659,26 @@ public class RoomData
         int id = -1;
         if (roomInfo != null)
             {
-                UInt32 mMoney = GameManager.msPlayerData.GetPlayerInfo().dwGameMoney;
-                UInt32 count = 0;
+                UInt32 playerMoney = GameManager.msPlayerData.GetPlayerInfo().dwGameMoney;
+                UInt32 bestDistance = 0;
                 for (int i = 0; i < roomInfo.Count; i++)
                 {
                     SmallRoomInfo sInfo = roomInfo[i];
-                    if (mMoney >= sInfo.mMinCore && mMoney <= sInfo.mMaxCore)
+                    if (playerMoney >= sInfo.mMinCore && playerMoney <= sInfo.mMaxCore)
                     {
                         if (id == -1)
                         {
                             id = (int)sInfo.mID;
                             // Integer division, for example a balance of 12000 with a base of 200
                             // gives 60, and the distance is |60 - 50| = 10.
-                            count = (UInt32)Math.Abs((int)(mMoney / sInfo.mBaseCore) - 50);
+                            bestDistance = (UInt32)Math.Abs((int)(playerMoney / sInfo.mBaseCore) - 50);
                         }
                         else
                         {
-                            UInt32 temp = (UInt32)Math.Abs((int)(mMoney / sInfo.mBaseCore) - 50);
-                            if (temp < count)
+                            UInt32 distance = (UInt32)Math.Abs((int)(playerMoney / sInfo.mBaseCore) - 50);
+                            if (distance < bestDistance)
                             {
-                                count = temp;
+                                bestDistance = distance;
                                 id = (int)sInfo.mID;
                             }
                         }
@@ -715,9 +715,8 @@ public class RoomData
             GameManager.sGameFunctionMgr.Show("还没有进入私人游戏中, 不能创建相应的私人房间", MessageBox.DialogType.OK, null, null);
             return;
         }
-        UInt32 mTabmoney = 0;
 
-            mTabmoney = GameManager.msPlayerData.GetPlayerInfo().dwGameMoney;
+            UInt32 playerMoney = GameManager.msPlayerData.GetPlayerInfo().dwGameMoney;
             if (password == null)
             {
                 password = string.Empty;
@@ -799,9 +798,9 @@ public class RoomData
     //handle request's response 从牌桌返回
     public void OnLeaveTable(UInt32 reason)
     {
-        MessageBox mStatus = GameManager.sGameFunctionMgr;
+        MessageBox messageBox = GameManager.sGameFunctionMgr;
         // HideProcess is called before the null check below, so a null message box throws here.
-        mStatus.HideProcess();
+        messageBox.HideProcess();
         // Reason 0 is a normal leave. Reasons 1 and 2 show a too-poor or too-rich notice before
         // returning to the main scene. Any other reason leaves the progress box hidden and does
         // nothing else.
@@ -811,19 +810,19 @@ public class RoomData
         }
         else if (reason == 1)
         {
-            if (mStatus != null)
-                mStatus.Show("您的金币不足，请冲值或前往低倍率房间", MessageBox.DialogType.OKCANCEL, ReturnMainScene, null);
+            if (messageBox != null)
+                messageBox.Show("您的金币不足，请冲值或前往低倍率房间", MessageBox.DialogType.OKCANCEL, ReturnMainScene, null);
         }
         else if (reason == 2)
         {
-            if (mStatus != null)
-                mStatus.Show("您的金币充足，请前往高倍率房间继续游戏", MessageBox.DialogType.OKCANCEL, ReturnMainScene, null);
+            if (messageBox != null)
+                messageBox.Show("您的金币充足，请前往高倍率房间继续游戏", MessageBox.DialogType.OKCANCEL, ReturnMainScene, null);
         }
     }
     //从房间返回
     public void OnLeaveRoom(UInt32 result)
     {
-        MessageBox mStatus = GameManager.sGameFunctionMgr;
+        MessageBox messageBox = GameManager.sGameFunctionMgr;
         if (result == 0)
         {
             if (Application.loadedLevelName != "MainScene")
@@ -832,23 +831,23 @@ public class RoomData
             }
             else
             {
-                if (mStatus != null)
-                    mStatus.HideProcess();
+                if (messageBox != null)
+                    messageBox.HideProcess();
             }
         }
         else
         {
-            if (mStatus != null)
+            if (messageBox != null)
             {
-                mStatus.HideProcess();
-                mStatus.Show(GameManager.ErrorData.GetEnterLeaveRoomError(result), MessageBox.DialogType.OK, null, null);
+                messageBox.HideProcess();
+                messageBox.Show(GameManager.ErrorData.GetEnterLeaveRoomError(result), MessageBox.DialogType.OK, null, null);
             }
         }
     }
     //request switch table
     public void ReqSwitchTable()
     {
-        MessageBox mStatus = GameManager.sGameFunctionMgr;
+        MessageBox messageBox = GameManager.sGameFunctionMgr;
         string ErrorInfo = string.Empty;
         if (GameManager.MainPlayer.IsInGame)
         {
@@ -862,9 +861,9 @@ public class RoomData
         {
             // The switch request is only sent when the message box exists, so with no message box
             // nothing happens at all.
-            if (mStatus != null)
+            if (messageBox != null)
             {
-                mStatus.ShowProcess("正在切换牌桌......");
+                messageBox.ShowProcess("正在切换牌桌......");
                 MSG_CLIENT2GAME_REQ_SWITCH_TABLE request = new MSG_CLIENT2GAME_REQ_SWITCH_TABLE();
                 request.mId = Convert.ToUInt32(FunctionCenterEvent.CLIENT2GAME_REQ_SWITCH_TABLE);
                 request.mAccId = Net.msInstance.GetAccID();
@@ -875,8 +874,8 @@ public class RoomData
         }
         if (ErrorInfo != string.Empty)
         {
-            if (mStatus != null)
-                mStatus.Show(ErrorInfo, MessageBox.DialogType.OK, null, null);
+            if (messageBox != null)
+                messageBox.Show(ErrorInfo, MessageBox.DialogType.OK, null, null);
         }    
     }
     /// <summary>
@@ -898,10 +897,10 @@ public class RoomData
         }            
     }
     //server send money
-    public void OnServerSendMoney(UInt32 nTimes,UInt32 mSendMoney)
+    public void OnServerSendMoney(UInt32 nTimes,UInt32 sendMoney)
     {
         mSendMoneyTimes = nTimes;
-        mSendMoneyNum = mSendMoney;
+        mSendMoneyNum = sendMoney;
         TipSendMoney();
     }
     /// <summary>
