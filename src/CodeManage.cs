@@ -25,11 +25,11 @@ public class CodeManage : MonoBehaviour {
         }
         // Label colour 90/255, 30/255, 0 marks the button as available; Update sets grey while
         // counting down.
-        float color1 = 90;
-		color1 /= 255;
-		float color2 = 30;
-		color2 /= 255;
-		mIdentifylabel.color = new Color(color1,color2,0);
+        float red = 90;
+		red /= 255;
+		float green = 30;
+		green /= 255;
+		mIdentifylabel.color = new Color(red,green,0);
 		mIdentifylabel.parent.GetComponent<BoxCollider>().enabled =  true;
 		mIdentifylabel.text = "获取验证";
 		mIsGetIdentify = false;
@@ -63,18 +63,18 @@ public class CodeManage : MonoBehaviour {
 		}
 
 		//进行判断
-		string value = mInput[0].value;
+		string phoneNum = mInput[0].value;
 
-        if (value.Length != 11)
+        if (phoneNum.Length != 11)
         {
             GameManager.sGameFunctionMgr.Show("请输入正确的手机号", MessageBox.DialogType.OK,null,null);
             return; 
         }
         // The whole input must be one digit run; for "1380013800a" the match length is 10, not 11,
         // so it is rejected.
-        System.Text.RegularExpressions.Regex reg1 = new System.Text.RegularExpressions.Regex("[0-9]+");
-        System.Text.RegularExpressions.Match result1 = reg1.Match(value);
-        if (result1.Length != value.Length)//不是数字
+        System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("[0-9]+");
+        System.Text.RegularExpressions.Match match = regex.Match(phoneNum);
+        if (match.Length != phoneNum.Length)//不是数字
         {
             GameManager.sGameFunctionMgr.Show("请输入正确的手机号", MessageBox.DialogType.OK, null, null);
             return;
@@ -82,7 +82,7 @@ public class CodeManage : MonoBehaviour {
 
 		MSG_CLIENT2CENTER_REQBOUND msg;
 		msg = new MSG_CLIENT2CENTER_REQBOUND();
-        msg.mId = 96;
+        msg.mId = (uint)MSG_ENUM.CLIENT2CENTER_REQBOUND;
         // Level 0 means not signed in, so the account id is sent as 0; otherwise the current
         // account is used.
         if (mLevel == 0)
@@ -97,7 +97,7 @@ public class CodeManage : MonoBehaviour {
         msg.mPhonenum = mInput[0].value.ToString();
         msg.mBoundId = 2;
         byte[] sendBuf = msg.ToBytes();
-        Net.msInstance.SendMessage(sendBuf, (int)sendBuf.Length);
+        Net.msInstance.SendMessage(sendBuf, sendBuf.Length);
 
         // Starts the countdown only after the request is sent, so a failed validation leaves the
         // button usable.
@@ -131,7 +131,7 @@ public class CodeManage : MonoBehaviour {
 
 		MSG_CLIENT2CENTER_UPDATEPASSROD msg ;
 		msg = new MSG_CLIENT2CENTER_UPDATEPASSROD();
-        msg.mId = 98;
+        msg.mId = (uint)MSG_ENUM.CLIENT2CENTER_UPDATEPASSROD;
         if (mLevel == 0)
         {
             msg.mACCID = 0;
@@ -145,7 +145,7 @@ public class CodeManage : MonoBehaviour {
 		uint.TryParse(mInput[1].value, out msg.mBoundstr);
 		msg.passWord = mInput[2].value;
 		byte[] sendBuf = msg.ToBytes ();
-		Net.msInstance.SendMessage (sendBuf, (int)sendBuf.Length);
+		Net.msInstance.SendMessage (sendBuf, sendBuf.Length);
 
         GameManager.sGameFunctionMgr.ShowProcess(string.Empty);
 	}
@@ -161,20 +161,20 @@ void Update () {
 		// Uses the literal 60 while the label uses waitTime; both must change together.
 		if (currenttime >= 60)
 		{
-			float color1 = 90;
-			color1 /= 255;
-			float color2 = 30;
-			color2 /= 255;
-			mIdentifylabel.color = new Color(color1,color2,0);
+			float red = 90;
+			red /= 255;
+			float green = 30;
+			green /= 255;
+			mIdentifylabel.color = new Color(red,green,0);
 			mIdentifylabel.text = "获取验证";
 			mIsGetIdentify = false;
 			mIdentifylabel.parent.GetComponent<BoxCollider>().enabled =  true;
 		}
 		else
 		{
-			float color1 = 150;
-			color1 /= 255;
-			mIdentifylabel.color = new Color(color1,color1,color1);
+			float grey = 150;
+			grey /= 255;
+			mIdentifylabel.color = new Color(grey,grey,grey);
 			
 			// Seconds left are rounded, e.g. waitTime 60 and currenttime 12.6 shows "重发47s".
 			mIdentifylabel.text = "重发" + System.Convert.ToInt32(waitTime - currenttime).ToString() + "s";

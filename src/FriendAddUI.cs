@@ -21,11 +21,11 @@ public class FriendAddUI : MonoBehaviour
             GameManager.sGameFunctionMgr.Show("id不能为空", MessageBox.DialogType.OK, null,null);
             return;
         }
-        System.Text.RegularExpressions.Regex reg1 = new System.Text.RegularExpressions.Regex("[0-9]+");
-        System.Text.RegularExpressions.Match result1 = reg1.Match(mAddPlayerid.value);
+        System.Text.RegularExpressions.Regex digitRegex = new System.Text.RegularExpressions.Regex("[0-9]+");
+        System.Text.RegularExpressions.Match digitMatch = digitRegex.Match(mAddPlayerid.value);
         // Ids must be all digits, at least six long and within Int32 range.
         int id;
-        if (result1.Length != mAddPlayerid.value.Length || mAddPlayerid.value.Length < 6 || !int.TryParse(mAddPlayerid.value, out id))//不是数字
+        if (digitMatch.Length != mAddPlayerid.value.Length || mAddPlayerid.value.Length < 6 || !int.TryParse(mAddPlayerid.value, out id))//不是数字
         {
             GameManager.sGameFunctionMgr.Show("id不正确", MessageBox.DialogType.OK, null, null);
             return;

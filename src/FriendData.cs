@@ -276,9 +276,7 @@ public class FriendData
 		}
 
 		//查找好友
-		FriendInfo info = FindInList(id);		
-			
-		return info;
+		return FindInList(id);
 
 	}
 
@@ -322,11 +320,11 @@ public class FriendData
 	}
 
 
-	public void AcceptFriren(AddFriendInfo info,int flag)
+	public void AcceptFriren(AddFriendInfo info,int addId)
 	{
-		// The request is removed locally before the reply is sent, whatever the flag.
+		// The request is removed locally before the reply is sent, whatever the addId.
 		mAddFriendInfos.Remove(info);
-		if(flag == 2)
+		if(addId == 2)
 		{
 			MSG_CLIENT2CENTER_REQ_ADDFRIEND retMsg;
 			retMsg.mId = (uint)MessageIDs.MSG_CLIENT2CENTER_REQ_ADDFRIEND;
@@ -353,7 +351,7 @@ public class FriendData
 			retMsg.mAddFriendInfo = info;
 			// retMsg.mAddFriendInfo refers to the same object as info, so this also sets
 			// info.AddId.
-			retMsg.mAddFriendInfo.AddId = flag;
+			retMsg.mAddFriendInfo.AddId = addId;
 			byte[] buffer = retMsg.ToBytes();
 			Net.msInstance.SendMessage(buffer, buffer.Length);
 		}

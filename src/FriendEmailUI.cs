@@ -17,11 +17,11 @@ public class FriendEmailUI : MonoBehaviour
         }
         for (int i = 0; i < infos.Count; ++i)
         {
-            GameObject friendItem = NGUITools.AddChild(gameObject, mMessageItem);
-            friendItem.name = "messageItem" + i;
-            friendItem.transform.localScale = new Vector3(1f, 1f, 1f);
-            friendItem.GetComponent<FriendEmailItem>().SetFriendDetailDialog(mEmailDetail);
-            friendItem.GetComponent<FriendEmailItem>().UpdateUI(infos[i]);
+            GameObject mailItem = NGUITools.AddChild(gameObject, mMessageItem);
+            mailItem.name = "messageItem" + i;
+            mailItem.transform.localScale = new Vector3(1f, 1f, 1f);
+            mailItem.GetComponent<FriendEmailItem>().SetFriendDetailDialog(mEmailDetail);
+            mailItem.GetComponent<FriendEmailItem>().UpdateUI(infos[i]);
             // The grid is only told to reposition when at least one row is added.
             gameObject.GetComponent<UIGrid>().repositionNow = true;
         }

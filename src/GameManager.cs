@@ -110,9 +110,9 @@ class GameManager : MonoBehaviour
 	/// <summary>
 	/// Saves player settings on pause because mobile apps may be killed without OnDestroy.
 	/// </summary>
-	public void OnApplicationPause(bool bl)
+	public void OnApplicationPause(bool paused)
 	{
-		if(bl && Net.msInstance != null)
+		if(paused && Net.msInstance != null)
 		{
 			uint id = Net.msInstance.GetAccID();
 			if (id != 0)

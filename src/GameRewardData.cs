@@ -136,7 +136,7 @@ public class GameRewardData
         info.mDestNum = data.mDestNum;
         // A target of 10000000 is treated as already claimed rather than compared with the current
         // count.
-        if (info.mDestNum == (uint)10000000)
+        if (info.mDestNum == 10000000)
         {
             info.mState = RewardState.RS_HAVEGET;
         }
@@ -172,12 +172,12 @@ public class GameRewardData
 
         MSG_CLIENT2CENTER_REQ_REWARD reqMsg;
         // Message id 66 identifies the reward claim request to the server.
-        reqMsg.mId = 66;
+        reqMsg.mId = (uint)MSG_ENUM.CLIENT2CENTER_REQ_REWARD;
         reqMsg.mAccId = Net.msInstance.GetAccID();
         reqMsg.mRewardID = (uint)type;
         int length = 0;
-        byte[] particles = StructConvert.StructToBytes(reqMsg, out length);
-        Net.msInstance.SendMessage(particles, length);
+        byte[] buffer = StructConvert.StructToBytes(reqMsg, out length);
+        Net.msInstance.SendMessage(buffer, length);
         if(type == RewardType.RT_DAY)
         {
             // For the login reward, the shown day is advanced by one and the claimable flag is

@@ -71,10 +71,10 @@ public class LoginFunction : MonoBehaviour {
 
         // Each regex match takes the first run only, so its length equals the account length only
         // if every character fits.
-        System.Text.RegularExpressions.Regex reg1 = new System.Text.RegularExpressions.Regex("[A-Za-z0-9]+");
-        System.Text.RegularExpressions.Match result1 = reg1.Match(acount);
-        System.Text.RegularExpressions.Regex reg2 = new System.Text.RegularExpressions.Regex("[A-Za-z]+");
-        System.Text.RegularExpressions.Match result2 = reg2.Match(acount);
+        System.Text.RegularExpressions.Regex alnumRegex = new System.Text.RegularExpressions.Regex("[A-Za-z0-9]+");
+        System.Text.RegularExpressions.Match alnumMatch = alnumRegex.Match(acount);
+        System.Text.RegularExpressions.Regex letterRegex = new System.Text.RegularExpressions.Regex("[A-Za-z]+");
+        System.Text.RegularExpressions.Match letterMatch = letterRegex.Match(acount);
         // This null check runs after Match has already used acount, so it only guards the empty
         // case in practice.
         if (acount == null || acount == string.Empty)
@@ -82,12 +82,12 @@ public class LoginFunction : MonoBehaviour {
             GameManager.sGameFunctionMgr.Show("帐户名不能为空", MessageBox.DialogType.OK, null, null);
             return ;
         }
-        else if (result1.Length != acount.Length)//含有字母数字以外的字符
+        else if (alnumMatch.Length != acount.Length)//含有字母数字以外的字符
         {
             GameManager.sGameFunctionMgr.Show("帐户名只能是字母或数字", MessageBox.DialogType.OK, null, null);
             return ;
         }
-        else if (result2.Length == 0)//不含英文字母
+        else if (letterMatch.Length == 0)//不含英文字母
         {
             GameManager.sGameFunctionMgr.Show("帐户名必须含有字母", MessageBox.DialogType.OK, null, null);
             return ;

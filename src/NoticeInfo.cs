@@ -46,20 +46,20 @@ public class NoticeInfo : MonoBehaviour
     void Awake()
     {
         // Loads the notice text once, when the object first wakes.
-        StartCoroutine(test());
+        StartCoroutine(LoadNotices());
     }
 	void Start () {
 	
 	}
-    System.Collections.IEnumerator test()
+    System.Collections.IEnumerator LoadNotices()
     {
-        WWW infoList = new WWW("http://www.notice-host.example/Info/info.html");
+        WWW request = new WWW("http://www.notice-host.example/Info/info.html");
 
-        yield return infoList;
+        yield return request;
         // Text is '-' separated: infos[0] is a status, infos[1] the count, then four fields per
         // notice: type, time, title, content.
-        string[] infos = infoList.text.Split('-');
-        if (infoList.text.Length>0)
+        string[] infos = request.text.Split('-');
+        if (request.text.Length>0)
         {
             // Status "2" means the page reported a failure; the existing notice list stays empty.
             if (infos[0] == "2")//获取失败 
@@ -99,7 +99,6 @@ public class NoticeInfo : MonoBehaviour
         }
         else
         {
-            info = new List<SystemData.NotifyData>();
             info = GameManager.msSystemData.GetNotifyData();
             for (int i = 0; i < info.Count; i++)
             {
@@ -107,7 +106,7 @@ public class NoticeInfo : MonoBehaviour
                 mItem[i].UpdateUI(info[i].Type, info[i].strTitle);
             }
         }
-        infoList.Dispose();
+        request.Dispose();
     }
     /// <summary>
     /// ID indexes the loaded list; it must be below info.Count.

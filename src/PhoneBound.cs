@@ -66,8 +66,8 @@ public class PhoneBound : MonoBehaviour
         // Match returns only the first run of digits. Its length equals the whole input only when
         // every character is a digit. For example, "1380013800a" gives 10 and is rejected.
         Regex regex = new Regex("[0-9]+");
-        Match rs = regex.Match(phonenum);
-        if (rs.Length != phonenum.Length)
+        Match match = regex.Match(phonenum);
+        if (match.Length != phonenum.Length)
         {
             GameManager.sGameFunctionMgr.Show("请输入正确的手机号", MessageBox.DialogType.OK, null, null);
             return;
@@ -97,8 +97,8 @@ public class PhoneBound : MonoBehaviour
             return;
         }
         Regex regex = new Regex("[0-9]+");
-        Match rs = regex.Match(phonenum);
-        if (rs.Length != phonenum.Length)
+        Match match = regex.Match(phonenum);
+        if (match.Length != phonenum.Length)
         {
             GameManager.sGameFunctionMgr.Show("请输入正确的手机号", MessageBox.DialogType.OK, null, null);
             return;

@@ -65,8 +65,8 @@ public class PhoneUnbound : MonoBehaviour
         // The first digit run covers the whole input only if all characters are digits. For
         // example, "13800a38000" gives 5 and is rejected.
         Regex regex = new Regex("[0-9]+");
-        Match rs = regex.Match(phonenum);
-        if (rs.Length != phonenum.Length)
+        Match match = regex.Match(phonenum);
+        if (match.Length != phonenum.Length)
         {
             GameManager.sGameFunctionMgr.Show("请输入正确的手机号", MessageBox.DialogType.OK, null, null);
             return;
@@ -96,8 +96,8 @@ public class PhoneUnbound : MonoBehaviour
             return;
         }
         Regex regex = new Regex("[0-9]+");
-        Match rs = regex.Match(phonenum);
-        if (rs.Length != phonenum.Length)
+        Match match = regex.Match(phonenum);
+        if (match.Length != phonenum.Length)
         {
             GameManager.sGameFunctionMgr.Show("请输入正确的手机号", MessageBox.DialogType.OK, null, null);
             return;

@@ -136,12 +136,12 @@ public class PlayerData
     /// </summary>
     public int GetPlayerWinRatio()
     {
-        float fValue1 = mPlayerInfo.dwWinNum + mPlayerInfo.dwLostNum + mPlayerInfo.dwNoLostNum;
-        float fValue2 = mPlayerInfo.dwWinNum;
-        if (fValue1 > 0)
+        float fTotalNum = mPlayerInfo.dwWinNum + mPlayerInfo.dwLostNum + mPlayerInfo.dwNoLostNum;
+        float fWinNum = mPlayerInfo.dwWinNum;
+        if (fTotalNum > 0)
         {
-            float fValue3 = fValue2 * (float)100.0 /  fValue1  ;
-            return System.Convert.ToInt32(fValue3);
+            float fWinRatio = fWinNum * (float)100.0 /  fTotalNum  ;
+            return System.Convert.ToInt32(fWinRatio);
         }
         return 0;
     }
@@ -481,14 +481,14 @@ public class PlayerData
 
         // Room ids are expected from 101; the subtraction is unsigned, so an id below 101 wraps to
         // a large value and, like anything above 5, is stored as 0.
-        uint tmpRoomType = GameManager.msRoomData.GetCurrentRoomId() - 101;
+        uint roomType = GameManager.msRoomData.GetCurrentRoomId() - 101;
 
-        if (tmpRoomType > 5)
+        if (roomType > 5)
         {
-            tmpRoomType = 0;
+            roomType = 0;
         }
 
-        info.roomType = tmpRoomType;
+        info.roomType = roomType;
         mWinMoney += money;
         mListDayBattle.Add(info);
         if (mInfoUI != null)
@@ -510,9 +510,9 @@ public class PlayerData
     {
         ClearConfigData();
         file.Read(out mCurDay);
-        int num = 0;
-        file.Read(out num);
-        for (int i = 0; i < num; ++i)
+        int count = 0;
+        file.Read(out count);
+        for (int i = 0; i < count; ++i)
         {
             DayBattleInfo info = new DayBattleInfo();
             file.Read(out info.time);
@@ -537,9 +537,9 @@ public class PlayerData
     public void WriteConfigData(StreamFile file)
     {
         file.Write(mCurDay);
-        int num = mListDayBattle.Count;
-        file.Write(num);
-        for (int i = 0; i < num; ++i)
+        int count = mListDayBattle.Count;
+        file.Write(count);
+        for (int i = 0; i < count; ++i)
         {
             DayBattleInfo info = mListDayBattle[i];
             file.Write(info.time);

@@ -81,8 +81,6 @@ public class PlayerInfoUI : LibClickResponseWidget
             return;
         }
         
-        uint level = 0;
-        uint nextexp = 0;
         PlayerInfoData tInfo = GameManager.msPlayerData.GetPlayerInfo();
 
         // 基本属性
@@ -122,19 +120,19 @@ public class PlayerInfoUI : LibClickResponseWidget
 
         // Vip
         mVipLevelLabel.text    = "VIP" + tInfo.dwVipLevel.ToString();
-        // level is reused here. It goes in as total exp and comes back as progress within the
+        // exp is reused here. It goes in as total exp and comes back as progress within the
         // current level.
-        level = tInfo.dwVipExp;
-        uint nextvip = GetNextLevel(mVipExpData, tInfo.dwVipLevel, ref level);
-        mVipExpLabel.text      = level.ToString() + "/" + nextvip.ToString();
+        uint exp = tInfo.dwVipExp;
+        uint nextvip = GetNextLevel(mVipExpData, tInfo.dwVipLevel, ref exp);
+        mVipExpLabel.text      = exp.ToString() + "/" + nextvip.ToString();
         // Both tables rise strictly, so the span used as divisor is above zero.
-        mVipSlider.value = (float)level / (float)nextvip;
+        mVipSlider.value = (float)exp / (float)nextvip;
 
         // Exp
-        level = tInfo.dwExp;
-        nextexp = GetNextLevel(mExpData, tInfo.dwLevel, ref level);
-        mGameExpLabel.text     = level.ToString() + "/" + nextexp.ToString();
-        mGameSlider.value = (float)level / (float)nextexp;
+        exp = tInfo.dwExp;
+        uint nextexp = GetNextLevel(mExpData, tInfo.dwLevel, ref exp);
+        mGameExpLabel.text     = exp.ToString() + "/" + nextexp.ToString();
+        mGameSlider.value = (float)exp / (float)nextexp;
 
         // The battle tab copies the ID text and head sprite set above, so this must run after
         // them.
@@ -219,23 +217,21 @@ public class PlayerInfoUI : LibClickResponseWidget
         }
     }
     // 得到相应的等级
-    public uint GetNextLevel(uint[] mExpData, uint level, ref uint exp)
+    public uint GetNextLevel(uint[] expTable, uint level, ref uint exp)
     {
         // 超过最后的级别了
-        if (level >= mExpData.Length - 1) 
+        if (level >= expTable.Length - 1) 
         {
             // At or past the last level, exp and the return value both become the last span, so
             // the bar shows full. With the game table that is 70000/70000.
-            exp = mExpData[mExpData.Length - 1] - mExpData[mExpData.Length - 2];
+            exp = expTable[expTable.Length - 1] - expTable[expTable.Length - 2];
             return exp;
         }
 
         // Returns the exp span of the current level and turns exp into progress within it, capped
         // at that span. For example, level 2 with 4000 exp in the game table gives 1500 of 7500.
-        // The parameter hides the field of the same name, so whichever table is passed is the one
-        // used.
-        exp = exp < mExpData[level] ? 0 : exp - mExpData[level];
-        uint nextexp = mExpData[level + 1] - mExpData[level];
+        exp = exp < expTable[level] ? 0 : exp - expTable[level];
+        uint nextexp = expTable[level + 1] - expTable[level];
 
         if (exp > nextexp) 
         {

@@ -5,7 +5,7 @@ public class RewardCommitUI : MonoBehaviour
     public UIInput mEmail;
     public UILabel mTitle;
     uint mId;
-    string mward;
+    string mRewardTitle;
     int mGold;
 
     /// <summary>
@@ -13,7 +13,7 @@ public class RewardCommitUI : MonoBehaviour
     /// </summary>
     public void Show(int gold,string title)
     {
-        mward = title;
+        mRewardTitle = title;
         mGold = gold;
         mTitle.text = title;
         this.gameObject.SetActive(true);
@@ -37,7 +37,7 @@ public class RewardCommitUI : MonoBehaviour
         msg.strTitile = "Reward";        
         // The title and the input are joined with no separator. For example, "A" and "13800138000"
         // give "A13800138000".
-        msg.strContent = mward+mEmail.value;
+        msg.strContent = mRewardTitle+mEmail.value;
         msg.mGold = mGold;
         byte[] data = msg.ToBytes();
         Net.msInstance.SendMessage(data, data.Length);

@@ -26,22 +26,21 @@ public class RewardItem : MonoBehaviour
                         mButton[0].SetActive(false);
                         mButton[1].SetActive(true);
                         // Seconds become whole minutes, truncated. For example, 1830 gives 30.
-                        UInt32 min1 = info.mCurrentNum / 60;
-                        UInt32 min2 = info.mDestNum / 60;
+                        UInt32 currentMin = info.mCurrentNum / 60;
+                        UInt32 destMin = info.mDestNum / 60;
                         mLabel.text = "获得" + info.mMoney.ToString() + "金币";
-                        mLabel1.text = min1.ToString() + "/" + min2.ToString() + "分钟";
+                        mLabel1.text = currentMin.ToString() + "/" + destMin.ToString() + "分钟";
                         
                     }
                     else if (info.mState == GameRewardData.RewardState.RS_MAYGET)
                     {
                         mButton[0].SetActive(true);
                         mButton[1].SetActive(false);
-                        UInt32 min1 = info.mCurrentNum / 60;
-                        UInt32 min2 = info.mDestNum / 60;
+                        UInt32 destMin = info.mDestNum / 60;
                         mLabel.text = "获得" + info.mMoney.ToString() + "金币";
                         // Once claimable, the small view reads target/target, so progress shows
                         // full whatever the current count is.
-                        mLabel1.text = min2.ToString() + "/" + min2.ToString() + "分钟";
+                        mLabel1.text = destMin.ToString() + "/" + destMin.ToString() + "分钟";
                     }
                     else
                     {
@@ -104,21 +103,21 @@ public class RewardItem : MonoBehaviour
                     {
                         mButton[0].SetActive(false);
                         mButton[1].SetActive(true);
-                        UInt32 min1 = info.mCurrentNum / 60;
-                        UInt32 min2 = info.mDestNum / 60;
+                        UInt32 currentMin = info.mCurrentNum / 60;
+                        UInt32 destMin = info.mDestNum / 60;
                         mLabel.text = "获得" + info.mMoney.ToString() + "金币" + " - "
-                            + "累计游戏时间(" + min1.ToString() + "/" + min2.ToString() + "分钟" + ")";
+                            + "累计游戏时间(" + currentMin.ToString() + "/" + destMin.ToString() + "分钟" + ")";
                     }
                     else if (info.mState == GameRewardData.RewardState.RS_MAYGET)
                     {
                         mButton[0].SetActive(true);
                         mButton[1].SetActive(false);
-                        UInt32 min1 = info.mCurrentNum / 60;
-                        UInt32 min2 = info.mDestNum / 60;
+                        UInt32 currentMin = info.mCurrentNum / 60;
+                        UInt32 destMin = info.mDestNum / 60;
                         // For play time the large view keeps the real current minutes even when
                         // claimable.
                         mLabel.text = "获得" + info.mMoney.ToString() + "金币" + " - "
-                            + "累计游戏时间(" + min1.ToString() + "/" + min2.ToString() + "分钟" + ")";
+                            + "累计游戏时间(" + currentMin.ToString() + "/" + destMin.ToString() + "分钟" + ")";
                     }
                     else
                     {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Share : MonoBehaviour 
 {
 	public Texture2D  texture;
-	private static Social.ShareDelegate br = null;
+	private static Social.ShareDelegate shareCallback = null;
 
 	void Start () 
 	{
@@ -13,11 +13,11 @@ public class Share : MonoBehaviour
 	}
 	void OnClick()
 	{
-		Platform[] pts = new Platform[]{Platform.QQ, Platform.TENCENT_WEIBO, Platform.WEIXIN, Platform.WEIXIN_CIRCLE, Platform.SINA};
+		Platform[] platforms = new Platform[]{Platform.QQ, Platform.TENCENT_WEIBO, Platform.WEIXIN, Platform.WEIXIN_CIRCLE, Platform.SINA};
 		Social.SetTargetUrl("http://www.cardgame.example");
 		Social.SetQQAppIdAndAppKey("YOUR_QQ_APP_ID", "YOUR_QQ_APP_KEY");
 		Social.SetWechatAppId("YOUR_WECHAT_APP_ID");
-		Social.ShareDelegate br = new Social.ShareDelegate((platform, stCode,errorMsg ) =>
+		Social.ShareDelegate shareCallback = new Social.ShareDelegate((platform, stCode,errorMsg ) =>
 		                                                   {
 			// Only status 200 counts as a successful share and notifies the server with message
 			// 91.
@@ -25,7 +25,7 @@ public class Share : MonoBehaviour
 			{
 				MSG_CLIENT2CENTER_FIRST_SHARE send;
 				send.mAccId = Net.msInstance.GetAccID();
-				send.mId = 91;
+				send.mId = (uint)MSG_ENUM.CLIENT2CENTER_FIRST_SHARE;
 				int length = 0;
 				byte[] buffer = NetWork.StructConvert.StructToBytes(send, out length);
 				
@@ -40,7 +40,7 @@ public class Share : MonoBehaviour
 
 
 		// Reads the screenshot from persistentDataPath, where the capture is expected to land.
-		Social.OpenShareWithImagePath (pts, "搜索“上大人”，玩花牌赢话费。", Application.persistentDataPath + "/Screenshot.png", br);
+		Social.OpenShareWithImagePath (platforms, "搜索“上大人”，玩花牌赢话费。", Application.persistentDataPath + "/Screenshot.png", shareCallback);
 		
 	}
 	

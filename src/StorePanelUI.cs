@@ -92,13 +92,13 @@ public class StorePanelUI : LibClickResponseWidget
 	/// The exchange is sent as message 82 titled "Reward", with the tier index in mGold.
 	/// UIManage.OnSubmit sends the same layout with mGold set to 0.
 	/// </summary>
-	void SubmitStore(int gold,string ward)
+	void SubmitStore(int gold,string content)
 	{
 		MSG_CLIENT2CENTER_FADEBACK Msg;
-		Msg.mId = 82;
+		Msg.mId = (uint)MSG_ENUM.CLIENT2CENTER_FADEBACK;
 		Msg.mAccId = Net.msInstance.GetAccID();
 		Msg.strTitile = "Reward";
-		Msg.strContent = ward;
+		Msg.strContent = content;
 		Msg.mGold = gold;
 		byte[] pBuff = Msg.ToBytes();
 		Net.msInstance.SendMessage(pBuff, pBuff.Length);

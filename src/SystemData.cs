@@ -55,7 +55,7 @@ public class SystemData
 	public void CommitFeedBack(string title,string content)
 	{
 		MSG_CLIENT2CENTER_FADEBACK sMsg;
-		sMsg.mId = 82;
+		sMsg.mId = (uint)MSG_ENUM.CLIENT2CENTER_FADEBACK;
 		sMsg.mAccId = Net.msInstance.GetAccID();
 		// The title is prefixed with "Feedback" before sending; the gold field is always 0 here.
 		sMsg.strTitile = "Feedback" + title;
@@ -63,7 +63,7 @@ public class SystemData
 		sMsg.mGold = 0;
 		
 		byte[] sendBuf = sMsg.ToBytes();
-		Net.msInstance.SendMessage (sendBuf,(int)sendBuf.Length);
+		Net.msInstance.SendMessage (sendBuf,sendBuf.Length);
 	}
 	public List<NotifyData> GetNotifyData()
 	{

@@ -113,9 +113,9 @@ public class UIManage : MonoBehaviour
 	{
 		// mShowNotifyDay is the first day (counted from year 1) on which the notice may open again.
 		// Opening on day 40 stores 41, so the notice shows once per day.
-		int today = GameManager.msRoomData.mShowNotifyDay;
+		int nextShowDay = GameManager.msRoomData.mShowNotifyDay;
 		System.DateTime dt = System.DateTime.Now;
-		if(dt.Ticks / System.TimeSpan.TicksPerDay >= today)
+		if(dt.Ticks / System.TimeSpan.TicksPerDay >= nextShowDay)
 		{
 			// Same id that OnNoticePanel uses.
 			mButtonId = 13;
@@ -158,7 +158,7 @@ public class UIManage : MonoBehaviour
 	{
 		MSG_CLIENT2CENTER_DEVIdentifier Msg;
 		Msg = new MSG_CLIENT2CENTER_DEVIdentifier();
-		Msg.mId = 204;
+		Msg.mId = (uint)MSG_ENUM.CLIENT2CENTER_DEVIdentifier;
 		Msg.mAccId = Net.msInstance.GetAccID();
 		Msg.mcontent = SystemInfo.deviceUniqueIdentifier;
 		byte[] pBuff = Msg.ToBytes();
@@ -372,7 +372,7 @@ public class UIManage : MonoBehaviour
 			MSG_CLIENT2CENTER_FADEBACK Msg;
 			// Message 82 is shared with the store exchange. Feedback uses title "Feedback" and
 			// mGold 0.
-			Msg.mId = 82;
+			Msg.mId = (uint)MSG_ENUM.CLIENT2CENTER_FADEBACK;
 			Msg.mAccId = Net.msInstance.GetAccID();
 			Msg.strTitile = "Feedback";
 			Msg.strContent = mContent.value;
