@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The plain slips of issue 10, each through the job it belongs to.</summary>
+/// <summary>Small slips in the game's code, each tested through the part of the game where it shows.</summary>
 public class SlipsTests
 {
 	static TestGame Lobby(params string[] settings)
